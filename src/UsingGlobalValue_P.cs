@@ -16,7 +16,7 @@ using VL.AppServices.CompilerServices;
 using VL.AppServices;
 using VL.Core.CompilerServices;
 using VL.Core.Import;
-using VL.Core.AppHost;
+using static VL.Core.AppHost;
 
 namespace _VL_LogView_.System.Logging.LogUI
 {
@@ -151,6 +151,27 @@ namespace _VL_LogView_.System.Logging.LogUI
                 Former_Value = formerValue;
             }
             return __outputValues__;
+        }
+
+        [Smell(SymbolSmell.Constructor)]
+        [return: Pin(IsState = true)]
+        public UsingGlobalValue_P<T> __Create__<AdM>([Pin(Name = "Node Context", Visibility = PinVisibility.Hidden)] NodeContext Node_Context)
+            where AdM : struct, _CoreLibBasics_.Primitive.IAdaptiveCreateDefault<T>
+        {
+            global::System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
+            __p_Uj6D4XmtndQNqPyYrclvvI = _AppControl_.Reactive.ChannelHub.GlobalChannel_P<T>.Create(Node_Context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Uj6D4XmtndQNqPyYrclvvI"));
+            AdM.CreateDefault(out Former_Value);
+            return this;
+        }
+
+        [Smell(SymbolSmell.Constructor)]
+        [return: Pin(IsState = true)]
+        public UsingGlobalValue_P<T> __CreateDefault__<AdM>()
+            where AdM : struct, _CoreLibBasics_.Primitive.IAdaptiveCreateDefault<T>
+        {
+            __p_Uj6D4XmtndQNqPyYrclvvI = _AppControl_.Reactive.ChannelHub.GlobalChannel_P<T>.CreateDefault();
+            AdM.CreateDefault(out Former_Value);
+            return this;
         }
 
         public void Dispose()

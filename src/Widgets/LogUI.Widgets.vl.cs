@@ -163,7 +163,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             float __a312350b12ec4c8c85729a3a973419e9__;
             // The result is a faster rise (0.1) toward the peak than the fall (0.3) back to rest.
             // Swapping the two Add calls above would reverse that.
-            _CoreLibBasics_.Control._Operations_.Switch<float, System.Logging.LogUI.Widgets.__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(__8e177331552d4e6f85a80bcf2fcb123f__, __57e37c90ef7040fcae6c3948a8c791f8__, out __a312350b12ec4c8c85729a3a973419e9__);
+            _CoreLibBasics_.Control._Operations_.Switch<float, global::_VL_LogView_.__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(__8e177331552d4e6f85a80bcf2fcb123f__, __57e37c90ef7040fcae6c3948a8c791f8__, out __a312350b12ec4c8c85729a3a973419e9__);
             var __cecfc9e70b6e43b8bd2b2510cbf55ae4__ = __p_GV9nnu1DtgeO0kd9ZF61qH;
             var __fff2bfd802454871832ba07b797cca9d__ = __v_EPe7172Rga9MYE6vN3mMqp;
             var __a7f156a352f3453c8932a044869c665c__ = __v_Su5KCYnfVpOMfv8jAx0QJy;
@@ -171,7 +171,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             // The Filter eases its output toward the goal over the chosen time using a Sine curve
             // in Out mode. Its first output lies between 0 and 1 here because the goal is only
             // ever 0 or 1 and the filter starts at 0.
-            __cecfc9e70b6e43b8bd2b2510cbf55ae4__ = __cecfc9e70b6e43b8bd2b2510cbf55ae4__.Update<System.Logging.LogUI.Widgets.__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(__892b9d98eef84fc0ac521a80d6d9ec60__, __a312350b12ec4c8c85729a3a973419e9__, __fff2bfd802454871832ba07b797cca9d__, __a7f156a352f3453c8932a044869c665c__, out __f7ad06f7495242ab8ec5222ed04ff511__, out __b06da186a1c54480b5b5bca439912ab2__);
+            __cecfc9e70b6e43b8bd2b2510cbf55ae4__ = __cecfc9e70b6e43b8bd2b2510cbf55ae4__.Update<global::_VL_LogView_.__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(__892b9d98eef84fc0ac521a80d6d9ec60__, __a312350b12ec4c8c85729a3a973419e9__, __fff2bfd802454871832ba07b797cca9d__, __a7f156a352f3453c8932a044869c665c__, out __f7ad06f7495242ab8ec5222ed04ff511__, out __b06da186a1c54480b5b5bca439912ab2__);
             float __20d3b7074f5f45b2a569922dd8de329e__;
             // The radius is 0.045 at rest and 0.055 at the peak. For example, a filter output of
             // 0.5 gives 0.045 + 0.5 × 0.01 = 0.05.
@@ -268,7 +268,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             VL.Lib.Animation.IFrameClock __314f3795d87246b2b126c7464ae17cf7__ = _CoreLibBasics_.Animation.IFrameClock._Operations_.CreateDefault();
             // The Filter starts at 0 and uses the default frame clock, so the first frame shows
             // the resting dot rather than a pulse.
-            __e001c3bc91ee40dcba6428847ded0918__ = _CoreLibBasics_.Animation.Filter_P<float>.Create<System.Logging.LogUI.Widgets.__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(__e98bef80cdfb40dca7717ee435f024f7__.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "GV0jme2GbhkF8kn3HZ96qF"), __c5a31ad67ae7428eb156c8fd0f236072__, __314f3795d87246b2b126c7464ae17cf7__);
+            __e001c3bc91ee40dcba6428847ded0918__ = _CoreLibBasics_.Animation.Filter_P<float>.Create<global::_VL_LogView_.__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(__e98bef80cdfb40dca7717ee435f024f7__.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "GV0jme2GbhkF8kn3HZ96qF"), __c5a31ad67ae7428eb156c8fd0f236072__, __314f3795d87246b2b126c7464ae17cf7__);
             var __d50c580fe16f42f0957d7f1d0686bd98__ = __p_ANoJf0GMCSdMw40vhj8V9C;
             VL.Lib.Animation.IClock __9afaa2f2fcec42d1accb1f6a4fe51ff6__ = _CoreLibBasics_.Animation.IClock._Operations_.CreateDefault();
             // The MonoFlop measures its hold time on the default clock.
@@ -293,7 +293,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             // such an instance cannot draw until it has been created with a node context.
             __1b9d456306b340ae8e684953afe7ba7a__.__pin_group_Input_In_P38AbHC4zd3Pg5EnoQe1wa = null;
             __p_ANoJf0GMCSdMw40vhj8V9C = _CoreLibBasics_.Control.MonoFlop_P.CreateDefault();
-            __p_GV9nnu1DtgeO0kd9ZF61qH = _CoreLibBasics_.Animation.Filter_P<float>.CreateDefault<System.Logging.LogUI.Widgets.__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>();
+            __p_GV9nnu1DtgeO0kd9ZF61qH = _CoreLibBasics_.Animation.Filter_P<float>.CreateDefault<global::_VL_LogView_.__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>();
             __p_J52MglBTXx9N8xK2cmeziO = null;
             __p_A06fZiNi1l5Pq2NeJn5PTK = null;
             return __1b9d456306b340ae8e684953afe7ba7a__;

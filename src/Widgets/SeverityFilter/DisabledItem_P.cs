@@ -115,6 +115,88 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.SeverityFilter
             }
             
             /// <summary>
+            /// Draws the greyed-out button of a level the threshold does not capture, with the
+            /// tooltip that says so. It takes no click.
+            /// </summary>
+            [global::VL.AppServices.CompilerServices.Element(Name = "Update")]
+            [global::VL.Core.CompilerServices.ShowCategory(true)]
+            [global::VL.Core.Import.Smell(VL.Core.SymbolSmell.PerformanceCritical)]
+            [return: global::VL.Core.Import.Pin(IsState = true)]
+            public DisabledItem_P Update<T, AdM>([global::VL.Core.Import.Pin(Name = "Context")] VL.ImGui.Context Context_In, [global::VL.Core.Import.Pin(Name = "Severity")] T Severity_In, [global::VL.Core.Import.Pin(Name = "Theme")] _VL_Themes_.Graphics.Themes.ColorTheme_R Theme_In, [global::VL.Core.Import.Pin(Name = "Context")] out VL.ImGui.Context Context_Out)
+                where AdM : struct, _CoreLibBasics_.System.Conversion.IAdaptiveToString<T>
+            {
+                var C = Context_In;
+                AdM.ToString(Severity_In, out string label);
+                VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(__p_NRKPT8QyGIUMe6LqfOZ4Lf.Inputs[0], ref C);
+                __p_NRKPT8QyGIUMe6LqfOZ4Lf.Update();
+                VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__p_NRKPT8QyGIUMe6LqfOZ4Lf.Outputs[0], out C);
+                VL.AppServices.CompilationHelper.ReadPin<float>(__p_NRKPT8QyGIUMe6LqfOZ4Lf.Outputs[1], out float fontSize);
+
+                // Background and text both come from the theme, the same for normal, hovered and
+                // pressed, so the button does not light up.
+                Theme_In.Split(out _, out Stride.Core.Mathematics.Color4 text, out Stride.Core.Mathematics.Color4 background, out _, out _, out _, out _, out _, out _, out _, out _);
+                VL.Core.Optional<Stride.Core.Mathematics.Color4> buttonColor = background;
+                VL.Core.Optional<Stride.Core.Mathematics.Color4> textColor = text;
+                VL.Core.Optional<Stride.Core.Mathematics.Color4> noColor = default;
+                VL.Core.Optional<Stride.Core.Mathematics.Vector2> padding = __slot_IAeTUctOH9KMM7vj2s1Aha;
+                VL.Core.Optional<Stride.Core.Mathematics.Vector2> textAlign = __slot_CfP2A4w3X0LLJowBegsQ02;
+                VL.Core.Optional<float> rounding = __slot_TkbiynxAF3vLSzFLBEayu9;
+                VL.Core.Optional<float> noFloat = default;
+                VL.ImGui.IStyle style = null;
+                var frameInputs = __p_Jc7HuQqISCgM8AzF3zEb3b.Inputs;
+                VL.AppServices.CompilationHelper.WritePin<VL.ImGui.IStyle>(frameInputs[0], ref style);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(frameInputs[1], ref noColor);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(frameInputs[2], ref noColor);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(frameInputs[3], ref noColor);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Vector2>>(frameInputs[4], ref padding);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<float>>(frameInputs[5], ref rounding);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<float>>(frameInputs[6], ref noFloat);
+                __p_Jc7HuQqISCgM8AzF3zEb3b.Update();
+                VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.IStyle>(__p_Jc7HuQqISCgM8AzF3zEb3b.Outputs[0], out style);
+                var buttonStyleInputs = __p_GW067IgzkGeNcgkTDXuG9N.Inputs;
+                VL.AppServices.CompilationHelper.WritePin<VL.ImGui.IStyle>(buttonStyleInputs[0], ref style);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(buttonStyleInputs[1], ref buttonColor);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(buttonStyleInputs[2], ref buttonColor);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(buttonStyleInputs[3], ref buttonColor);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Vector2>>(buttonStyleInputs[4], ref textAlign);
+                __p_GW067IgzkGeNcgkTDXuG9N.Update();
+                VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.IStyle>(__p_GW067IgzkGeNcgkTDXuG9N.Outputs[0], out style);
+                var fontName = "";
+                var textStyleInputs = __p_NlALx9LnLbANhaI0K34wO8.Inputs;
+                VL.AppServices.CompilationHelper.WritePin<VL.ImGui.IStyle>(textStyleInputs[0], ref style);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(textStyleInputs[1], ref textColor);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(textStyleInputs[2], ref noColor);
+                VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<Stride.Core.Mathematics.Color4>>(textStyleInputs[3], ref noColor);
+                VL.AppServices.CompilationHelper.WritePin<string>(textStyleInputs[4], ref fontName);
+                __p_NlALx9LnLbANhaI0K34wO8.Update();
+                VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.IStyle>(__p_NlALx9LnLbANhaI0K34wO8.Outputs[0], out style);
+
+                var clickChannel = VL.AppServices.CompilationHelper.CopyAndReturn<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(), __monadicValue_QwKf55IpP2iMHHKGuFAq20);
+                var size = new Stride.Core.Mathematics.Vector2(0f, fontSize + __slot_R00inHeRMcdMzpuM4SLuPp);
+                var buttonInputs = __p_DMOxkXOhPXENO9NjeeorHX.Inputs;
+                VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(buttonInputs[0], ref C);
+                VL.AppServices.CompilationHelper.WritePin<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>>(buttonInputs[1], ref clickChannel);
+                VL.AppServices.CompilationHelper.WritePin<string>(buttonInputs[2], ref label);
+                VL.AppServices.CompilationHelper.WritePin<Stride.Core.Mathematics.Vector2>(buttonInputs[3], ref size);
+                VL.AppServices.CompilationHelper.WritePin<VL.ImGui.IStyle>(buttonInputs[4], ref style);
+                __p_DMOxkXOhPXENO9NjeeorHX.Update();
+                VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__p_DMOxkXOhPXENO9NjeeorHX.Outputs[0], out C);
+                var tooltip = __p_J6ostAVJZrtPaXr0PIj97d.Update(C, __slot_HOL9yB9LnFaPFWng9Dxrzj, out C);
+
+                var offset = 0f;
+                var spacing = -1f;
+                var sameLineInputs = __p_TmyrVviHHSEQWYYmIqiSGW.Inputs;
+                VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(sameLineInputs[0], ref C);
+                VL.AppServices.CompilationHelper.WritePin<float>(sameLineInputs[1], ref offset);
+                VL.AppServices.CompilationHelper.WritePin<float>(sameLineInputs[2], ref spacing);
+                __p_TmyrVviHHSEQWYYmIqiSGW.Update();
+                VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__p_TmyrVviHHSEQWYYmIqiSGW.Outputs[0], out C);
+
+                Context_Out = C;
+                return __WITH__(__p_NRKPT8QyGIUMe6LqfOZ4Lf, __p_Jc7HuQqISCgM8AzF3zEb3b, __p_GW067IgzkGeNcgkTDXuG9N, __p_NlALx9LnLbANhaI0K34wO8, __p_DMOxkXOhPXENO9NjeeorHX, clickChannel, __p_QLkirRNC3dFOEJn5RvD9y0, __p_TmyrVviHHSEQWYYmIqiSGW, tooltip, __p_Kk7sxGNZALSMhkkknTrssZ);
+            }
+
+            /// <summary>
             /// Builds every ImGui node in a sub-context keyed by its persistent id, so each node
             /// has a stable identity within this definition. The nodes are built into locals and
             /// only assigned to fields at the end. If one creation throws, the instance is left
@@ -331,7 +413,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.SeverityFilter
                 return this.__WITH__(p_NRKPT8QyGIUMe6LqfOZ4Lf, p_Jc7HuQqISCgM8AzF3zEb3b, p_GW067IgzkGeNcgkTDXuG9N, p_NlALx9LnLbANhaI0K34wO8, p_DMOxkXOhPXENO9NjeeorHX, monadicValue_QwKf55IpP2iMHHKGuFAq20, p_QLkirRNC3dFOEJn5RvD9y0, p_TmyrVviHHSEQWYYmIqiSGW, p_J6ostAVJZrtPaXr0PIj97d, p_Kk7sxGNZALSMhkkknTrssZ);
             }
             
-            internal DisabledItem_P __WITH__(VL.Core.IVLNode @__p_NRKPT8QyGIUMe6LqfOZ4Lf, VL.Core.IVLNode @__p_Jc7HuQqISCgM8AzF3zEb3b, VL.Core.IVLNode @__p_GW067IgzkGeNcgkTDXuG9N, VL.Core.IVLNode @__p_NlALx9LnLbANhaI0K34wO8, VL.Core.IVLNode @__p_DMOxkXOhPXENO9NjeeorHX, VL.Lib.Reactive.IChannel<global::System.Reactive.Unit> @__monadicValue_QwKf55IpP2iMHHKGuFAq20, VL.Core.IVLNode @__p_QLkirRNC3dFOEJn5RvD9y0, VL.Core.IVLNode @__p_TmyrVviHHSEQWYYmIqiSGW, @_VL_LogView_.System.Logging.LogUI.Widgets.SeverityFilter.TooltipText_P @__p_J6ostAVJZrtPaXr0PIj97d, VL.Core.IVLNode @__p_Kk7sxGNZALSMhkkknTrssZ)
+            internal DisabledItem_P __WITH__(VL.Core.IVLNode @__p_NRKPT8QyGIUMe6LqfOZ4Lf, VL.Core.IVLNode @__p_Jc7HuQqISCgM8AzF3zEb3b, VL.Core.IVLNode @__p_GW067IgzkGeNcgkTDXuG9N, VL.Core.IVLNode @__p_NlALx9LnLbANhaI0K34wO8, VL.Core.IVLNode @__p_DMOxkXOhPXENO9NjeeorHX, VL.Lib.Reactive.IChannel<global::System.Reactive.Unit> @__monadicValue_QwKf55IpP2iMHHKGuFAq20, VL.Core.IVLNode @__p_QLkirRNC3dFOEJn5RvD9y0, VL.Core.IVLNode @__p_TmyrVviHHSEQWYYmIqiSGW, @_VL_LogView_.System.Logging.LogUI.Widgets.TooltipText_P @__p_J6ostAVJZrtPaXr0PIj97d, VL.Core.IVLNode @__p_Kk7sxGNZALSMhkkknTrssZ)
             {
                 var M = this;
                 // In an immutable context, instances are treated as values. If every field already

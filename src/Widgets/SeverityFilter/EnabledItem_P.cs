@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reactive;
 using ImGuiNET;
 using Stride.Core.Mathematics;
+using VL.AppServices;
 using VL.AppServices.CompilerServices;
 using VL.Core;
 using VL.Core.Import;
@@ -136,6 +137,141 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.SeverityFilter
                 __instanceBeingConstructed__ = null;
             }
         }
+        /// <summary>
+        /// Draws the button of one captured level, labelled with its count. A left click adds the
+        /// level to the filter or removes it, a right click leaves only this level in the filter.
+        /// A level in the filter is filled with its colour and underlined.
+        /// </summary>
+        [Element(Name = "Update")]
+        [ShowCategory(true)]
+        [Smell(SymbolSmell.Internal | SymbolSmell.Hidden)]
+        [return: Pin(IsState = true)]
+        public EnabledItem_P<T> Update<T2, AdM>([Pin(Name = "Severity Filter")] T2 Severity_Filter_In, [Pin(Name = "Context")] VL.ImGui.Context Context_In, [Pin(Name = "Color")] Color4 Color_In, [Pin(Name = "Count")] int Count_In, [Pin(Name = "Severity")] T Severity_In, [Pin(Name = "Severities")] Spread<T> Severities_In, [Pin(Name = "Theme")] _VL_Themes_.Graphics.Themes.ColorTheme_R Theme_In, [Pin(Name = "Context")] out VL.ImGui.Context Context_Out)
+            where T2 : IChannel<Spread<T>>
+            where AdM : struct, _CoreLibBasics_.System.Conversion.IAdaptiveToString<T>, _CoreLibBasics_.Primitive.IAdaptiveCreateDefault<T>, _CoreLibBasics_.Math.IAdaptiveOperatorEquals<T>
+        {
+            var context = Context_In;
+            _VL_Reactive_.Reactive.Channel._Operations_.Value<Spread<T>>(Severity_Filter_In, out _, out var selection);
+            bool IsSelected(T level)
+            {
+                foreach (var selected in selection ?? Spread<T>.Empty)
+                {
+                    AdM.OperatorEquals(selected, level, out bool equal);
+                    if (equal)
+                        return true;
+                }
+                return false;
+            }
+            var isSelected = IsSelected(Severity_In);
+            AdM.ToString(Severity_In, out string name);
+            _VL_LogView_.System.Logging.LogUI.Widgets.FilterUI._Operations_.AddAmount(name, Count_In, out string label);
+
+            CompilationHelper.WritePin<VL.ImGui.Context>(__p_PDbbFcOhZ9BLb0YInXLzXI.Inputs[0], ref context);
+            __p_PDbbFcOhZ9BLb0YInXLzXI.Update();
+            CompilationHelper.ReadPin<VL.ImGui.Context>(__p_PDbbFcOhZ9BLb0YInXLzXI.Outputs[0], out context);
+            CompilationHelper.ReadPin<float>(__p_PDbbFcOhZ9BLb0YInXLzXI.Outputs[1], out float fontSize);
+
+            // A level in the filter is filled with its colour, the others take the theme's
+            // background and show their colour in the text.
+            Theme_In.Split(out _, out _, out Color4 background, out _, out _, out _, out _, out _, out _, out _, out _);
+            Optional<Color4> buttonColor = isSelected ? Color_In : background;
+            Optional<Color4> hoveredColor = new Color4(Color_In.R, Color_In.G, Color_In.B, __slot_VDdQZPr3GcINrLz0M52NRG);
+            Optional<Color4> activeColor = Color_In;
+            Optional<Color4> textColor = isSelected ? __slot_JN1P6v0br18QWNV08AYGC8 : Color_In;
+            Optional<Color4> noColor = default;
+            Optional<Vector2> padding = __slot_I59JGbkEw5BMD2R1mbkZK8;
+            Optional<Vector2> textAlign = __slot_Lf2F0Wf5aQdPMDeJ09lgNh;
+            Optional<float> rounding = __slot_UpfjsFZOBiAPCOj8U2daff;
+            Optional<float> noFloat = default;
+            VL.ImGui.IStyle style = null;
+            var frameInputs = __p_DwDBpnDur5oLnKMkYF29c7.Inputs;
+            CompilationHelper.WritePin<VL.ImGui.IStyle>(frameInputs[0], ref style);
+            CompilationHelper.WritePin<Optional<Color4>>(frameInputs[1], ref noColor);
+            CompilationHelper.WritePin<Optional<Color4>>(frameInputs[2], ref noColor);
+            CompilationHelper.WritePin<Optional<Color4>>(frameInputs[3], ref noColor);
+            CompilationHelper.WritePin<Optional<Vector2>>(frameInputs[4], ref padding);
+            CompilationHelper.WritePin<Optional<float>>(frameInputs[5], ref rounding);
+            CompilationHelper.WritePin<Optional<float>>(frameInputs[6], ref noFloat);
+            __p_DwDBpnDur5oLnKMkYF29c7.Update();
+            CompilationHelper.ReadPin<VL.ImGui.IStyle>(__p_DwDBpnDur5oLnKMkYF29c7.Outputs[0], out style);
+            var buttonStyleInputs = __p_Lw31MdAXqnGPYh2JkitRHs.Inputs;
+            CompilationHelper.WritePin<VL.ImGui.IStyle>(buttonStyleInputs[0], ref style);
+            CompilationHelper.WritePin<Optional<Color4>>(buttonStyleInputs[1], ref buttonColor);
+            CompilationHelper.WritePin<Optional<Color4>>(buttonStyleInputs[2], ref hoveredColor);
+            CompilationHelper.WritePin<Optional<Color4>>(buttonStyleInputs[3], ref activeColor);
+            CompilationHelper.WritePin<Optional<Vector2>>(buttonStyleInputs[4], ref textAlign);
+            __p_Lw31MdAXqnGPYh2JkitRHs.Update();
+            CompilationHelper.ReadPin<VL.ImGui.IStyle>(__p_Lw31MdAXqnGPYh2JkitRHs.Outputs[0], out style);
+            var fontName = "";
+            var textStyleInputs = __p_RyUjIlLm3QuLWdbhmQODhj.Inputs;
+            CompilationHelper.WritePin<VL.ImGui.IStyle>(textStyleInputs[0], ref style);
+            CompilationHelper.WritePin<Optional<Color4>>(textStyleInputs[1], ref textColor);
+            CompilationHelper.WritePin<Optional<Color4>>(textStyleInputs[2], ref noColor);
+            CompilationHelper.WritePin<Optional<Color4>>(textStyleInputs[3], ref noColor);
+            CompilationHelper.WritePin<string>(textStyleInputs[4], ref fontName);
+            __p_RyUjIlLm3QuLWdbhmQODhj.Update();
+            CompilationHelper.ReadPin<VL.ImGui.IStyle>(__p_RyUjIlLm3QuLWdbhmQODhj.Outputs[0], out style);
+
+            var clickChannel = CompilationHelper.CopyAndReturn<IChannel<Unit>, Unit>(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<Unit>(), __monadicValue_PrhepsywXraPCohS5qiQPS);
+            var size = new Vector2(0f, fontSize + __slot_BrLtiMsuqcJPNMpsS1ChTH);
+            var buttonInputs = __p_K2rSR4b3IMHMhxrwnCpBnz.Inputs;
+            CompilationHelper.WritePin<VL.ImGui.Context>(buttonInputs[0], ref context);
+            CompilationHelper.WritePin<IChannel<Unit>>(buttonInputs[1], ref clickChannel);
+            CompilationHelper.WritePin<string>(buttonInputs[2], ref label);
+            CompilationHelper.WritePin<Vector2>(buttonInputs[3], ref size);
+            CompilationHelper.WritePin<VL.ImGui.IStyle>(buttonInputs[4], ref style);
+            __p_K2rSR4b3IMHMhxrwnCpBnz.Update();
+            CompilationHelper.ReadPin<VL.ImGui.Context>(__p_K2rSR4b3IMHMhxrwnCpBnz.Outputs[0], out context);
+
+            var leftButton = __v_GHoFwQG61BhLKxtBvxuF0R;
+            CompilationHelper.WritePin<VL.ImGui.Context>(__p_VO4m05e2iK8QFuV1kYUaRl.Inputs[0], ref context);
+            CompilationHelper.WritePin<ImGuiMouseButton>(__p_VO4m05e2iK8QFuV1kYUaRl.Inputs[1], ref leftButton);
+            __p_VO4m05e2iK8QFuV1kYUaRl.Update();
+            CompilationHelper.ReadPin<VL.ImGui.Context>(__p_VO4m05e2iK8QFuV1kYUaRl.Outputs[0], out context);
+            CompilationHelper.ReadPin<bool>(__p_VO4m05e2iK8QFuV1kYUaRl.Outputs[1], out bool leftClicked);
+            var hoveredFlags = __v_F78cXsspUqQP074IS6eCCE;
+            CompilationHelper.WritePin<VL.ImGui.Context>(__p_NzK3gznNvelMkKjLSk89Xz.Inputs[0], ref context);
+            CompilationHelper.WritePin<ImGuiHoveredFlags>(__p_NzK3gznNvelMkKjLSk89Xz.Inputs[1], ref hoveredFlags);
+            __p_NzK3gznNvelMkKjLSk89Xz.Update();
+            CompilationHelper.ReadPin<VL.ImGui.Context>(__p_NzK3gznNvelMkKjLSk89Xz.Outputs[0], out context);
+            CompilationHelper.ReadPin<bool>(__p_NzK3gznNvelMkKjLSk89Xz.Outputs[1], out bool hovered);
+            var rightButton = __slot_O74MGcKLSj8NbRX3Es5T9m;
+            CompilationHelper.WritePin<VL.ImGui.Context>(__p_IAzkn3XDWoCPD76SxuGqPA.Inputs[0], ref context);
+            CompilationHelper.WritePin<ImGuiMouseButton>(__p_IAzkn3XDWoCPD76SxuGqPA.Inputs[1], ref rightButton);
+            __p_IAzkn3XDWoCPD76SxuGqPA.Update();
+            CompilationHelper.ReadPin<VL.ImGui.Context>(__p_IAzkn3XDWoCPD76SxuGqPA.Outputs[0], out context);
+            CompilationHelper.ReadPin<bool>(__p_IAzkn3XDWoCPD76SxuGqPA.Outputs[1], out bool rightClicked);
+
+            // Left click flips this level, a right click on the item solos it. The new filter
+            // keeps the order of Severities.
+            var solo = hovered && rightClicked;
+            var builder = VL.Core.Utils.CollectionBuilders.GetBuilder<T>(Spread<T>.Empty, Severities_In.Count);
+            foreach (var level in Severities_In)
+            {
+                AdM.OperatorEquals(level, Severity_In, out bool isThis);
+                if (solo ? isThis : IsSelected(level) != isThis)
+                    builder.Add(level);
+            }
+            _VL_Reactive_.Reactive.Channel._Operations_.SetValue<T2, Spread<T>>(Severity_Filter_In, builder.Commit(), "", leftClicked || solo, out _);
+
+            var lineBelow = __p_CmocMegnuzuNYVrbm9k8Ra;
+            if (isSelected)
+                lineBelow = lineBelow.Update(context, Color_In, __slot_MwxrLYD9gA6MUFxlfoqXps, out context);
+            var tooltip = __p_CHhgND9bK63Msx9Fr4kvGG.Update(context, __slot_L29U2vva1kANPCrCy70Bdv, out context);
+
+            var offset = 0f;
+            var spacing = -1f;
+            var sameLineInputs = __p_PcqVNqu5VBdMkeDH0zhOYQ.Inputs;
+            CompilationHelper.WritePin<VL.ImGui.Context>(sameLineInputs[0], ref context);
+            CompilationHelper.WritePin<float>(sameLineInputs[1], ref offset);
+            CompilationHelper.WritePin<float>(sameLineInputs[2], ref spacing);
+            __p_PcqVNqu5VBdMkeDH0zhOYQ.Update();
+            CompilationHelper.ReadPin<VL.ImGui.Context>(__p_PcqVNqu5VBdMkeDH0zhOYQ.Outputs[0], out context);
+
+            Context_Out = context;
+            return __WITH__(__p_PDbbFcOhZ9BLb0YInXLzXI, __p_DwDBpnDur5oLnKMkYF29c7, __p_Lw31MdAXqnGPYh2JkitRHs, __p_RyUjIlLm3QuLWdbhmQODhj, __p_K2rSR4b3IMHMhxrwnCpBnz, clickChannel, __p_VO4m05e2iK8QFuV1kYUaRl, __p_PcqVNqu5VBdMkeDH0zhOYQ, lineBelow, __p_NzK3gznNvelMkKjLSk89Xz, tooltip, __p_IAzkn3XDWoCPD76SxuGqPA, __if_Kuvdfi7XaH0OngBajfYdjq);
+        }
+
         [Smell(SymbolSmell.Internal | SymbolSmell.Hidden)]
         [return: Pin(IsState = true)]
         public EnabledItem_P<T> __Create__([Pin(Visibility = PinVisibility.Hidden, Name = "Node Context")] NodeContext Node_Context)

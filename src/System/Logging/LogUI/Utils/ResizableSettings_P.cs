@@ -12,7 +12,7 @@ using VL.ImGui.Widgets;
 
 #pragma warning disable 1591
 
-namespace System.Logging.LogUI.Utils;
+namespace _VL_LogView_.System.Logging.LogUI.Utils;
 
     /// <summary>
     /// Process node that sizes a collapsible, resizable child panel; it keeps the previous Enabled
@@ -38,7 +38,11 @@ namespace System.Logging.LogUI.Utils;
             getFrameHeight = CompilationHelper.CreateNodeById(nodeContext.CreateSubContext(DocumentId, "HU879P1g1BFMvqbEw6weyW"), "GetFrameHeight", "ImGui.Queries");
         }
 
-        public void Update(
+        public static ResizableSettings_P Create(NodeContext nodeContext) => new ResizableSettings_P(nodeContext);
+
+        public static ResizableSettings_P CreateDefault() => new ResizableSettings_P(NodeContext.CurrentRoot);
+
+        public ResizableSettings_P Update(
             [Pin(Name = "Context")] Context Context_In, 
             [Pin(Name = "Enabled")]
             [DefaultValue(true)]
@@ -83,6 +87,7 @@ namespace System.Logging.LogUI.Utils;
             // the child keep its own size.
             Size_Out = onBottom_Edge ? avail - new Vector2(0f, frameHeight * FrameHeightFactor) : default;
             Context_Out = ctx;
+            return this;
         }
 
         private Context GetFrameHeight(Context context, out float frameHeight)
