@@ -19,7 +19,7 @@ using _VL_LogView_.System.Logging.LogUI.Utils;
 using _VL_LogView_.System.Logging.LogUI.Widgets;
 using _VL_Reactive_.Reactive;
 using _VL_Themes_.Graphics.Themes;
-using static _VL_Reactive_.Reactive.Channel;
+using _VL_Reactive_.Reactive.Channel;
 #pragma warning disable 109
 
 

@@ -36,7 +36,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 
             // Passing false for the silent flag makes the jump visible to the user, bringing the
             // patch of the node into view.
-            PublicAPI.SessionNodes.ShowPatchOfNode(NodePath_G_, Silent_G_);
+            VL.Core.PublicAPI.SessionNodes.ShowPatchOfNode(NodePath_G_, Silent_G_);
         }
 
         [Element(Name = "ToClipboard",

@@ -352,8 +352,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 		
 		protected override global::VL.Core.IVLObject __With__(global::System.Collections.Generic.IReadOnlyDictionary<string, object> values)
 		{
-			return __WITH__(values.GetValueOrExisting("__p_IMuvnrpCxHgKVCKPU8LbFE", ref __p_IMgoaqgKfDdNKPGCE4EbPP),
-			values.GetValueOrExisting("__cache_JnwpogMIksXMck63BrcQH0", ref __cache_JnwpogMIksXMck63BrcQH0));
+			return __WITH__(VL.AppServices.CompilationHelper.GetValueOrExisting(values, "__p_IMuvnrpCxHgKVCKPU8LbFE", ref __p_IMgoaqgKfDdNKPGCE4EbPP),
+			VL.AppServices.CompilationHelper.GetValueOrExisting(values, "__cache_JnwpogMIksXMck63BrcQH0", ref __cache_JnwpogMIksXMck63BrcQH0));
 		}
 		
 		internal WordWrap_P __WITH__(VL.Core.IVLNode __p_IMgoaqgKfDdNKPGCE4EbPP, VL.AppServices.CompilerServices.Intrinsics.CacheManager<global::System.ValueTuple<string, float>, global::System.ValueTuple<string>> __cache_JnwpogMIksXMck63BrcQH0)

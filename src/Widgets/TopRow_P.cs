@@ -897,9 +897,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                     context = SameLine(state.SameLineAfterThreshold, context, 0f, -1f);
 
                     ChannelOps.Value<int>(levelIndex, out _, out var selectedIndex);
-                    // The dropdown index goes in as the selected index. It matches the threshold
-                    // only because both loops keep them in step.
-                    var filterUI = state.FilterUI.Update(context, levelCounts, selectedIndex, filter, out context);
+                    // The severity filter enables as many levels as it is given; the levels up to
+                    // and including the dropdown's are captured. It matches the threshold only
+                    // because both loops keep them in step.
+                    var filterUI = state.FilterUI.Update(context, levelCounts, selectedIndex + 1, filter, out context);
                     context = SameLine(state.SameLineAfterFilter, context, 0f, FilterSpacing);
 
                     var structuredViewToggle = state.StructuredViewToggle.Update(context, structuredView, out context);
@@ -989,10 +990,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
 
                     // Drop the levels below the new threshold and add the ones it uncovered.
                     SpreadOps.RemoveAll<LogLevel>(currentSelection, x => (int)x < (int)level, out var kept);
-                    // Lowering it from Information (2) to Trace (0) adds Debug (1), the one level
-                    // strictly between the two. The new threshold level itself is never added by
-                    // this step, and neither is the previous one.
-                    SpreadOps.Where<LogLevel>(candidateLevels, (x, i) => (int)x > (int)level && (int)x < previousThreshold, out var added);
+                    // Lowering it from Information (2) to Trace (0) adds Trace (0) and Debug (1),
+                    // the new threshold level and those up to the previous one, which stays as it
+                    // was.
+                    SpreadOps.Where<LogLevel>(candidateLevels, (x, i) => (int)x >= (int)level && (int)x < previousThreshold, out var added);
                     SpreadOps.AddRange<LogLevel>(kept, added, out var combined);
                     // Distinct keeps the first occurrence of each level, so a level already in the
                     // selection is not doubled.

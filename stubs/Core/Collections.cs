@@ -33,17 +33,16 @@ namespace VL.Lib.Collections
     public static class Spread
     {
         public static Spread<T> Create<T>(IEnumerable<T> items) => new Spread<T>(items is null ? ImmutableArray<T>.Empty : items.ToImmutableArray());
-        public static Spread<T> Create<T>(params T[] items) => new Spread<T>(ImmutableArray.Create(items));
         public static Spread<T> ToSpread<T>(this IEnumerable<T> items) => items as Spread<T> ?? Create(items);
     }
 
-    public sealed class SpreadBuilder<T> : IReadOnlyList<T>
+    public class SpreadBuilder<T> : IReadOnlyList<T>
     {
         readonly ImmutableArray<T>.Builder builder = ImmutableArray.CreateBuilder<T>();
         readonly Spread<T> previous;
 
         public SpreadBuilder() { }
-        internal SpreadBuilder(Spread<T> previous, int capacity) { this.previous = previous; builder.Capacity = Math.Max(capacity, 0); }
+        protected internal SpreadBuilder(Spread<T> previous, int capacity) { this.previous = previous; builder.Capacity = Math.Max(capacity, 0); }
 
         public int Count => builder.Count;
         public T this[int index] => builder[index];
@@ -72,14 +71,19 @@ namespace VL.Core.Utils
     {
         public static SpreadBuilder<T> GetBuilder<T>(Spread<T> previous, int capacity) => new SpreadBuilder<T>(previous, capacity);
         public static ArrayBuilder<T> GetBuilder<T>(T[] previous, int capacity) => new ArrayBuilder<T>(capacity);
-    }
 
-    public sealed class ArrayBuilder<T>
-    {
-        readonly List<T> items;
-        public ArrayBuilder(int capacity) { items = new List<T>(Math.Max(capacity, 0)); }
-        public void Add(T item) => items.Add(item);
-        public T[] Commit() => items.ToArray();
+        public sealed class SpreadBuilder<T> : VL.Lib.Collections.SpreadBuilder<T>
+        {
+            public SpreadBuilder(Spread<T> previous, int capacity) : base(previous, capacity) { }
+        }
+
+        public sealed class ArrayBuilder<T>
+        {
+            readonly List<T> items;
+            public ArrayBuilder(int capacity) { items = new List<T>(Math.Max(capacity, 0)); }
+            public void Add(T item) => items.Add(item);
+            public T[] Commit() => items.ToArray();
+        }
     }
 }
 
@@ -89,9 +93,9 @@ namespace VL.Core.CompilerServices
 
     public static class CollectionExtensions
     {
-        public static Spread<object> CreateSpreadOfObjects(params object[] values) => Spread.Create(values ?? Array.Empty<object>());
-        public static ReadOnlySpan<T> AsSpan<T>(Spread<T> spread) => spread is null ? ReadOnlySpan<T>.Empty : spread.AsImmutableArray().AsSpan();
-        public static ReadOnlySpan<T> AsSpan<T>(IReadOnlyList<T> list) => list is null ? ReadOnlySpan<T>.Empty : list.ToArray();
+        public static Spread<object> CreateSpreadOfObjects(this object[] values) => Spread.Create(values ?? Array.Empty<object>());
+        public static Spread<object> CreateSpreadOfObjects() => Spread<object>.Empty;
+        public static ReadOnlySpan<T> AsSpan<T>(this Spread<T> spread) => spread is null ? ReadOnlySpan<T>.Empty : spread.AsImmutableArray().AsSpan();
     }
 }
 

@@ -27,8 +27,8 @@ namespace VL.AppServices
             catch (Exception e) { Console.Error.WriteLine(e); }
         }
 
-        public static T GetValueOrExisting<T>(IReadOnlyDictionary<string, object> values, string key, ref T existing)
-            => values != null && values.TryGetValue(key, out var v) && (v is T || v is null) ? (T)v : existing;
+        public static T GetValueOrExisting<T>(IReadOnlyDictionary<string, object> values, string name, ref T existingValue)
+            => values != null && values.TryGetValue(name, out var v) && (v is T || v is null) ? (T)v : existingValue;
 
         public static T ReportRecursive<T>(T instance)
         {
@@ -42,7 +42,7 @@ namespace VL.AppServices
         /// <summary>The held monadic value where there is one; the given default else.</summary>
         public static TMonad CopyAndReturn<TMonad, T>(TMonad value, TMonad existing) where TMonad : class
         {
-            if (existing is IChannel<T> held && value is IChannel<T> given && !ReferenceEquals(held, given)) { held.Value = given.Value; return existing; }
+            if (existing is IChannel<T> held && value is IChannel<T> given && !ReferenceEquals(held, given)) { held.EnsureValue(given.Value); return existing; }
             return existing ?? value;
         }
         public static TMonad CopyAndReturn<TMonad>(TMonad value, TMonad existing) where TMonad : class => existing ?? value;
@@ -73,7 +73,7 @@ namespace VL.AppServices
                 var array = Array.CreateInstance(element, parts.Count());
                 int i = 0;
                 foreach (var p in parts) array.SetValue(Parse(element, p), i++);
-                var create = typeof(Spread).GetMethods().First(m => m.Name == "Create" && m.GetParameters()[0].ParameterType.IsArray).MakeGenericMethod(element);
+                var create = typeof(Spread).GetMethod("Create").MakeGenericMethod(element);
                 return create.Invoke(null, new object[] { array });
             }
             var stringCtor = type.GetConstructor(new[] { typeof(string) });
@@ -121,8 +121,14 @@ namespace VL.AppServices.CompilerServices.Intrinsics
     }
 
     /// <summary>Keeps one state object per loop iteration across frames.</summary>
-    public readonly struct LifetimeManager
+    public readonly struct LifetimeManager : IEquatable<LifetimeManager>
     {
+        public bool Equals(LifetimeManager other) => ReferenceEquals(states, other.states);
+        public override bool Equals(object obj) => obj is LifetimeManager other && Equals(other);
+        public override int GetHashCode() => states?.GetHashCode() ?? 0;
+        public static bool operator ==(LifetimeManager a, LifetimeManager b) => a.Equals(b);
+        public static bool operator !=(LifetimeManager a, LifetimeManager b) => !a.Equals(b);
+
         readonly List<object> states;
         public LifetimeManager(List<object> states) { this.states = states; }
         public bool IsDefault => states is null;

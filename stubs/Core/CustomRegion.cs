@@ -31,6 +31,7 @@ namespace VL.AppServices.CompilerServices.CustomRegion
         int patchSymbol;
         bool created;
         object state;
+        IReadOnlyList<object> lastInputs;
         readonly List<Type> inputTypes = new List<Type>();
         readonly List<Type> linkTypes = new List<Type>();
         readonly List<Type> outputTypes = new List<Type>();
@@ -59,6 +60,7 @@ namespace VL.AppServices.CompilerServices.CustomRegion
         public IReadOnlyList<object> Run(IReadOnlyList<object> inputs)
         {
             inputs ??= InputValues;
+            lastInputs = inputs;
             if (!created)
             {
                 PatchCreator(inputs, out state, out var initialOutputs);
@@ -77,7 +79,7 @@ namespace VL.AppServices.CompilerServices.CustomRegion
         {
             if (!created) return;
             created = false;
-            PatchDisposer?.Invoke(state, InputValues);
+            PatchDisposer?.Invoke(state, lastInputs ?? InputValues);
             state = null;
         }
 

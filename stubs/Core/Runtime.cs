@@ -120,21 +120,21 @@ namespace VL.Core
         void Update();
     }
 
+    /// <summary>Base of every generated patch class and record.</summary>
     public abstract class PatchedObject
     {
         static int lastIdentity;
         public static uint NewIdentity() => (uint)Interlocked.Increment(ref lastIdentity);
+
+        internal NodeContext context;
+        internal uint identity;
     }
 
-    /// <summary>Base of every generated patch class and record.</summary>
     public abstract class PatchedObject<T> : PatchedObject, IVLObject where T : PatchedObject<T>
     {
-        NodeContext context;
-        uint identity;
-
         protected PatchedObject() { context = NodeContext.CurrentRoot; identity = NewIdentity(); }
         protected PatchedObject(NodeContext context, uint identity) { this.context = context; this.identity = identity; }
-        protected PatchedObject(T other) { context = other.context; identity = other.identity; }
+        protected PatchedObject(PatchedObject other) { context = other.context; identity = other.identity; }
 
         public NodeContext Context => context;
         public uint Identity => identity;

@@ -1,5 +1,6 @@
 // Stand-in for the host runtime's channels (VL.Lib.Reactive.IChannel): a current value and the
-// subscribers that are told of each value pushed into it.
+// subscribers that are told of each value pushed into it; derived channels (Select, GetSlice) follow
+// their sources and write back into them.
 using System;
 using System.Collections.Generic;
 
@@ -34,16 +35,19 @@ namespace VL.Lib.Reactive
         public Type ClrTypeOfValues => typeof(T);
         public string LatestAuthor { get; private set; }
 
-        public void SetValue(T newValue, string author = null)
-        {
-            value = newValue;
-            LatestAuthor = author;
-            foreach (var o in observers.ToArray()) o.OnNext(newValue);
-        }
+        public virtual void SetValue(T newValue, string author = null) => Push(newValue, author);
 
         public void EnsureValue(T newValue, string author = null, bool force = false)
         {
             if (force || !EqualityComparer<T>.Default.Equals(value, newValue)) SetValue(newValue, author);
+        }
+
+        /// <summary>Takes the value and tells the subscribers, without writing it anywhere else.</summary>
+        protected void Push(T newValue, string author)
+        {
+            value = newValue;
+            LatestAuthor = author;
+            foreach (var o in observers.ToArray()) o.OnNext(newValue);
         }
 
         public IDisposable Subscribe(IObserver<T> observer)
@@ -52,7 +56,28 @@ namespace VL.Lib.Reactive
             return new VL.Core.Disposer(() => observers.Remove(observer));
         }
 
-        public void Dispose() => observers.Clear();
+        public virtual void Dispose() => observers.Clear();
         public override string ToString() => $"Channel({value})";
+    }
+
+    /// <summary>A channel derived from others: it follows them (pushing only on change) and writes
+    /// each value set on it back through <paramref name="writeBack"/>.</summary>
+    public sealed class DerivedChannel<T> : Channel<T>
+    {
+        readonly Action<T, string> writeBack;
+        readonly List<IDisposable> links = new List<IDisposable>();
+
+        public DerivedChannel(T value, Action<T, string> writeBack) : base(value) { this.writeBack = writeBack; }
+
+        public void Follow<TSource>(IObservable<TSource> source, Func<T> read)
+            => links.Add(source.Subscribe(_ => { var v = read(); if (!EqualityComparer<T>.Default.Equals(Value, v)) Push(v, null); }));
+
+        public override void SetValue(T newValue, string author = null)
+        {
+            Push(newValue, author);
+            writeBack(newValue, author);
+        }
+
+        public override void Dispose() { links.ForEach(l => l.Dispose()); links.Clear(); base.Dispose(); }
     }
 }
