@@ -8,7 +8,7 @@ using VL.Lib.Reactive;
 
 namespace VL.Core.Logging
 {
-    /// <summary>One recorded log entry. A repeat of it raises RepeatCount (1 for a single entry).</summary>
+    /// <summary>One recorded log entry. A repeat of it raises RepeatCount.</summary>
     public sealed class LogMessage
     {
         public LogMessage(DateTime timestamp, LogLevel logLevel, string category, EventId eventId, string message,
@@ -27,7 +27,8 @@ namespace VL.Core.Logging
         public string Source { get; }
         public string NodePath { get; }
         public bool HasNodePath => !string.IsNullOrEmpty(NodePath);
-        public int RepeatCount { get; internal set; } = 1;
+        /// <summary>How often the message came again right after itself; 0 for a message said once.</summary>
+        public int RepeatCount { get; internal set; }
 
         /// <summary>The first line of the message.</summary>
         public string ShortMessage => Message.Split('\n')[0].TrimEnd('\r');
@@ -79,7 +80,7 @@ namespace VL.Core.Logging
         public bool Overflow { get; private set; }
 
         /// <summary>How many recorded messages (repeats included) have this level.</summary>
-        public int GetCount(LogLevel level) { lock (gate) return messages.Where(m => m.LogLevel == level).Sum(m => m.RepeatCount); }
+        public int GetCount(LogLevel level) { lock (gate) return messages.Where(m => m.LogLevel == level).Sum(m => m.RepeatCount + 1); }
 
         public bool IsEnabled(LogLevel level) => level != LogLevel.None && level >= (Options.Value?.Threshold ?? LogLevel.Trace);
 

@@ -100,7 +100,8 @@ namespace _VL_Reactive_.Reactive.Channel
         public void Dispose() => output?.Dispose();
     }
 
-    /// <summary>A two-way channel on the slice of a spread channel that an index channel points at (the index wraps).</summary>
+    /// <summary>A two-way channel on the slice of a spread channel that an index channel points at (the index wraps).
+    /// Writing a value the spread holds moves the index to it; another value replaces the slice.</summary>
     public sealed class GetSlice_Channel_P<T> : IDisposable
     {
         IChannel<Spread<T>> source;
@@ -122,7 +123,9 @@ namespace _VL_Reactive_.Reactive.Channel
                 this.output = new DerivedChannel<T>(Read(), (v, author) =>
                 {
                     var s = source?.Value;
-                    if (s is not null && s.Count > 0) source.SetValue(Spread.Create<T>(s.AsImmutableArray().SetItem(Index(s), v)), author);
+                    var found = s is null ? -1 : s.AsImmutableArray().IndexOf(v);
+                    if (found >= 0 && this.index != null) this.index.SetValue(found, author);
+                    else if (s is not null && s.Count > 0) source.SetValue(Spread.Create<T>(s.AsImmutableArray().SetItem(Index(s), v)), author);
                 });
                 if (source != null) this.output.Follow(source, Read);
                 if (index != null) this.output.Follow(index, Read);
