@@ -19,7 +19,6 @@ namespace VL.Lib.Collections
         public bool IsEmpty => items.Length == 0;
         public T this[int index] => items[index];
         public ImmutableArray<T> AsImmutableArray() => items;
-        public SpreadBuilder<T> ToBuilder() { var b = new SpreadBuilder<T>(); b.AddRange(items); return b; }
 
         public IEnumerator<T> GetEnumerator() => ((IEnumerable<T>)items).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -41,14 +40,11 @@ namespace VL.Lib.Collections
         readonly ImmutableArray<T>.Builder builder = ImmutableArray.CreateBuilder<T>();
         readonly Spread<T> previous;
 
-        public SpreadBuilder() { }
         protected internal SpreadBuilder(Spread<T> previous, int capacity) { this.previous = previous; builder.Capacity = Math.Max(capacity, 0); }
 
         public int Count => builder.Count;
         public T this[int index] => builder[index];
         public void Add(T item) => builder.Add(item);
-        public void AddRange(IEnumerable<T> items) => builder.AddRange(items);
-        public void Clear() => builder.Clear();
 
         /// <summary>The built spread; the previous one where nothing changed, so its identity stays.</summary>
         public Spread<T> Commit()
@@ -56,7 +52,6 @@ namespace VL.Lib.Collections
             if (previous != null && previous.AsImmutableArray().SequenceEqual(builder)) return previous;
             return new Spread<T>(builder.ToImmutable());
         }
-        public Spread<T> ToSpread() => Commit();
 
         public IEnumerator<T> GetEnumerator() => builder.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -107,7 +102,6 @@ namespace VL.Core
         readonly T value;
         public Optional(T value) { this.value = value; HasValue = true; }
         public bool HasValue { get; }
-        public bool HasNoValue => !HasValue;
         public T Value => HasValue ? value : throw new InvalidOperationException("Optional has no value");
         public T GetValueOrDefault(T fallback = default) => HasValue ? value : fallback;
         public static implicit operator Optional<T>(T value) => new Optional<T>(value);

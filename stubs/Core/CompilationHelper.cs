@@ -163,12 +163,11 @@ namespace VL.AppServices.CompilerServices.Intrinsics
 
 namespace VL.Core.CompilerServices
 {
+    /// <summary>Takes the packages an initializer depends on; the stand-in host loads nothing from it.</summary>
     public sealed class DependencyCollector
     {
-        public List<object> Dependencies { get; } = new List<object>();
-        public List<string> Paths { get; } = new List<string>();
-        public void AddDependency(object initializer) => Dependencies.Add(initializer);
-        public void AddPath(string path, string name) => Paths.Add(name);
+        public void AddDependency(object initializer) { }
+        public void AddPath(string path, string name) { }
     }
 
     public abstract class AssemblyInitializer

@@ -72,9 +72,6 @@ namespace VL.AppServices.CompilerServices.CustomRegion
             return outputs;
         }
 
-        /// <summary>Runs the patch with the region's own input values.</summary>
-        public IReadOnlyList<object> Run() => Run(InputValues);
-
         void DisposePatch()
         {
             if (!created) return;

@@ -21,14 +21,14 @@ namespace VL.Core
 
         public static NodeContext CurrentRoot => current.Value ?? root;
         public static NodeContext Default => root;
-        /// <summary>Makes a context the root for what is created below it (the host's app root).</summary>
+        /// <summary>Makes a context the root for what runs inside (Send (Local)).</summary>
         public static IDisposable MakeCurrent(NodeContext context)
         {
             var previous = current.Value; current.Value = context;
             return new Disposer(() => current.Value = previous);
         }
 
-        public ImmutableStack<string> Stack { get; }
+        ImmutableStack<string> Stack { get; }
         public string DefinitionId { get; }
         public bool IsImmutable { get; }
         public AppHost AppHost => AppHost.Current;
@@ -71,12 +71,6 @@ namespace VL.Core
         static AppHost global;
 
         public static AppHost Current => current.Value ?? global ?? (global = new AppHost());
-        public static AppHost CurrentOrGlobal => Current;
-
-        public NodeContext RootContext { get; } = NodeContext.Default;
-
-        /// <summary>Services by type, as the host registers them.</summary>
-        public Dictionary<Type, object> Services { get; } = new Dictionary<Type, object>();
 
         public Frame MakeCurrent()
         {
@@ -105,11 +99,6 @@ namespace VL.Core
     public interface IVLPin
     {
         object Value { get; set; }
-    }
-
-    public interface IVLPin<T> : IVLPin
-    {
-        new T Value { get; set; }
     }
 
     /// <summary>A node made by name (CompilationHelper.CreateNodeById): pins in, pins out, one update a frame.</summary>
