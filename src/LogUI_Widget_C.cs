@@ -283,6 +283,11 @@ namespace _VL_LogView_.System.Logging.LogUI {
                     // Filters the recorder's messages by the current filter record. The filtered
                     // sequence feeds the banner and both views.
                     local_46_ = local_46_.Update(local_39_, local_45_, out local_47_);
+                    // The filter Filter_P used this frame: the raw view rebuilds when it changes, so
+                    // its text always comes from the filter it was filtered with.
+                    IChannel<FilterRecord_R> local_98_;
+                    FilterRecord_R local_85_;
+                    _VL_Reactive_.Reactive.Channel._Operations_.Value<FilterRecord_R>(local_45_, out local_98_, out local_85_);
                     Select_ByPath_P<LogViewState_R, bool> local_48_ = local_42_.__p_Fc3QnmWewQwP8oYi11BvRO;
                     IChannel<bool> local_49_;
                     local_48_ = local_48_.Update(local_30_, local_93_, out local_49_);
@@ -389,9 +394,6 @@ namespace _VL_LogView_.System.Logging.LogUI {
                         bool local_83_;
                         bool local_84_;
                         local_82_ = local_82_.Update(local_81_, out local_83_, out local_84_);
-                        IChannel<FilterRecord_R> local_98_;
-                        FilterRecord_R local_85_;
-                        _VL_Reactive_.Reactive.Channel._Operations_.Value<FilterRecord_R>(local_45_, out local_98_, out local_85_);
                         Changed_P<FilterRecord_R> local_86_ = local_77_.__p_CmZzFvioL7MLPlbngJDjx9;
                         bool local_87_;
                         bool local_88_;

@@ -20,6 +20,8 @@ namespace VL.ImGui
         public bool Selected { get; internal set; }
         public string Icon { get; internal set; }
         public string Tooltip { get; internal set; }
+        /// <summary>A button's colour, where its style sets one.</summary>
+        public string Color { get; internal set; }
 
         // Where it was drawn: by whom (its n-th item that frame), in which window, at which cursor
         // position, in which table row and inside which containers (child windows, groups, popups, tables).
@@ -31,7 +33,7 @@ namespace VL.ImGui
         internal Item TipTarget;
 
         public override string ToString() => $"#{Number} {Node} \"{Text}\"" + (Disabled ? " disabled" : "") + (Selected ? " selected" : "")
-            + (Icon != null ? $" icon={Icon}" : "") + (Tooltip != null ? $" tooltip=\"{Tooltip}\"" : "");
+            + (Icon != null ? $" icon={Icon}" : "") + (Tooltip != null ? $" tooltip=\"{Tooltip}\"" : "") + (Color != null ? $" color=\"{Color}\"" : "");
     }
 
     /// <summary>The host's side of the UI: window size, the input for the next frame (aimed at an item of

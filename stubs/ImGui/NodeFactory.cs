@@ -25,7 +25,7 @@ namespace VL.ImGui
         // Pins: the context (or the style for styling nodes) is input 0 and output 0.
         static Spec Query(int inputs, Func<ImGuiContext, Node, object> answer) => new(inputs, 2, n => { var c = n.Ctx; n.Out(c, answer(c, n)); });
         static Spec Command(int inputs, Action<ImGuiContext, Node> run) => new(inputs, 1, n => { var c = n.Ctx; run(c, n); n.Out(c); });
-        static Spec Styling(int inputs, string name) => new(inputs, 1, n => n.Out(new StyleLink(n.In<IStyle>(0), name)));
+        static Spec Styling(int inputs, string name) => new(inputs, 1, n => n.Out(new StyleLink(n.In<IStyle>(0), name, n.Inputs.Skip(1).Select(p => p.Value).ToArray())));
         static Spec Primitive(int inputs, string name) => Command(inputs, (c, n) => c.RecordDraw(n, name, ""));
 
         static readonly Dictionary<string, Spec> Specs = new()
@@ -150,7 +150,9 @@ namespace VL.ImGui
         {
             var c = n.Ctx;
             label = Label(label);
-            var clicked = c.Clicked(c.Widget(n, node, label, size(c, label)));
+            var it = c.Widget(n, node, label, size(c, label));
+            it.Color = StyleLink.ButtonColor(n.Inputs.Select(p => p.Value).OfType<IStyle>().FirstOrDefault())?.ToString();
+            var clicked = c.Clicked(it);
             if (clicked) n.In<IChannel<Unit>>(1)?.SetValue(Unit.Default);
             n.Out(c, clicked);
         }

@@ -11,7 +11,16 @@ namespace VL.ImGui
     /// <summary>A link of the style chain: styling nodes take one and hand on a new one wrapping it.</summary>
     public interface IStyle { }
 
-    internal sealed record StyleLink(IStyle Previous, string Name) : IStyle;
+    internal sealed record StyleLink(IStyle Previous, string Name, object[] Values = null) : IStyle
+    {
+        /// <summary>The button colour that the chain sets last (SetButtonStyle's first colour), if any.</summary>
+        public static Color4? ButtonColor(IStyle style)
+        {
+            for (var s = style as StyleLink; s != null; s = s.Previous as StyleLink)
+                if (s.Name == "SetButtonStyle" && s.Values?[0] is VL.Core.Optional<Color4> { HasValue: true } c) return c.Value;
+            return null;
+        }
+    }
 
     public enum DrawList { AtCursor }
 
