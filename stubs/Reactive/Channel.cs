@@ -8,9 +8,7 @@ namespace VL.Lib.Reactive
 {
     public interface IChannel
     {
-        object Object { get; set; }
-        Type ClrTypeOfValues { get; }
-        string LatestAuthor { get; }
+        object Object { get; }
     }
 
     public interface IChannel<T> : IChannel, IObservable<T>
@@ -31,11 +29,9 @@ namespace VL.Lib.Reactive
         public Channel(T value) { this.value = value; }
 
         public T Value { get => value; set => SetValue(value); }
-        public object Object { get => value; set => SetValue((T)value); }
-        public Type ClrTypeOfValues => typeof(T);
-        public string LatestAuthor { get; private set; }
+        public object Object => value;
 
-        public virtual void SetValue(T newValue, string author = null) => Push(newValue, author);
+        public virtual void SetValue(T newValue, string author = null) => Push(newValue);
 
         public void EnsureValue(T newValue, string author = null, bool force = false)
         {
@@ -43,10 +39,9 @@ namespace VL.Lib.Reactive
         }
 
         /// <summary>Takes the value and tells the subscribers, without writing it anywhere else.</summary>
-        protected void Push(T newValue, string author)
+        protected void Push(T newValue)
         {
             value = newValue;
-            LatestAuthor = author;
             foreach (var o in observers.ToArray()) o.OnNext(newValue);
         }
 
@@ -70,11 +65,11 @@ namespace VL.Lib.Reactive
         public DerivedChannel(T value, Action<T, string> writeBack) : base(value) { this.writeBack = writeBack; }
 
         public void Follow<TSource>(IObservable<TSource> source, Func<T> read)
-            => links.Add(source.Subscribe(_ => { var v = read(); if (!EqualityComparer<T>.Default.Equals(Value, v)) Push(v, null); }));
+            => links.Add(source.Subscribe(_ => { var v = read(); if (!EqualityComparer<T>.Default.Equals(Value, v)) Push(v); }));
 
         public override void SetValue(T newValue, string author = null)
         {
-            Push(newValue, author);
+            Push(newValue);
             writeBack(newValue, author);
         }
 
