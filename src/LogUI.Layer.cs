@@ -513,15 +513,16 @@ namespace _VL_LogView_.System.Logging.LogUI
 			}
 			
 			/// <summary>
-			/// The widget is not updated here; the state is only restored, and disposal of the
-			/// holder's managed field is left to the region machinery.
+			/// The widget is not updated here; the state is restored and the holder is disposed,
+			/// which releases its managed field.
 			/// </summary>
 			internal void DisposePatch(object stateInput, IReadOnlyList<object> inputs)
 			{
 				using (Owner.__GetAppHost__().MakeCurrentIfNone())
 				{
 					_ = (VL.ImGui.Context)inputs[0];
-					VL.AppServices.CompilationHelper.Restore<__Upbil4fDM92N3d3jZCK3nH>(stateInput, Context);
+					var __v1 = VL.AppServices.CompilationHelper.Restore<__Upbil4fDM92N3d3jZCK3nH>(stateInput, Context);
+					VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__v1);
 				}
 			}
 			
