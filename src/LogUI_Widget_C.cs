@@ -441,14 +441,15 @@ namespace _VL_LogView_.System.Logging.LogUI {
         }
         
         /// <summary>
-        /// Only restores the state. Disposing the contained nodes is left to the state type's
-        /// Dispose.
+        /// Restores the state and disposes it, which disposes the contained nodes through the
+        /// state type's Dispose.
         /// </summary>
         VL.AppServices.CompilerServices.CustomRegion.RegionPatchDisposer getPatchDisposer_6971e1f2f4404800926dbb74a1c81b4d(VL.Core.NodeContext nc_78) {
             return (object stateInput_112, IReadOnlyList<object> inputs_113) => {
                 using (__GetAppHost__().MakeCurrentIfNone()) {
                     var local_114_ = (global::_VL_Themes_.Graphics.Themes.ColorTheme_R)inputs_113[0];
                     var local_115_ = VL.AppServices.CompilationHelper.Restore<__UrmP6IyFx38MT2TfDDPaDX>(stateInput_112, nc_78);
+                    VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(local_115_);
                 }
             };
         }
