@@ -440,7 +440,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
             _CoreLibBasics_.Control._Operations_.Switch_Boolean<global::Stride.Core.Mathematics.Color4>(isAutoScrolling, split11, accent3, out idleColor);
             global::Stride.Core.Mathematics.Color4 iconColor;
             // Hover picks between the two state colours computed above.
-            _CoreLibBasics_.Control._Operations_.Switch_Boolean<global::Stride.Core.Mathematics.Color4>(isHovered, hoveredColor, idleColor, out iconColor);
+            _CoreLibBasics_.Control._Operations_.Switch_Boolean<global::Stride.Core.Mathematics.Color4>(isHovered, idleColor, hoveredColor, out iconColor);
             //«/NodeUpdates»
             
             //«NodeUpdates» Lighting
