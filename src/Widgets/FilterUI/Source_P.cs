@@ -815,9 +815,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.FilterUI
 			{
 				using (var frame = Owner.__GetAppHost__().MakeCurrentIfNone())
 				{
-					// Restoring the state with this node context is the only step here. The loop
-					// state's managed fields are not disposed explicitly.
-					CompilationHelper.Restore<LoopState>(stateInput, NodeContext);
+					// The state is restored with this node context, and then the loop state's
+					// managed fields are disposed.
+					var state = CompilationHelper.Restore<LoopState>(stateInput, NodeContext);
+					CompilationHelper.ShieldedDisposeForManagedFields(state);
 				}
 			}
 
