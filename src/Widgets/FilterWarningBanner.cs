@@ -811,12 +811,13 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets {
             }
             
             /// <summary>
-            /// Restoring the state with the node context lets the framework dispose the nodes the
-            /// region body owns.
+            /// The state is restored with the node context and then disposed, releasing the nodes
+            /// the region body owns.
             /// </summary>
             internal void DisposeRegionPatch(object stateInput_171, global::System.Collections.Generic.IReadOnlyList<object> inputs_172) {
                 using (VL.Core.AppHost.Frame frame = this.owner.__GetAppHost__().MakeCurrentIfNone()) {
-                    VL.AppServices.CompilationHelper.Restore<FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q>(stateInput_171, this.nodeContext);
+                    FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q dn = VL.AppServices.CompilationHelper.Restore<FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q>(stateInput_171, this.nodeContext);
+                    VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(dn);
                 }
             }
             
