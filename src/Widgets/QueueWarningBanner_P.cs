@@ -383,9 +383,9 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             {
                 using (var regionFrame_24280 = __GetAppHost__().MakeCurrentIfNone())
                 {
-                    // The restored region state is discarded without being stored anywhere, which
-                    // lets the restore helper release it.
-                    VL.AppServices.CompilationHelper.Restore<__MLTAn216A9ILXWxMrkxydp>(stateInput_111, nc_6);
+                    // The restored region state is disposed, which releases the nodes it owns.
+                    var regionState_24281 = VL.AppServices.CompilationHelper.Restore<__MLTAn216A9ILXWxMrkxydp>(stateInput_111, nc_6);
+                    global::VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(regionState_24281);
                 }
             }
 
