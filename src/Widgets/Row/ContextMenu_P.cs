@@ -761,13 +761,12 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
             }
             
             /// <summary>
-            /// Restoring the state here hands it back to the runtime so its nodes and channels are
-            /// disposed with it; nothing else is done.
+            /// Restores the state and disposes its nodes and channels; nothing else is done.
             /// </summary>
             internal void PatchDispose(object stateInput, global::System.Collections.Generic.IReadOnlyList<object> inputs)
             {
                 using var __active__ = Owner.__GetAppHost__().MakeCurrentIfNone();
-                global::VL.AppServices.CompilationHelper.Restore<__PtVDZiNz1XxOOzDnpq7nna>(stateInput, NodeContext);
+                global::VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(global::VL.AppServices.CompilationHelper.Restore<__PtVDZiNz1XxOOzDnpq7nna>(stateInput, NodeContext));
             }
             
             /// <summary>
