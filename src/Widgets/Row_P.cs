@@ -736,7 +736,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 detailsSameLineNode.Update();
                 VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(detailsSameLineNode.Outputs[0], out VL.ImGui.Context detailsLineContext);
 
-                Vector2 childSize = new Vector2(availableWidth, rowHeight);
+                Vector2 childSize = new Vector2(buttonsWidth, rowHeight);
                 VL.Core.Optional<Vector2> windowPaddingOption = (VL.Core.Optional<Vector2>)windowPadding;
                 VL.Core.IVLNode windowStyleNode = detailsState.__p_GGFnLteOyWcLK6neCyYjrd;
                 VL.ImGui.IStyle windowBaseStyle = null;
