@@ -400,7 +400,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       STL8Q1yqxmnO97f5tzDCpo_Region.PatchDisposer = new global::VL.AppServices.CompilerServices.CustomRegion.RegionPatchDisposer((object stateInput_135, IReadOnlyList<object> inputs_136) =>
       {
         using var frame = __GetAppHost__().MakeCurrentIfNone();
-        CompilationHelper.Restore<LoopState>(stateInput_135, nc_120);
+        CompilationHelper.ShieldedDisposeForManagedFields((object)CompilationHelper.Restore<LoopState>(stateInput_135, nc_120));
       });
       STL8Q1yqxmnO97f5tzDCpo_Region.PatchCreator = new global::VL.AppServices.CompilerServices.CustomRegion.RegionPatchCreator((IReadOnlyList<object> initialInputs_138, out object stateOutput_139, out global::VL.Lib.Collections.Spread<object> initialOutputs_140) =>
       {
