@@ -1262,13 +1262,13 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             }
             
             /// <summary>
-            /// Only restores the state; its nodes are released when the loop manager and the owning
-            /// table let go of it.
+            /// Restores the state and disposes its nodes and loop states.
             /// </summary>
             internal void DisposePatch(object stateInput_264, global::System.Collections.Generic.IReadOnlyList<object> inputs_265)
             {
                 using var frame = Owner.__GetAppHost__().MakeCurrentIfNone();
                 var state = CompilationHelper.Restore<__Bfour06Q3QwQMIOOhAAsmY>(stateInput_264, PatchContext);
+                CompilationHelper.ShieldedDisposeForManagedFields(state);
             }
             
             /// <summary>
