@@ -566,7 +566,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils {
             {
                 using (Owner.__GetAppHost__().MakeCurrentIfNone())
                 {
-                    VL.AppServices.CompilationHelper.Restore<StateReader_P.__PVgjOrTM5lFPuj0K17sogW>(stateInput, Context);
+                    VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<StateReader_P.__PVgjOrTM5lFPuj0K17sogW>(stateInput, Context));
                 }
             }
         
@@ -653,7 +653,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils {
                 using (Owner.__GetAppHost__().MakeCurrentIfNone())
                 {
                     _ = (LogViewState_R)inputs[0];
-                    VL.AppServices.CompilationHelper.Restore<StateReader_P.__Pf7VvpCoqr3NTnVwSmNBJs>(stateInput, Context);
+                    VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<StateReader_P.__Pf7VvpCoqr3NTnVwSmNBJs>(stateInput, Context));
                 }
             }
         

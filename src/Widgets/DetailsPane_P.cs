@@ -831,7 +831,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             {
                 using (Owner.__GetAppHost__().MakeCurrentIfNone())
                 {
-                    CompilationHelper.Restore<__DH0YfpyLQCnPPOsPhVDs6p>(stateInput, PatchContext);
+                    CompilationHelper.ShieldedDisposeForManagedFields(CompilationHelper.Restore<__DH0YfpyLQCnPPOsPhVDs6p>(stateInput, PatchContext));
                 }
             }
             
@@ -915,7 +915,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             {
                 using (Owner.__GetAppHost__().MakeCurrentIfNone())
                 {
-                    CompilationHelper.Restore<__MdE7pXNoAHpP3yTWiMf04b>(stateInput, PatchContext);
+                    CompilationHelper.ShieldedDisposeForManagedFields(CompilationHelper.Restore<__MdE7pXNoAHpP3yTWiMf04b>(stateInput, PatchContext));
                 }
             }
             

@@ -879,7 +879,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         {
                             using (var sourceAppHostFrame = __GetAppHost__().MakeCurrentIfNone())
                             {
-                                VL.AppServices.CompilationHelper.Restore<__LkiZytflkGaQLzLA4j7QIv>(sourceStateInput, nodeContext);
+                                VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<__LkiZytflkGaQLzLA4j7QIv>(sourceStateInput, nodeContext));
                             }
                         };
                         sourceRegion.PatchCreator = (IReadOnlyList<object> sourceInitialInputs, out object sourceStateOutput, out VL.Lib.Collections.Spread<object> sourceInitialOutputs) =>
@@ -935,7 +935,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 {
                     using (var disposingAppHostFrame = __GetAppHost__().MakeCurrentIfNone())
                     {
-                        VL.AppServices.CompilationHelper.Restore<__LBiwxj6TGeLNdc5NcszUTa>(detailsStateInput, nodeContext);
+                        VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<__LBiwxj6TGeLNdc5NcszUTa>(detailsStateInput, nodeContext));
                     }
                 };
                 detailsRegion.PatchCreator = (IReadOnlyList<object> detailsInitialInputs, out object detailsStateOutput, out VL.Lib.Collections.Spread<object> detailsInitialOutputs) =>

@@ -591,14 +591,13 @@ public sealed class TooltipText_P : PatchedObject<TooltipText_P>, IDisposable
         }
 
         /// <summary>
-        /// Restoring the state is all this does here; the restore step handles the disposal of the
-        /// held node.
+        /// Restores the state and disposes it, which disposes the held node.
         /// </summary>
         internal void DisposePatch(object stateInput, IReadOnlyList<object> inputs)
         {
             using (var frame = Owner.__GetAppHost__().MakeCurrentIfNone())
             {
-                CompilationHelper.Restore<__SmuxGKWsdttNMP7cxPF3QQ>(stateInput, OwnerContext);
+                CompilationHelper.ShieldedDisposeForManagedFields(CompilationHelper.Restore<__SmuxGKWsdttNMP7cxPF3QQ>(stateInput, OwnerContext));
             }
         }
 

@@ -938,9 +938,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             {
                 using (Owner.__GetAppHost__().MakeCurrentIfNone())
                 {
-                    // Restoring with a null state disposes nothing here. The row state is disposed
-                    // through its own IDisposable.
-                    CompilationHelper.Restore<RowState>(stateInput, PatchContext);
+                    // The row state is disposed through its own IDisposable.
+                    CompilationHelper.ShieldedDisposeForManagedFields(CompilationHelper.Restore<RowState>(stateInput, PatchContext));
                 }
             }
 

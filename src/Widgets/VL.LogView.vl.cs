@@ -1235,6 +1235,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 using (var appHostFrame = Owner.__GetAppHost__().MakeCurrentIfNone())
                 {
                     var regionState = global::VL.AppServices.CompilationHelper.Restore<__VsNE4mISRUDN6l1zRT90U5>(stateInput, OwnerContext);
+                    global::VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(regionState);
                 }
             }
             
