@@ -170,6 +170,12 @@ public class JobTests1 : HostTest
         // Information is no longer captured: its button shows no count.
         Assert.Equal("Information", Level(frame, "Information").Text);
         Assert.Equal("Warning  1", Level(frame, "Warning").Text);
+
+        // Once the view is disposed, a new threshold no longer reaches the saved filter.
+        var state = View.State.Value;
+        View.Dispose();
+        View.Recorder.Options.Value = new LogRecorderOptions(LogLevel.Error);
+        Assert.Same(state, View.State.Value);
     }
 
     [Fact]
