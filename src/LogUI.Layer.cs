@@ -137,13 +137,13 @@ namespace _VL_LogView_.System.Logging.LogUI
 				// Children are disposed in roughly reverse creation order. Each call is shielded,
 				// so one failing dispose does not stop the rest. The region is disposed last,
 				// after the ImGui layer that drives it.
-				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__p_SoQ1LK88AOHMGV2N4dMGk6);
-				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__p_TBdgAQmXuUWMmRuoMXuGsg);
-				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__p_FffawckFZmXNffb8kIZpb1);
-				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__p_PlrI1dhVPAEPKRkxTGYDO0);
-				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__p_V43HCRj1SGrMVbh9Gk8hGL);
-				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__p_KTEfvkNMsWbLfoRztxRCEw);
-				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__customRegion_V43HCRj1SGrMVbh9Gk8hGL);
+				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__p_SoQ1LK88AOHMGV2N4dMGk6);
+				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__p_TBdgAQmXuUWMmRuoMXuGsg);
+				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__p_FffawckFZmXNffb8kIZpb1);
+				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__p_PlrI1dhVPAEPKRkxTGYDO0);
+				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__p_V43HCRj1SGrMVbh9Gk8hGL);
+				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__p_KTEfvkNMsWbLfoRztxRCEw);
+				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__customRegion_V43HCRj1SGrMVbh9Gk8hGL);
 			}
 		}
 		
@@ -458,7 +458,7 @@ namespace _VL_LogView_.System.Logging.LogUI
 			
 			void IDisposable.Dispose()
 			{
-				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__p_J64QjTLL4TZOcwYnXDfwwc);
+				VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__p_J64QjTLL4TZOcwYnXDfwwc);
 			}
 		}
 		#endregion
@@ -522,7 +522,7 @@ namespace _VL_LogView_.System.Logging.LogUI
 				{
 					_ = (VL.ImGui.Context)inputs[0];
 					var __v1 = VL.AppServices.CompilationHelper.Restore<__Upbil4fDM92N3d3jZCK3nH>(stateInput, Context);
-					VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields((object)__v1);
+					VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__v1);
 				}
 			}
 			

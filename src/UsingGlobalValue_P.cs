@@ -183,8 +183,8 @@ namespace _VL_LogView_.System.Logging.LogUI
             {
                 // Both managed fields are disposed inside finally through the shielded helper, so
                 // a failure disposing one does not skip the other.
-                CompilationHelper.ShieldedDisposeForManagedFields(((object)(__p_Uj6D4XmtndQNqPyYrclvvI)));
-                CompilationHelper.ShieldedDisposeForManagedFields(((object)(__if_MlUdFJ1yG9LOyzYistvPrH)));
+                CompilationHelper.ShieldedDisposeForManagedFields((__p_Uj6D4XmtndQNqPyYrclvvI));
+                CompilationHelper.ShieldedDisposeForManagedFields((__if_MlUdFJ1yG9LOyzYistvPrH));
             }
         }
 
@@ -256,8 +256,8 @@ namespace _VL_LogView_.System.Logging.LogUI
         protected override object __ReadProperty__(string key)
         {
         	if (key == "Former_Value") return Former_Value;
-        	if (key == "__p_Uj6D4XmtndQNqPyYrclvvI") return (object)__p_Uj6D4XmtndQNqPyYrclvvI;
-        	if (key == "__if_MlUdFJ1yG9LOyzYistvPrH") return (object)__if_MlUdFJ1yG9LOyzYistvPrH;
+        	if (key == "__p_Uj6D4XmtndQNqPyYrclvvI") return __p_Uj6D4XmtndQNqPyYrclvvI;
+        	if (key == "__if_MlUdFJ1yG9LOyzYistvPrH") return __if_MlUdFJ1yG9LOyzYistvPrH;
         	// Unknown keys yield null rather than throwing.
         	return null;
         }
@@ -283,7 +283,7 @@ namespace _VL_LogView_.System.Logging.LogUI
 
             void global::System.IDisposable.Dispose()
             {
-                CompilationHelper.ShieldedDisposeForManagedFields(((object)(CustomRegionPatch)));
+                CompilationHelper.ShieldedDisposeForManagedFields((CustomRegionPatch));
             }
         }
     }

@@ -96,7 +96,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
             if (forceUpdate || cache.InputsChanged(inputs))
             {
                 // Restores the state kept from the last rebuild, or starts empty the first time.
-                SevLevelsState state = CompilationHelper.Restore<SevLevelsState>((object)cache.State, context)
+                SevLevelsState state = CompilationHelper.Restore<SevLevelsState>(cache.State, context)
                     ?? new SevLevelsState();
 
                 string key = __slot_ME4YdG499ZtObKg6W9Jcre;
@@ -123,7 +123,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
                 Spread<Color4> levels = builder.Commit();
 
                 _VL_Collections_.Collections.Spread._Operations_.Cons<Color4>(levels, out Spread<Color4> customLevels);
-                ColorTheme_R theme = Input_In.AddCustom(key, (object)customLevels);
+                ColorTheme_R theme = Input_In.AddCustom(key, customLevels);
 
                 // In immutable mode the state is copied before it changes, so earlier snapshots
                 // keep their own levels.
@@ -143,7 +143,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
                 outputs = ValueTuple.Create(theme);
                 // The new cache carries the inputs, state and output so the next call can compare
                 // against them.
-                cache = cache.Update(inputs, context.IsImmutable, false, (object)state, outputs);
+                cache = cache.Update(inputs, context.IsImmutable, false, state, outputs);
             }
             else
             {

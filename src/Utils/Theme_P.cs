@@ -80,7 +80,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 			_CoreLibBasics_.Control._Operations_.Receive_Local(context, cloneKey, (bool)(receiveEnabled), out coreTheme_Out);
 			bool hasValue = default(bool);
 			bool hasValue_ = default(bool);
-			_CoreLibBasics_.Primitive.Object._Operations_.IsAssigned((object)(coreTheme_Out), out hasValue, out hasValue_);
+			_CoreLibBasics_.Primitive.Object._Operations_.IsAssigned(coreTheme_Out, out hasValue, out hasValue_);
 			_VL_Themes_.Graphics.Themes.ColorTheme_R _temp_coreTheme_Out = default(_VL_Themes_.Graphics.Themes.ColorTheme_R);
 			VL.Lib.Collections.Spread<Stride.Core.Mathematics.Color4> _temp_severityLevels_Out = default(VL.Lib.Collections.Spread<Stride.Core.Mathematics.Color4>);
 			// The received theme may be unassigned when no upstream node has sent one; only then

@@ -68,7 +68,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
 		{
 			// A non-null thread-static instance means CreateDefault was re-entered while still
 			// constructing on this thread; the recursion is reported instead of looping.
-			if ((object)__instanceBeingConstructed__ != null)
+			if (__instanceBeingConstructed__ != null)
 				return CompilationHelper.ReportRecursive<FilterUI_P>(__instanceBeingConstructed__);
 
 			try
@@ -235,14 +235,14 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
 		/// </summary>
 		public void Dispose()
 		{
-			CompilationHelper.ShieldedDisposeForManagedFields((object)__p_GSeeJ6PcJt1O6VFJSGRZvd);
-			CompilationHelper.ShieldedDisposeForManagedFields((object)__p_SXkrEny0esONCAwbhptKBl);
-			CompilationHelper.ShieldedDisposeForManagedFields((object)__p_T1twM6JAOLaOHr8nY5D56o);
-			CompilationHelper.ShieldedDisposeForManagedFields((object)__p_U8zRMoBji2xOIhKh412nmi);
-			CompilationHelper.ShieldedDisposeForManagedFields((object)__p_Gi2j7SbQe8fQdVFLOWrSFk);
-			CompilationHelper.ShieldedDisposeForManagedFields((object)__p_MxBKyMlkUX2NX16jrciySb);
-			CompilationHelper.ShieldedDisposeForManagedFields((object)__p_RMFfdZRcIFkLWoIylXAoRM);
-			CompilationHelper.ShieldedDisposeForManagedFields((object)__p_Ej4GKVYXaFEOlS1ZQpftZb);
+			CompilationHelper.ShieldedDisposeForManagedFields(__p_GSeeJ6PcJt1O6VFJSGRZvd);
+			CompilationHelper.ShieldedDisposeForManagedFields(__p_SXkrEny0esONCAwbhptKBl);
+			CompilationHelper.ShieldedDisposeForManagedFields(__p_T1twM6JAOLaOHr8nY5D56o);
+			CompilationHelper.ShieldedDisposeForManagedFields(__p_U8zRMoBji2xOIhKh412nmi);
+			CompilationHelper.ShieldedDisposeForManagedFields(__p_Gi2j7SbQe8fQdVFLOWrSFk);
+			CompilationHelper.ShieldedDisposeForManagedFields(__p_MxBKyMlkUX2NX16jrciySb);
+			CompilationHelper.ShieldedDisposeForManagedFields(__p_RMFfdZRcIFkLWoIylXAoRM);
+			CompilationHelper.ShieldedDisposeForManagedFields(__p_Ej4GKVYXaFEOlS1ZQpftZb);
 		}
 
 		void global::System.IDisposable.Dispose()
@@ -327,15 +327,15 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
 
 			// When every new value equals the stored one the same instance is returned, so an
 			// unchanged update allocates nothing and keeps reference identity.
-			if (object.Equals((object)logLevels, (object)__slot_D43ogTC5yjJNdwodOe4UI7)
-				&& object.Equals((object)selectLevels, (object)__p_T1twM6JAOLaOHr8nY5D56o)
-				&& object.Equals((object)theme, (object)__p_SXkrEny0esONCAwbhptKBl)
-				&& object.Equals((object)severityFilter, (object)__p_U8zRMoBji2xOIhKh412nmi)
-				&& object.Equals((object)selectFilterString, (object)__p_GSeeJ6PcJt1O6VFJSGRZvd)
-				&& object.Equals((object)sameLineNode, (object)__p_Gi2j7SbQe8fQdVFLOWrSFk)
-				&& object.Equals((object)regionAvailNode, (object)__p_MxBKyMlkUX2NX16jrciySb)
-				&& object.Equals((object)fontSizeNode, (object)__p_RMFfdZRcIFkLWoIylXAoRM)
-				&& object.Equals((object)filterField, (object)__p_Ej4GKVYXaFEOlS1ZQpftZb))
+			if (object.Equals(logLevels, __slot_D43ogTC5yjJNdwodOe4UI7)
+				&& object.Equals(selectLevels, __p_T1twM6JAOLaOHr8nY5D56o)
+				&& object.Equals(theme, __p_SXkrEny0esONCAwbhptKBl)
+				&& object.Equals(severityFilter, __p_U8zRMoBji2xOIhKh412nmi)
+				&& object.Equals(selectFilterString, __p_GSeeJ6PcJt1O6VFJSGRZvd)
+				&& object.Equals(sameLineNode, __p_Gi2j7SbQe8fQdVFLOWrSFk)
+				&& object.Equals(regionAvailNode, __p_MxBKyMlkUX2NX16jrciySb)
+				&& object.Equals(fontSizeNode, __p_RMFfdZRcIFkLWoIylXAoRM)
+				&& object.Equals(filterField, __p_Ej4GKVYXaFEOlS1ZQpftZb))
 			{
 				return this;
 			}

@@ -144,7 +144,7 @@ out global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> O
 									LogMessage LogMessage_86 = Input_1_In_34;
 									LogMessage LogMessage_49 = Input_1_In_34;
 									Microsoft.Extensions.Logging.LogLevel GetLevel_2 = Input_1_In_34.LogLevel;
-									object LogMessages_38 = (object)GetLevel_2;
+									object LogMessages_38 = GetLevel_2;
 									LogMessage LogMessage_39 = Input_1_In_34;
 									bool Boolean_46;
 									_CoreLibBasics_.Primitive.String._Operations_.Contains(LogMessage_42.Category, Filter_String_32, Bool_Slot_37, out Boolean_46);
@@ -169,7 +169,7 @@ out global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> O
 									bool Boolean_57;
 									_CoreLibBasics_.Primitive.String._Operations_.Contains(LogMessage_86.Message, Filter_String_32, Bool_Slot_37, out Boolean_57);
 									global::System.String String_24;
-									_CoreLibBasics_.Primitive.Object._Operations_.ToString((object)LogMessage_39.Source, out String_24);
+									_CoreLibBasics_.Primitive.Object._Operations_.ToString(LogMessage_39.Source, out String_24);
 									bool Boolean_79;
 									_CoreLibBasics_.Primitive.String._Operations_.Contains(String_24, Filter_String_32, Bool_Slot_37, out Boolean_79);
 									bool Boolean_41;
@@ -226,7 +226,7 @@ out global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> O
 				// instance comes back.
 				if (this.__GetContext__().IsImmutable)
 				{
-					if (global::System.Object.Equals((object)(cache), (object)(__cache_LfwEiZxhHb7MnnDg9CdZwE)))
+					if (global::System.Object.Equals(cache, __cache_LfwEiZxhHb7MnnDg9CdZwE))
 					{
 						VLObjects2_3 = VLObjects2_3;
 					}
@@ -365,7 +365,7 @@ out global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> O
 			// cache actually differs, mutable ones assign in place.
 			if (this.__GetContext__().IsImmutable)
 			{
-				if (global::System.Object.Equals((object)(__cache_LfwEiZxhHb7MnnDg9CdZwE), (object)(this.__cache_LfwEiZxhHb7MnnDg9CdZwE)))
+				if (global::System.Object.Equals(__cache_LfwEiZxhHb7MnnDg9CdZwE, this.__cache_LfwEiZxhHb7MnnDg9CdZwE))
 				{
 					result = result;
 				}

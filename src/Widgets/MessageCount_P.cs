@@ -144,7 +144,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // string is both measured and used as the button label, so the measured width
                 // matches the drawn text.
                 _CoreLibBasics_.Primitive.Integer32._Operations_.Inc(count, out int displayCount);
-                _CoreLibBasics_.Primitive.Object._Operations_.ToString((object)displayCount, out string countText);
+                _CoreLibBasics_.Primitive.Object._Operations_.ToString(displayCount, out string countText);
                 var countSizeNode = state.__p_AMOBznxd9HXO4ZoNwsRqxY;
                 VL.AppServices.CompilationHelper.WritePin<Context>(countSizeNode.Inputs[0], ref countContext);
                 VL.AppServices.CompilationHelper.WritePin<string>(countSizeNode.Inputs[1], ref countText);

@@ -96,7 +96,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             // A default instance that is asked for while another one is still being built on the
             // same thread is reported as recursive instead of being built again. This keeps
             // self-referencing defaults from looping without end.
-            if ((object)__instanceBeingConstructed__ != null)
+            if (__instanceBeingConstructed__ != null)
             {
                 return VL.AppServices.CompilationHelper.ReportRecursive(__instanceBeingConstructed__);
             }

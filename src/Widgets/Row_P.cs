@@ -448,7 +448,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             VL.AppServices.CompilationHelper.ReadPin<bool>(levelButtonOutputs[1], out _);
 
             VL.Core.Optional<Color4> childWindowBackgroundOption = (VL.Core.Optional<Color4>)childWindowBackground;
-            _CoreLibBasics_.Primitive.Object._Operations_.ToString((object)Input_In.LogLevel, out string levelText);
+            _CoreLibBasics_.Primitive.Object._Operations_.ToString(Input_In.LogLevel, out string levelText);
             var levelTooltip = __p_IJrXH6X1NqjLGxo7DZPLXc;
             levelTooltip = levelTooltip.Update(context, levelText, out context);
 
@@ -552,7 +552,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(sourceColumnOutputs[0], out context);
             VL.AppServices.CompilationHelper.ReadPin<bool>(sourceColumnOutputs[1], out _);
 
-            _CoreLibBasics_.Primitive.Object._Operations_.ToString((object)Input_In.Source, out string sourceText);
+            _CoreLibBasics_.Primitive.Object._Operations_.ToString(Input_In.Source, out string sourceText);
             VL.Core.IVLNode sourceTextNode = __p_MVEXKqKv1KfPqsOIFdDtxh;
             bool sourceTextDisabled = true;
             VL.ImGui.IStyle sourceTextStyle = null;
@@ -622,7 +622,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             _VL_Reactive_.Reactive.Channel._Operations_.Value<VL.Core.Logging.LogMessage>(Selected_In, out VL.Lib.Reactive.IChannel<VL.Core.Logging.LogMessage> selectedChannel, out VL.Core.Logging.LogMessage selectedMessage);
             // Selection is decided by object equality between this row's message and the channel's
             // current value. Only the matching row gets the selected background.
-            _CoreLibBasics_.Primitive.Object._Operations_.OperatorEquals((object)Input_In, (object)selectedMessage, out bool isSelected);
+            _CoreLibBasics_.Primitive.Object._Operations_.OperatorEquals(Input_In, selectedMessage, out bool isSelected);
             // The hover color is picked first and the selected color is picked second, so a
             // selected row keeps its selected color even under the mouse.
             _CoreLibBasics_.Control._Operations_.Switch_Boolean<Color4>(rowHovered, rowBackground, rowHoverBackground, out Color4 hoverAwareBackground);

@@ -258,15 +258,15 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         {
             if (key == "__p_JuMDrpRNO52HJb2cC6Mqmv")
             {
-                return (object)this.__p_JuCLstPEC32LFr4yK5Rzqc;
+                return this.__p_JuCLstPEC32LFr4yK5Rzqc;
             }
             if (key == "__p_H2wXQT00BbrV0Q7i1n8xOB")
             {
-                return (object)this.__p_H2iMYR48AwsP0B2h9m4jPB;
+                return this.__p_H2iMYR48AwsP0B2h9m4jPB;
             }
             if (key == "__p_CnEp6pnlsK5UKp0mdnMsVL")
             {
-                return (object)this.__p_CnNb1pxgiQ3OBg3zohSnZN;
+                return this.__p_CnNb1pxgiQ3OBg3zohSnZN;
             }
             // Unknown keys yield null instead of throwing.
             return null;

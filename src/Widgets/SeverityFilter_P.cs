@@ -265,7 +265,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             if (!loop_PdjBFWLgoctLFL6S40RDzk_loop.MoveNext<IterationState>(out var iteration))
             {
               iteration = new IterationState();
-              loop_PdjBFWLgoctLFL6S40RDzk_loop.Add((object)iteration);
+              loop_PdjBFWLgoctLFL6S40RDzk_loop.Add(iteration);
             }
             // Enabling goes by position in the dictionary's enumeration order, not by the order of
             // Severities. For example, with Threshold 2 and four entries, indices 0 and 1 are
@@ -367,7 +367,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             
             // The iteration state must be stored back, even when unchanged, so that the state at
             // this index lines up with the next frame's pass.
-            loop_PdjBFWLgoctLFL6S40RDzk_loop.Update((object)iteration);
+            loop_PdjBFWLgoctLFL6S40RDzk_loop.Update(iteration);
             // Each entry draws into the context left by the previous entry. The first entry starts
             // from null, which stands for the region's own context.
             Repeat_Context = if_BMGCDqptaqFNa1C5a56WyG_Context_Out;
@@ -400,7 +400,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       STL8Q1yqxmnO97f5tzDCpo_Region.PatchDisposer = new global::VL.AppServices.CompilerServices.CustomRegion.RegionPatchDisposer((object stateInput_135, IReadOnlyList<object> inputs_136) =>
       {
         using var frame = __GetAppHost__().MakeCurrentIfNone();
-        CompilationHelper.ShieldedDisposeForManagedFields((object)CompilationHelper.Restore<LoopState>(stateInput_135, nc_120));
+        CompilationHelper.ShieldedDisposeForManagedFields(CompilationHelper.Restore<LoopState>(stateInput_135, nc_120));
       });
       STL8Q1yqxmnO97f5tzDCpo_Region.PatchCreator = new global::VL.AppServices.CompilerServices.CustomRegion.RegionPatchCreator((IReadOnlyList<object> initialInputs_138, out object stateOutput_139, out global::VL.Lib.Collections.Spread<object> initialOutputs_140) =>
       {
@@ -507,14 +507,14 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       {
         // Each field is disposed in its own shielded call, so a failure in one does not stop the
         // others from being disposed.
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_STL8Q1yqxmnO97f5tzDCpo);
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_PsGE2NO2jfiPsDnT6rP4rM);
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_MzrRhAe1WECQJXsZMU9mTy);
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_N8YMHqCIzMuN8xgmK2YhOS);
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_GlnsMwrXD20PtPVTWx7NmL);
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_VxDhqZ6Rmj2OJl0i9zamnw);
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_TcSAIAJDz93O3wLN7FeSqu);
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__customRegion_STL8Q1yqxmnO97f5tzDCpo);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_STL8Q1yqxmnO97f5tzDCpo);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_PsGE2NO2jfiPsDnT6rP4rM);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_MzrRhAe1WECQJXsZMU9mTy);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_N8YMHqCIzMuN8xgmK2YhOS);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_GlnsMwrXD20PtPVTWx7NmL);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_VxDhqZ6Rmj2OJl0i9zamnw);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_TcSAIAJDz93O3wLN7FeSqu);
+        CompilationHelper.ShieldedDisposeForManagedFields(__customRegion_STL8Q1yqxmnO97f5tzDCpo);
       }
     }
     
@@ -679,7 +679,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       
       void global::System.IDisposable.Dispose()
       {
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__loop_PdjBFWLgoctLFL6S40RDzk);
+        CompilationHelper.ShieldedDisposeForManagedFields(__loop_PdjBFWLgoctLFL6S40RDzk);
       }
     }
     
@@ -736,7 +736,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       
       void global::System.IDisposable.Dispose()
       {
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_NowdjEyzBlGNS93TSlQ5Yy);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_NowdjEyzBlGNS93TSlQ5Yy);
       }
     }
     
@@ -761,7 +761,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       
       void global::System.IDisposable.Dispose()
       {
-        CompilationHelper.ShieldedDisposeForManagedFields((object)__p_V26t8i2lQfUPnnOOJtoMps);
+        CompilationHelper.ShieldedDisposeForManagedFields(__p_V26t8i2lQfUPnnOOJtoMps);
       }
     }
   }

@@ -265,7 +265,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             // false, the text from the last rebuild is shown even if Input has changed since.
             if (On_Data_In || cache.InputsChanged(cacheInputs))
             {
-                var cacheState = global::VL.AppServices.CompilationHelper.Restore<__UksrWoW4cd0NI5Gy8tPVkt>((object)cache.State, closure.OwnerContext);
+                var cacheState = global::VL.AppServices.CompilationHelper.Restore<__UksrWoW4cd0NI5Gy8tPVkt>(cache.State, closure.OwnerContext);
                 if (cacheState is null)
                     cacheState = new __UksrWoW4cd0NI5Gy8tPVkt()
                     {
@@ -285,13 +285,13 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         if (!iterator.MoveNext<__FdgIppNBKuaLAweP6iw5DK>(out var iterationState))
                         {
                             iterationState = new __FdgIppNBKuaLAweP6iw5DK();
-                            iterator.Add((object)iterationState);
+                            iterator.Add(iterationState);
                         }
                         var repeatCount = message.RepeatCount;
                         // Only a RepeatCount above 1 gets the repeat suffix. A count of 0 or 1 is
                         // shown as the bare message.
                         global::_CoreLibBasics_.Primitive.Integer32._Operations_.OperatorGreater(repeatCount, 1, out var isRepeated);
-                        global::_CoreLibBasics_.Primitive.Object._Operations_.ToString((object)message, out var messageText);
+                        global::_CoreLibBasics_.Primitive.Object._Operations_.ToString(message, out var messageText);
                         // Trimming strips the message's own trailing newlines and spaces. Without
                         // it, joining with NewLine below would leave blank lines between entries.
                         global::_CoreLibBasics_.Primitive.String._Operations_.Trim(messageText, out var trimmedText);
@@ -332,7 +332,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                             // branches leave the same value visible to the next rebuild.
                             if (__GetContext__().IsImmutable)
                             {
-                                if (!object.Equals((object)formatArguments, (object)formatState.__pin_group_input_SaaJXlo4B9dPWPJok06jWM))
+                                if (!object.Equals(formatArguments, formatState.__pin_group_input_SaaJXlo4B9dPWPJok06jWM))
                                     formatState = new __LwCjh6LHkf7OqH5YmClIAA(formatState) { __pin_group_input_SaaJXlo4B9dPWPJok06jWM = formatArguments };
                             }
                             else
@@ -347,7 +347,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         
                         if (__GetContext__().IsImmutable)
                         {
-                            if (!object.Equals((object)formatState, iterationState.__if_QKwDroOnk47LLU64Je3sSV))
+                            if (!object.Equals(formatState, iterationState.__if_QKwDroOnk47LLU64Je3sSV))
                                 iterationState = new __FdgIppNBKuaLAweP6iw5DK(iterationState) { __if_QKwDroOnk47LLU64Je3sSV = formatState };
                         }
                         else
@@ -355,7 +355,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                             iterationState.__if_QKwDroOnk47LLU64Je3sSV = formatState;
                         }
                         
-                        iterator.Update((object)iterationState);
+                        iterator.Update(iterationState);
                         linesBuilder.Add(line);
                     }
                 }
@@ -377,7 +377,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                     // The immutable path replaces cacheState only when the lifetime or the line
                     // list really changed. This keeps the cache from reporting a change on
                     // identical input.
-                    if (lifetime != cacheState.__loop_EGSRyGcDnsXL788h8l21cm || !object.Equals((object)lines, (object)cacheState.__cp_QReDNMbqVuzQRoqbFxSWz2))
+                    if (lifetime != cacheState.__loop_EGSRyGcDnsXL788h8l21cm || !object.Equals(lines, cacheState.__cp_QReDNMbqVuzQRoqbFxSWz2))
                         cacheState = new __UksrWoW4cd0NI5Gy8tPVkt(cacheState)
                         {
                             __loop_EGSRyGcDnsXL788h8l21cm = lifetime,
@@ -394,7 +394,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // previous joined text from cache.Outputs is reused, so the text is not rebuilt
                 // every frame.
                 cacheOutputs = global::System.ValueTuple.Create<string>(joinedText);
-                cache = cache.Update(cacheInputs, closure.OwnerContext.IsImmutable, false, (object)cacheState, cacheOutputs);
+                cache = cache.Update(cacheInputs, closure.OwnerContext.IsImmutable, false, cacheState, cacheOutputs);
             }
             else
                 cache.Update(cacheInputs, closure.OwnerContext.IsImmutable, false);
@@ -1174,7 +1174,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         fileWriter = fileWriter.Update(targetPath, saveText, RawView_P.__v_C2ZaUy0NstZMuQ6cQasCjp, false, true);
                         if (Owner.__GetContext__().IsImmutable)
                         {
-                            if (!object.Equals((object)fileWriter, (object)writerState.__p_RcBOWU6sqmyLgPnuYMpLf0))
+                            if (!object.Equals(fileWriter, writerState.__p_RcBOWU6sqmyLgPnuYMpLf0))
                                 writerState = new __RMODGxRsuUuNOFJfQCDE1K(writerState) { __p_RcBOWU6sqmyLgPnuYMpLf0 = fileWriter };
                         }
                         else
@@ -1194,7 +1194,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                     // node changed. A mutable context writes the nodes in place.
                     if (Owner.__GetContext__().IsImmutable)
                     {
-                        if (!(object.Equals(setDrawList, regionState.__p_T9oCrm3EVG1NZ3jyiTYthu) && object.Equals(rect, regionState.__p_D8Pg1JZcZhPPohctghba7w) && object.Equals(setCursorPosition, regionState.__p_CGDmo0c9TCuOI6dCQmdXWy) && object.Equals(copyButton, regionState.__p_Qjfk7Mw4NvqM93805SiVWT) && object.Equals(copyTooltipText, regionState.__p_B1QMMpU1oqHMZIZXIvfmwY) && object.Equals(sameLine, regionState.__p_VgAaCo9IIleOpvuUQJ3Wfd) && object.Equals(saveButton, regionState.__p_BAGRwu9vPg5QMYl9uYbD2U) && object.Equals(saveTooltipText, regionState.__p_JAli0HXYbc9NzouFiE8YfM) && object.Equals(fileDialog, regionState.__p_SssvcXmbbCzMK60e8zyobh) && object.Equals((object)writerState, regionState.__if_UQeKCweESTsPvpUOYgw4VY)))
+                        if (!(object.Equals(setDrawList, regionState.__p_T9oCrm3EVG1NZ3jyiTYthu) && object.Equals(rect, regionState.__p_D8Pg1JZcZhPPohctghba7w) && object.Equals(setCursorPosition, regionState.__p_CGDmo0c9TCuOI6dCQmdXWy) && object.Equals(copyButton, regionState.__p_Qjfk7Mw4NvqM93805SiVWT) && object.Equals(copyTooltipText, regionState.__p_B1QMMpU1oqHMZIZXIvfmwY) && object.Equals(sameLine, regionState.__p_VgAaCo9IIleOpvuUQJ3Wfd) && object.Equals(saveButton, regionState.__p_BAGRwu9vPg5QMYl9uYbD2U) && object.Equals(saveTooltipText, regionState.__p_JAli0HXYbc9NzouFiE8YfM) && object.Equals(fileDialog, regionState.__p_SssvcXmbbCzMK60e8zyobh) && object.Equals(writerState, regionState.__if_UQeKCweESTsPvpUOYgw4VY)))
                         {
                             regionState = new __VsNE4mISRUDN6l1zRT90U5(regionState)
                             {

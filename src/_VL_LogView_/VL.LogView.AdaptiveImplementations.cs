@@ -94,7 +94,7 @@ namespace _VL_LogView_
         // "Warning", and an undefined value yields its number.
         public static void ToString(global::Microsoft.Extensions.Logging.LogLevel Input_In, out string Result_Out)
         {
-            string text; _CoreLibBasics_.Primitive.Object._Operations_.ToString((object)Input_In, out text);
+            string text; _CoreLibBasics_.Primitive.Object._Operations_.ToString(Input_In, out text);
             Result_Out = text;
         }
         public static void CreateDefault(out global::Microsoft.Extensions.Logging.LogLevel Output_Out)

@@ -20,7 +20,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.FilterUI
             
             _CoreLibBasics_.Primitive.Integer32._Operations_.OperatorGreater(amount, zero, out bool hasAmount);
             string input = Input_In;
-            object amountObject = (object)(Amount_In);
+            object amountObject = Amount_In;
             int amountValue = Amount_In;
             string result, output;
             if (hasAmount)
@@ -39,12 +39,12 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.FilterUI
                 _CoreLibBasics_.Control._Operations_.Switch_Boolean<string>(isOverThreshold, amountText, overflowText, out string amountLabel);
                 
             
-                object unusedArgument1 = (object)(_CoreLibBasics_.Primitive.Object._Operations_.CreateDefault());
-                object unusedArgument2 = (object)(_CoreLibBasics_.Primitive.Object._Operations_.CreateDefault());
+                object unusedArgument1 = _CoreLibBasics_.Primitive.Object._Operations_.CreateDefault();
+                object unusedArgument2 = _CoreLibBasics_.Primitive.Object._Operations_.CreateDefault();
                 // Capacity 4 matches the four entries added below.
                 VL.Core.Utils.CollectionBuilders.ArrayBuilder<object> builder = VL.Core.Utils.CollectionBuilders.GetBuilder<object>((object[])(null), 4);
-                builder.Add((object)(input));
-                builder.Add((object)(amountLabel));
+                builder.Add(input);
+                builder.Add(amountLabel);
                 // The format string only references {0} and {1}, so these two default entries
                 // never appear in the result.
                 builder.Add(unusedArgument1);
