@@ -5,7 +5,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
     [global::System.Serializable]
     [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "R2LICEmlSXxL8HJLbLuhGm", PersistentId = "CDw9A73zkUWJykqO7A2sl6", Name = "FilterRecord")]
     [VL.Core.CompilerServices.NameAttribute("FilterRecord")]
-    [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatce)]
+    [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatch)]
     public sealed class FilterRecord_R : VL.Core.PatchedObject<FilterRecord_R>, global::System.IDisposable
     {
         ///<summary>
@@ -15,7 +15,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         [VL.Core.CompilerServices.CreateNewAttribute]
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "R2LICEmlSXxL8HJLbLuhGm", PersistentId = "Oiycvv5RLRQPKeletjnRMI", Name = "Create")]
         [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
-        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatce)]
+        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatch)]
         [return: global::VL.Core.Import.PinAttribute(IsState = true)]
         public static _VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R Create([global::VL.Core.Import.PinAttribute(Name = "Node Context", Visibility = global::VL.Model.PinVisibility.Hidden)] VL.Core.NodeContext Node_Context, [global::VL.Core.Import.PinAttribute(Name = "Levels")] VL.Lib.Collections.Spread<global::Microsoft.Extensions.Logging.LogLevel> Levels_In, [global::VL.Core.Import.PinAttribute(Name = "Filter String")] global::System.String Filter_String_In)
         {
@@ -32,7 +32,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         [VL.Core.CompilerServices.CreateDefaultAttribute]
         [VL.AppServices.CompilerServices.ElementAttribute(Name = "CreateDefault")]
         [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
-        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatce | VL.Core.SymbolSmell.Persistor)]
+        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatch | VL.Core.SymbolSmell.Persistor)]
         [return: global::VL.Core.Import.PinAttribute(IsState = true)]
         public static _VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R CreateDefault()
         {
@@ -70,7 +70,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         ///<returns></returns>
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "R2LICEmlSXxL8HJLbLuhGm", PersistentId = "QLjG55NSJbzNbtUPY03arI", Name = "Split")]
         [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
-        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatce)]
+        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatch)]
         [return: global::VL.Core.Import.PinAttribute(Visibility = global::VL.Model.PinVisibility.OnlyInspector, IsState = true)]
         public FilterRecord_R Split([global::VL.Core.Import.PinAttribute(Name = "Levels")] out VL.Lib.Collections.Spread<global::Microsoft.Extensions.Logging.LogLevel> Levels_Out, [global::VL.Core.Import.PinAttribute(Name = "Filter String")] out global::System.String Filter_String_Out)
         {
@@ -84,7 +84,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         }
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "R2LICEmlSXxL8HJLbLuhGm", PersistentId = "EpU79K4Gp5BMKztqK3k7rI", Name = "SetSource")]
         [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
-        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatce)]
+        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatch)]
         [return: global::VL.Core.Import.PinAttribute(IsState = true)]
         public _VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R SetSource()
         {
@@ -97,7 +97,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         ///<returns>New instance with the updated Filter String value.</returns>
         [VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "R2LICEmlSXxL8HJLbLuhGm", PersistentId = "FqEGAbOfVaiP12DbmwrmOS", Name = "SetFilterString")]
         [VL.Core.CompilerServices.ShowCategoryAttribute(true)]
-        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatce)]
+        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatch)]
         [return: global::VL.Core.Import.PinAttribute(IsState = true)]
         public _VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R SetFilterString([global::VL.Core.Import.PinAttribute(Name = "Filter String")] global::System.String Filter_String_In)
         {
@@ -110,7 +110,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         ///<span class="Summary">Creates a new FilterRecord.</span>
         ///</summary>
         ///<returns>New FilterRecord.</returns>
-        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatce)]
+        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatch)]
         [return: global::VL.Core.Import.PinAttribute(IsState = true)]
         public _VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R __Create__([global::VL.Core.Import.PinAttribute(Name = "Node Context", Visibility = global::VL.Model.PinVisibility.Hidden)] VL.Core.NodeContext Node_Context, [global::VL.Core.Import.PinAttribute(Name = "Levels")] VL.Lib.Collections.Spread<global::Microsoft.Extensions.Logging.LogLevel> Levels_In, [global::VL.Core.Import.PinAttribute(Name = "Filter String")] global::System.String Filter_String_In)
         {
@@ -128,7 +128,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         ///<summary>
         ///<span class="Summary">Returns an instance of FilterRecord.</span>
         ///</summary>
-        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatce | VL.Core.SymbolSmell.Persistor)]
+        [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.KeepAsPatch | VL.Core.SymbolSmell.Persistor)]
         [return: global::VL.Core.Import.PinAttribute(IsState = true)]
         public _VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R __CreateDefault__()
         {

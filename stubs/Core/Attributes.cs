@@ -64,6 +64,6 @@ namespace VL.Core
     public enum SymbolSmell
     {
         None = 0, Internal = 1, Hidden = 2, Constructor = 4, IsConstructor = 4, ObjectCreator = 8, Process = 16, IsNodeMethod = 32,
-        KeepAsPatce = 64, PerformanceCritical = 128, Persistor = 256, RequiresCodegen = 512, RequiresState = 1024, Gen = 2048, State = 4096, Obsolete = 8192,
+        KeepAsPatch = 64, PerformanceCritical = 128, Persistor = 256, RequiresCodegen = 512, RequiresState = 1024, Gen = 2048, State = 4096, Obsolete = 8192,
     }
 }
