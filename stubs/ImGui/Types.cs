@@ -48,7 +48,6 @@ namespace VL.Lib.Text
 
 // Namespaces the generated code imports without using anything from them.
 namespace _VL_ImGui_.Extensions { internal static class __NamespacePlaceholder__ { } }
-namespace VL.ImGuiNET { internal static class __NamespacePlaceholder__ { } }
 namespace VL.ImGui.Intrinsics { internal static class __NamespacePlaceholder__ { } }
 namespace VL.ImGui.Widgets.Animation { internal static class __NamespacePlaceholder__ { } }
 namespace VL.ImGui.Widgets.Basics { internal static class __NamespacePlaceholder__ { } }

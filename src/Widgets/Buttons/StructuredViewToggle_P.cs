@@ -24,7 +24,6 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
     using global::VL.Lib.Language;
     using global::VL.Lib.Mathematics;
     using global::VL.ImGui;
-    using global::VL.ImGuiNET;
     using global::VL.ImGui.Intrinsics;
     using global::VL.ImGui.Widgets;
     using global::VL.Skia;
