@@ -521,8 +521,7 @@ namespace _VL_LogView_.System.Logging.LogUI
 				using (Owner.__GetAppHost__().MakeCurrentIfNone())
 				{
 					_ = (VL.ImGui.Context)inputs[0];
-					var __v1 = VL.AppServices.CompilationHelper.Restore<__Upbil4fDM92N3d3jZCK3nH>(stateInput, Context);
-					VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(__v1);
+					VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<__Upbil4fDM92N3d3jZCK3nH>(stateInput, Context));
 				}
 			}
 			

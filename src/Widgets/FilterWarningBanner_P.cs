@@ -816,8 +816,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets {
             /// </summary>
             internal void DisposeRegionPatch(object stateInput_171, global::System.Collections.Generic.IReadOnlyList<object> inputs_172) {
                 using (VL.Core.AppHost.Frame frame = this.owner.__GetAppHost__().MakeCurrentIfNone()) {
-                    FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q dn = VL.AppServices.CompilationHelper.Restore<FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q>(stateInput_171, this.nodeContext);
-                    VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(dn);
+                    VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q>(stateInput_171, this.nodeContext));
                 }
             }
             

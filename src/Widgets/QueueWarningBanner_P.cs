@@ -384,8 +384,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 using (var regionFrame_24280 = __GetAppHost__().MakeCurrentIfNone())
                 {
                     // The restored region state is disposed, which releases the nodes it owns.
-                    var regionState_24281 = VL.AppServices.CompilationHelper.Restore<__MLTAn216A9ILXWxMrkxydp>(stateInput_111, nc_6);
-                    global::VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(regionState_24281);
+                    global::VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<__MLTAn216A9ILXWxMrkxydp>(stateInput_111, nc_6));
                 }
             }
 

@@ -483,8 +483,7 @@ public sealed class StructuredView_P : PatchedObject<StructuredView_P>, IDisposa
         {
             using (var appHost = Owner.__GetAppHost__().MakeCurrentIfNone())
             {
-                var patch = VL.AppServices.CompilationHelper.Restore<StructuredView_P.__D9lWd6tHDO6MLbzNz0l2ef>(stateInput, OwnerContext);
-                VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(patch);
+                VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<StructuredView_P.__D9lWd6tHDO6MLbzNz0l2ef>(stateInput, OwnerContext));
             }
         }
 

@@ -817,8 +817,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.FilterUI
 				{
 					// The state is restored with this node context, and then the loop state's
 					// managed fields are disposed.
-					var state = CompilationHelper.Restore<LoopState>(stateInput, NodeContext);
-					CompilationHelper.ShieldedDisposeForManagedFields(state);
+					CompilationHelper.ShieldedDisposeForManagedFields(CompilationHelper.Restore<LoopState>(stateInput, NodeContext));
 				}
 			}
 

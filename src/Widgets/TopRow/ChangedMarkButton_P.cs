@@ -696,8 +696,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.TopRow
 				using (Owner.__GetAppHost__().MakeCurrentIfNone())
 				{
 					// The region state is restored only for disposal, and is then disposed.
-					var lu = CompilationHelper.Restore<__MjMCchYnZ81OQi6gtJtwcn>(stateInput_114, OwnerContext);
-					CompilationHelper.ShieldedDisposeForManagedFields(lu);
+					CompilationHelper.ShieldedDisposeForManagedFields(CompilationHelper.Restore<__MjMCchYnZ81OQi6gtJtwcn>(stateInput_114, OwnerContext));
 				}
 			}
 			
