@@ -102,7 +102,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 					imguiStyle_Input_ = VL.AppServices.CompilationHelper.CreateNodeById(context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "SkC1T6fWIgII28Ou0SsN2i"), "GetStyle", "ImGui.Queries");
 					imguiStyle_instance.__p_SkL0H1hOHzOM38Zn8JaS4k = imguiStyle_Input_;
 				}
-				var forLoop_Inputs_CharWidth_ = __slot_HFasQTW8abzML0l0AafV0N;
+				var forLoop_Inputs_CharsPerUnit_ = __slot_HFasQTW8abzML0l0AafV0N;
 				_CoreLibBasics_.Primitive.String._Operations_.NewLine(out var forLoop_Inputs_NewLine);
 				_CoreLibBasics_.Primitive.String._Operations_.NewLine(out var splitString_NewLine);
 				var splitString_Options = __v_ReEK8AgaNYOMZ4ZAySXZCZ;
@@ -129,7 +129,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 				var calc_ScrollbarSize = imguiStyle_style.ScrollbarSize;
 				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorPlus(calc_calc_num, calc_ScrollbarSize, out var calc_calc_num_1);
 				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(calc_Input_, calc_calc_num_1, out var calc_calc_num_2);
-				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(calc_calc_num_2, forLoop_Inputs_CharWidth_, out var calc_calc_num_3);
+				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(calc_calc_num_2, forLoop_Inputs_CharsPerUnit_, out var calc_calc_num_3);
 				// Floor makes the line limit a whole character count, so a partial character slot
 				// never lets a line exceed the limit.
 				_CoreLibBasics_.Primitive.Float32._Operations_.Floor(calc_calc_num_3, out var calc_calc_num_1_);
