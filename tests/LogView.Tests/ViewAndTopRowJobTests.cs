@@ -6,7 +6,7 @@ using Xunit;
 using SaveDialog = VL.Lib.IO.FileDialogSave;
 
 // J1-J8: the views and the top row's buttons, driven through the example's host.
-public class JobTests1 : HostTest
+public class ViewAndTopRowJobTests : HostTest
 {
     const string Raw = "Input (String Multiline)", Icon = "InvisibleButton", AutoScrollIcon = "vertical_align_top";
 

@@ -6,7 +6,7 @@ using VL.ImGui;
 using Xunit;
 
 // J9-J16 of JOBS.md, driven through LogUI (Layer) as the console host does.
-public class JobTests2 : HostTest
+public class FilterAndRowJobTests : HostTest
 {
     static readonly string[] All = { "Hello", "Lost", "Full" };
     const string CopyIcon = "copy.svg", SourceIcon = "arrow-up-right.svg";
