@@ -90,7 +90,7 @@ public sealed class StructuredView_P : PatchedObject<StructuredView_P>, IDisposa
         var closure = new RegionClosure();
         closure.Owner = this;
         closure.OwnerContext = __GetContext__();
-        Vector2 _icon_size = __slot_HC0FKlFdSE4OgY8IRtcIK5;
+        Vector2 framePadding = __slot_HC0FKlFdSE4OgY8IRtcIK5;
         float _left_bearing = __slot_U7f8cYrOu7ML8eC8SFdSZP;
         Context context = Context_In;
         _VL_Reactive_.Reactive.Channel._Operations_.Value<LogMessage>(Selected_Message_In, out IChannel<LogMessage> Selected_Channel, out LogMessage Selected_In_1);
@@ -111,11 +111,11 @@ public sealed class StructuredView_P : PatchedObject<StructuredView_P>, IDisposa
         var __p_SkXUNgpY863PxOoRfhm1rG_68 = __p_SkXUNgpY863PxOoRfhm1rG;
         global::_VL_Themes_.Graphics.Themes.ColorTheme_R Theme_Color_Theme; Spread<Color4> Theme_Custom_Colors;
         __p_SkXUNgpY863PxOoRfhm1rG_68 = __p_SkXUNgpY863PxOoRfhm1rG_68.Update(out Theme_Color_Theme, out Theme_Custom_Colors);
-        Color4 _Red; Color4 Blue; Color4 _Green; Color4 _Yellow; Color4 _Cyan; Color4 _Magenta; Color4 Gray; Color4 Spring_Green; Color4 Brown; Color4 Pink; Color4 _Orange;
-        Theme_Color_Theme.Split(out _Red, out Blue, out _Green, out _Yellow, out _Cyan, out _Magenta, out Gray, out Spring_Green, out Brown, out Pink, out _Orange);
-        // The border colour is taken from the green entry of the theme split, so changing the
+        Color4 primaryColor; Color4 secondaryColor; Color4 inputColor; Color4 outputColor; Color4 operationsColor; Color4 mutationsColor; Color4 schedulesColor; Color4 errorsColor; Color4 warningsColor; Color4 infosColor; Color4 debugsColor;
+        Theme_Color_Theme.Split(out primaryColor, out secondaryColor, out inputColor, out outputColor, out operationsColor, out mutationsColor, out schedulesColor, out errorsColor, out warningsColor, out infosColor, out debugsColor);
+        // The border colour is taken from the inputColor entry of the theme split, so changing the
         // theme changes the table border.
-        Optional<Color4> BorderColor = _Green;
+        Optional<Color4> BorderColor = inputColor;
         var __p_MxK1LAyRFBkMel3KwozAJR_68 = __p_MxK1LAyRFBkMel3KwozAJR;
         // A null style starts a new style chain. The third input is left as an empty Optional, so
         // the node receives it unset.
@@ -133,10 +133,10 @@ public sealed class StructuredView_P : PatchedObject<StructuredView_P>, IDisposa
         // carries both the border settings and the frame settings.
         VL.AppServices.CompilationHelper.ReadPin(__p_MxK1LAyRFBkMel3KwozAJR_68.Outputs[0], out IStyle _Style_Result_2);
         var Border_Styling = _Style_Result_2;
-        Optional<Vector2> __static_input_50 = _icon_size;
+        Optional<Vector2> __static_input_50 = framePadding;
         Optional<float> __static_input_54 = _left_bearing;
         var __p_Rd7qkb71m5zLztgIYJyn95_68 = __p_Rd7qkb71m5zLztgIYJyn95;
-        // Inputs left as empty Optionals are passed unset. Only the icon size and the left bearing
+        // Inputs left as empty Optionals are passed unset. Only the frame padding and the left bearing
         // are set explicitly.
         Optional<Color4> __static_input_180 = default(Optional<Color4>); Optional<Color4> __static_input_181 = default(Optional<Color4>); Optional<Color4> __static_input_182 = default(Optional<Color4>); Optional<float> __static_input_183 = default(Optional<float>);
         {
@@ -145,7 +145,7 @@ public sealed class StructuredView_P : PatchedObject<StructuredView_P>, IDisposa
             VL.AppServices.CompilationHelper.WritePin(pins[1], ref __static_input_180);
             VL.AppServices.CompilationHelper.WritePin(pins[2], ref __static_input_181);
             VL.AppServices.CompilationHelper.WritePin(pins[3], ref __static_input_182);
-            // Pin 4 receives the icon size, which defaults to "0, 0" from its slot. Pin 6 receives
+            // Pin 4 receives the frame padding, which defaults to "0, 0" from its slot. Pin 6 receives
             // the left bearing, which defaults to 0.03.
             VL.AppServices.CompilationHelper.WritePin(pins[4], ref __static_input_50);
             VL.AppServices.CompilationHelper.WritePin(pins[5], ref __static_input_183);
@@ -153,7 +153,7 @@ public sealed class StructuredView_P : PatchedObject<StructuredView_P>, IDisposa
             __p_Rd7qkb71m5zLztgIYJyn95_68.Update();
         }
         VL.AppServices.CompilationHelper.ReadPin(__p_Rd7qkb71m5zLztgIYJyn95_68.Outputs[0], out IStyle _Style_Result_0);
-        var Table_Styling_And_Icon_Styling = _Style_Result_0;
+        var borderAndFrameStyle = _Style_Result_0;
         var __p_MTYi6oZfbLZQK6voM7Jy8v_68 = __p_MTYi6oZfbLZQK6voM7Jy8v;
         string MenuID = "";
         ImGuiWindowFlags __v_UcVRn0vTIUzP8Ha5dHWQZf_68 = __v_UcVRn0vTIUzP8Ha5dHWQZf;
@@ -179,7 +179,7 @@ public sealed class StructuredView_P : PatchedObject<StructuredView_P>, IDisposa
         region.PatchCreator = new global::VL.AppServices.CompilerServices.CustomRegion.RegionPatchCreator(closure.CreatePatch);
         // The child window renders the region's table inside it. Its output context is chained
         // into the details pane so the pane is laid out beneath the table.
-        __p_MTYi6oZfbLZQK6voM7Jy8v_68 = __p_MTYi6oZfbLZQK6voM7Jy8v_68.Update(Context_Out_0, region, MenuID, ChildAvailableSpace_Out, ChildWindowFlags_Out, __v_UcVRn0vTIUzP8Ha5dHWQZf_68, Table_Styling_And_Icon_Styling, out Context Context_Out_3, out bool closed);
+        __p_MTYi6oZfbLZQK6voM7Jy8v_68 = __p_MTYi6oZfbLZQK6voM7Jy8v_68.Update(Context_Out_0, region, MenuID, ChildAvailableSpace_Out, ChildWindowFlags_Out, __v_UcVRn0vTIUzP8Ha5dHWQZf_68, borderAndFrameStyle, out Context Context_Out_3, out bool closed);
         var __p_IUo86gJJYEmLWlt3Zo9wGx_68 = __p_IUo86gJJYEmLWlt3Zo9wGx;
         // The pane gets the channel itself rather than the value read above, so it sees the
         // channel's current selection when it updates.
