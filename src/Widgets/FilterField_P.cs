@@ -172,14 +172,14 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             [Pin(Name = "Channel")] IChannel<string> Channel_In,
             [Pin(Name = "Context")] out Context Context_Out)
         {
-            var ItemSpacingX_In = ButtonSpacing;
-            var Filter_In = FilterHint;
+            var buttonSpacing = ButtonSpacing;
+            var hintText = FilterHint;
             var Flags_In = InputFlags;
             // Hovered is the value stored on the previous frame, because ImGui only reports hover
             // and active state after the item is drawn; the frame colour therefore lags one frame
             // behind the pointer.
             var Hovered = this.Hovered;
-            var Hint_In = ClearLabel;
+            var clearLabel = ClearLabel;
 
             var context = Context_In;
 
@@ -214,7 +214,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             // The button's x position is the input's left edge plus its width, nudged by
             // ButtonSpacing so the button sits slightly over the box edge. Example: cursor x 0.1,
             // input width 0.6 and spacing -0.03 place the button at 0.67.
-            var ItemSpacingX_Value = cursorPos.X + Width_In_1 + ItemSpacingX_In;
+            var clearButtonX = cursorPos.X + Width_In_1 + buttonSpacing;
 
             var theme = __p_LBnudSPsTOCOEJAqDJvYOA.Update(out var Theme_Out, out _);
             Theme_Out.Split(out _, out _, out _, out var hoveredColor, out _, out var normalColor, out _, out _, out _, out _, out var textColor);
@@ -251,7 +251,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             CompilationHelper.WritePin<Context>(inputInputs[0], ref context);
             CompilationHelper.WritePin<IChannel<string>>(inputInputs[1], ref channel);
             CompilationHelper.WritePin<string>(inputInputs[2], ref label);
-            CompilationHelper.WritePin<string>(inputInputs[3], ref Filter_In);
+            CompilationHelper.WritePin<string>(inputInputs[3], ref hintText);
             CompilationHelper.WritePin<int>(inputInputs[4], ref maxLength);
             CompilationHelper.WritePin<ImGuiInputTextFlags>(inputInputs[5], ref Flags_In);
             CompilationHelper.WritePin<IStyle>(inputInputs[6], ref inputStyle);
@@ -283,7 +283,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             var spacing = -1f;
             var sameLineInputs = sameLineNode.Inputs;
             CompilationHelper.WritePin<Context>(sameLineInputs[0], ref context);
-            CompilationHelper.WritePin<float>(sameLineInputs[1], ref ItemSpacingX_Value);
+            CompilationHelper.WritePin<float>(sameLineInputs[1], ref clearButtonX);
             CompilationHelper.WritePin<float>(sameLineInputs[2], ref spacing);
             sameLineNode.Update();
             CompilationHelper.ReadPin<Context>(sameLineNode.Outputs[0], out context);
@@ -324,7 +324,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             var buttonNodeInputs = buttonNode.Inputs;
             CompilationHelper.WritePin<Context>(buttonNodeInputs[0], ref context);
             CompilationHelper.WritePin<IChannel<Unit>>(buttonNodeInputs[1], ref clickChannel);
-            CompilationHelper.WritePin<string>(buttonNodeInputs[2], ref Hint_In);
+            CompilationHelper.WritePin<string>(buttonNodeInputs[2], ref clearLabel);
             CompilationHelper.WritePin<Vector2>(buttonNodeInputs[3], ref size);
             CompilationHelper.WritePin<IStyle>(buttonNodeInputs[4], ref textStyle);
             buttonNode.Update();
@@ -333,10 +333,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             CompilationHelper.ReadPin<bool>(buttonOutputs[1], out var pressed);
 
             // The clear button empties the filter.
-            var Return = Channel_In;
-            var True = "";
-            var False = "";
-            _VL_Reactive_.Reactive.Channel._Operations_.SetValue<IChannel<string>, string>(Return, True, False, pressed, out _);
+            var filterChannel = Channel_In;
+            var emptyFilter = "";
+            var author = "";
+            _VL_Reactive_.Reactive.Channel._Operations_.SetValue<IChannel<string>, string>(filterChannel, emptyFilter, author, pressed, out _);
 
             // Editing counts as hovered so the highlight stays on while the pointer leaves the box
             // during typing; this value is stored and used on the next frame.
