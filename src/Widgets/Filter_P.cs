@@ -71,7 +71,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
 		public Filter_P Update([VL.Core.Import.PinAttribute(Name = "Input")] VL.Core.Logging.LogRecorder Input_In, [VL.Core.Import.PinAttribute(Name = "Filter")] VL.Lib.Reactive.IChannel<FilterRecord_R> Filter_In, [VL.Core.Import.PinAttribute(Name = "Output")] 
 out global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> Output_Out)
 		{
-			var patch = this.__GetContext__();
+			var context = this.__GetContext__();
 			{
 				var VL_2e_Core_2e_Logging_2e_LogMessages_15 = Input_In.Messages;
 				var LogMessage_22 = VL_2e_Core_2e_Logging_2e_LogMessages_15;
@@ -95,11 +95,11 @@ out global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> O
 				// Cache key is the pair (recorder total count, filter record). A new message
 				// raises TotalCount and invalidates the cache, but a message set that changes at
 				// an equal count keeps the old result.
-				var error = new global::System.ValueTuple<int, FilterRecord_R>(Int32_26, FilterRecord_18);
+				var cacheKey = new global::System.ValueTuple<int, FilterRecord_R>(Int32_26, FilterRecord_18);
 				var cachedOutput = cache.Outputs;
 				global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> VL_2e_Core_2e_Logging_2e_LogMessages_21;
 				Filter_P VLObjects2_3;
-				if (isfirst_27 || cache.InputsChanged(error))
+				if (isfirst_27 || cache.InputsChanged(cacheKey))
 				{
 					if (iscacheused_28)
 					{
@@ -137,41 +137,41 @@ out global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> O
 								{
 									// Comparison starts as CurrentCultureIgnoreCase, so matching
 									// ignores case under the current culture's rules.
-									global::System.StringComparison Bool_Slot_37 = __slot_C4X1qbv1DJsLzylUlYm3HX;
-									global::System.String Panel_Slot_9_Value_38 = __slot_FKUA38tnDSMNKoKafOYTLn;
+									global::System.StringComparison comparison = __slot_C4X1qbv1DJsLzylUlYm3HX;
+									global::System.String timeFormat = __slot_FKUA38tnDSMNKoKafOYTLn;
 									LogMessage LogMessage_42 = Input_1_In_34;
 									LogMessage LogMessage_43 = Input_1_In_34;
 									LogMessage LogMessage_86 = Input_1_In_34;
 									LogMessage LogMessage_49 = Input_1_In_34;
 									Microsoft.Extensions.Logging.LogLevel GetLevel_2 = Input_1_In_34.LogLevel;
-									object LogMessages_38 = GetLevel_2;
+									object boxedLevel = GetLevel_2;
 									LogMessage LogMessage_39 = Input_1_In_34;
 									bool Boolean_46;
-									_CoreLibBasics_.Primitive.String._Operations_.Contains(LogMessage_42.Category, Filter_String_32, Bool_Slot_37, out Boolean_46);
+									_CoreLibBasics_.Primitive.String._Operations_.Contains(LogMessage_42.Category, Filter_String_32, comparison, out Boolean_46);
 									global::System.String String_26;
 									// The level is boxed and turned into its enum name, e.g.
 									// "Warning", so the search "warn" matches every Warning
 									// message.
-									_CoreLibBasics_.Primitive.Object._Operations_.ToString(LogMessages_38, out String_26);
+									_CoreLibBasics_.Primitive.Object._Operations_.ToString(boxedLevel, out String_26);
 									bool Boolean_52;
-									_CoreLibBasics_.Primitive.String._Operations_.Contains(String_26, Filter_String_32, Bool_Slot_37, out Boolean_52);
+									_CoreLibBasics_.Primitive.String._Operations_.Contains(String_26, Filter_String_32, comparison, out Boolean_52);
 									global::System.String String_22;
 									// The timestamp is matched as formatted text, tab between date
 									// and time, e.g. a time of 14:05:09 on 3 Feb 2024 gives
 									// "24.02.03\t14:05:09". Typing "14:05" matches it; typing a
 									// four-digit year never does.
-									_CoreLibBasics_.System.DateTime._Operations_.ToString_Format(LogMessage_43.Timestamp, Panel_Slot_9_Value_38, out String_22);
+									_CoreLibBasics_.System.DateTime._Operations_.ToString_Format(LogMessage_43.Timestamp, timeFormat, out String_22);
 									bool Boolean_34;
-									_CoreLibBasics_.Primitive.String._Operations_.Contains(String_22, Filter_String_32, Bool_Slot_37, out Boolean_34);
+									_CoreLibBasics_.Primitive.String._Operations_.Contains(String_22, Filter_String_32, comparison, out Boolean_34);
 									Microsoft.Extensions.Logging.EventId EventId_13 = LogMessage_49.EventId;
 									bool Boolean_65;
-									_CoreLibBasics_.Primitive.String._Operations_.Contains(EventId_13.ToString(), Filter_String_32, Bool_Slot_37, out Boolean_65);
+									_CoreLibBasics_.Primitive.String._Operations_.Contains(EventId_13.ToString(), Filter_String_32, comparison, out Boolean_65);
 									bool Boolean_57;
-									_CoreLibBasics_.Primitive.String._Operations_.Contains(LogMessage_86.Message, Filter_String_32, Bool_Slot_37, out Boolean_57);
+									_CoreLibBasics_.Primitive.String._Operations_.Contains(LogMessage_86.Message, Filter_String_32, comparison, out Boolean_57);
 									global::System.String String_24;
 									_CoreLibBasics_.Primitive.Object._Operations_.ToString(LogMessage_39.Source, out String_24);
 									bool Boolean_79;
-									_CoreLibBasics_.Primitive.String._Operations_.Contains(String_24, Filter_String_32, Bool_Slot_37, out Boolean_79);
+									_CoreLibBasics_.Primitive.String._Operations_.Contains(String_24, Filter_String_32, comparison, out Boolean_79);
 									bool Boolean_41;
 									// All six tests run before any OR, so no test is skipped by
 									// short-circuiting; a message passes when any one field
@@ -212,11 +212,11 @@ out global::System.Collections.Generic.IEnumerable<VL.Core.Logging.LogMessage> O
 					// In an immutable context Update may return a different CacheManager; the
 					// reference check further down relies on that to decide whether to clone the
 					// patch.
-					cache = cache.Update(error, patch.IsImmutable, iscacheused_28, null, cachedOutput);
+					cache = cache.Update(cacheKey, context.IsImmutable, iscacheused_28, null, cachedOutput);
 				}
 				else
 				{
-					cache.Update(error, patch.IsImmutable, iscacheused_28);
+					cache.Update(cacheKey, context.IsImmutable, iscacheused_28);
 				}
 				VL_2e_Core_2e_Logging_2e_LogMessages_21 = cachedOutput.Item1;
 				Output_Out = VL_2e_Core_2e_Logging_2e_LogMessages_21;
