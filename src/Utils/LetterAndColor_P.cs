@@ -63,24 +63,24 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
             // outputs are never disposed on refresh.
             var forceUpdate = 0;
             var hasOutputs = false;
-            var inputs = __cache_KECpAPHQ69MPn8DmyqHiSA;
-            if (inputs == null)
+            var cache = __cache_KECpAPHQ69MPn8DmyqHiSA;
+            if (cache == null)
             {
                 // Created lazily on first use. Its seed outputs are an empty letter and the
                 // default colour.
-                inputs = new VL.AppServices.CompilerServices.Intrinsics.CacheManager<global::System.ValueTuple<VL.Core.Logging.LogMessage>, global::System.ValueTuple<string, global::Stride.Core.Mathematics.Color4>>(new global::System.ValueTuple<string, global::Stride.Core.Mathematics.Color4>("", _CoreLibBasics_.Color.RGBA._Operations_.CreateDefault()));
+                cache = new VL.AppServices.CompilerServices.Intrinsics.CacheManager<global::System.ValueTuple<VL.Core.Logging.LogMessage>, global::System.ValueTuple<string, global::Stride.Core.Mathematics.Color4>>(new global::System.ValueTuple<string, global::Stride.Core.Mathematics.Color4>("", _CoreLibBasics_.Color.RGBA._Operations_.CreateDefault()));
             }
             var inputTuple = global::System.ValueTuple.Create(input);
-            var outputs = inputs.Outputs;
+            var outputs = cache.Outputs;
             string letter;
             global::Stride.Core.Mathematics.Color4 letterColor;
             {
                 LetterAndColor_P __result__;
-                if (forceUpdate != 0 || inputs.InputsChanged(inputTuple))
+                if (forceUpdate != 0 || cache.InputsChanged(inputTuple))
                 {
                     if (hasOutputs)
                     {
-                        inputs.DisposeOutputs();
+                        cache.DisposeOutputs();
                     }
                     var level = input.LogLevel;
                     string str;
@@ -98,9 +98,9 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
                     outputs = new global::System.ValueTuple<string, global::Stride.Core.Mathematics.Color4>(substring, color);
                     // Update returns the cache manager to use from here on. In an immutable
                     // context this may be a different instance from the one passed in.
-                    inputs = inputs.Update(inputTuple, context.IsImmutable, hasOutputs, null, outputs);
+                    cache = cache.Update(inputTuple, context.IsImmutable, hasOutputs, null, outputs);
                 }
-                else inputs.Update(inputTuple, context.IsImmutable, hasOutputs);
+                else cache.Update(inputTuple, context.IsImmutable, hasOutputs);
                 var outputTuple = outputs;
                 letter = outputTuple.Item1;
                 letterColor = outputTuple.Item2;
@@ -111,15 +111,15 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
                 // references keep their own cache. Otherwise the field is overwritten in place.
                 if (base.__GetContext__().IsImmutable)
                 {
-                    if (!object.Equals(inputs, __cache_KECpAPHQ69MPn8DmyqHiSA))
+                    if (!object.Equals(cache, __cache_KECpAPHQ69MPn8DmyqHiSA))
                     {
                         __result__ = new LetterAndColor_P(this);
-                        __result__.__cache_KECpAPHQ69MPn8DmyqHiSA = inputs;
+                        __result__.__cache_KECpAPHQ69MPn8DmyqHiSA = cache;
                     }
                 }
                 else
                 {
-                    __cache_KECpAPHQ69MPn8DmyqHiSA = inputs;
+                    __cache_KECpAPHQ69MPn8DmyqHiSA = cache;
                 }
                 return __result__;
             }
