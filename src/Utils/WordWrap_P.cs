@@ -58,17 +58,17 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 		public WordWrap_P Update([VL.Core.Import.PinAttribute(Name = "Input")] string Input_In, [VL.Core.Import.PinAttribute(Name = "Output")] out string Output_Out)
 		{
 			var context = __GetContext__();
-			var imguiStyle_Store = Input_In;
-			var imguiStyle_Input = __p_IMgoaqgKfDdNKPGCE4EbPP;
+			var text = Input_In;
+			var contentRegionAvailNode = __p_IMgoaqgKfDdNKPGCE4EbPP;
 			VL.ImGui.Context imguiStyle_Input__ImGui_Context = default;
-			VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(imguiStyle_Input.Inputs[0], ref imguiStyle_Input__ImGui_Context);
-			imguiStyle_Input.Update();
-			var imguiStyle_Output = imguiStyle_Input.Outputs;
+			VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(contentRegionAvailNode.Inputs[0], ref imguiStyle_Input__ImGui_Context);
+			contentRegionAvailNode.Update();
+			var imguiStyle_Output = contentRegionAvailNode.Outputs;
 			VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(imguiStyle_Output[0], out var imguiStyle_Context);
 			VL.AppServices.CompilationHelper.ReadPin<Stride.Core.Mathematics.Vector2>(imguiStyle_Output[1], out var imguiStyle_ContentRegion__);
 			_CoreLibBasics_._2D.Vector2._Operations_.X(imguiStyle_ContentRegion__, out var imguiStyle_ContentRegion_X);
-			int imguiStyle_cacheManager_State = 0;
-			bool imguiStyle_cacheManager_InputsChanged = false;
+			int forceUpdate = 0;
+			bool hasOutputs = false;
 			var imguiStyle_cacheManager = __cache_JnwpogMIksXMck63BrcQH0;
 			if (imguiStyle_cacheManager is null)
 			{
@@ -78,29 +78,29 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 			}
 			// The cache key is the raw text together with the available content width. A window
 			// resize alone is enough to invalidate the cached result.
-			var imguiStyle_inputSymbol = new global::System.ValueTuple<string, float>(imguiStyle_Store, imguiStyle_ContentRegion_X);
+			var cacheKey = new global::System.ValueTuple<string, float>(text, imguiStyle_ContentRegion_X);
 			var imguiStyle_outputSymbol = imguiStyle_cacheManager.Outputs;
 			string imguiStyle_Output__Line_Out;
-			WordWrap_P imguiStyle_self_;
+			WordWrap_P result;
 			// The wrapped text is recomputed only when the text or the available width differs
 			// from the last call. Otherwise the cached string is returned, so per-frame calls with
 			// unchanged input skip the split, wrap and join.
-			if (imguiStyle_cacheManager_State != 0 || imguiStyle_cacheManager.InputsChanged(imguiStyle_inputSymbol))
+			if (forceUpdate != 0 || imguiStyle_cacheManager.InputsChanged(cacheKey))
 			{
-				if (imguiStyle_cacheManager_InputsChanged)
+				if (hasOutputs)
 				{
 					imguiStyle_cacheManager.DisposeOutputs();
 				}
 				// The state holding the GetStyle node and the per-line loop state comes from the
 				// cache. It is built fresh only when the cache holds none, so the style node
 				// survives across recomputations.
-				var imguiStyle_instance = VL.AppServices.CompilationHelper.Restore<__Cc9sBMRM1IbLwnoj0zfq7r>(imguiStyle_cacheManager.State, context);
-				if (imguiStyle_instance is null)
+				var wrapState = VL.AppServices.CompilationHelper.Restore<__Cc9sBMRM1IbLwnoj0zfq7r>(imguiStyle_cacheManager.State, context);
+				if (wrapState is null)
 				{
-					imguiStyle_instance = new __Cc9sBMRM1IbLwnoj0zfq7r { __cp_TWSWhAwx1bzMA7t2gztlAA = _VL_Collections_.Collections.Spread._Operations_.CreateDefault<VL.Lib.Collections.Spread<string>>() };
-					var imguiStyle_Input_ = imguiStyle_instance.__p_SkL0H1hOHzOM38Zn8JaS4k;
+					wrapState = new __Cc9sBMRM1IbLwnoj0zfq7r { __cp_TWSWhAwx1bzMA7t2gztlAA = _VL_Collections_.Collections.Spread._Operations_.CreateDefault<VL.Lib.Collections.Spread<string>>() };
+					var imguiStyle_Input_ = wrapState.__p_SkL0H1hOHzOM38Zn8JaS4k;
 					imguiStyle_Input_ = VL.AppServices.CompilationHelper.CreateNodeById(context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "SkC1T6fWIgII28Ou0SsN2i"), "GetStyle", "ImGui.Queries");
-					imguiStyle_instance.__p_SkL0H1hOHzOM38Zn8JaS4k = imguiStyle_Input_;
+					wrapState.__p_SkL0H1hOHzOM38Zn8JaS4k = imguiStyle_Input_;
 				}
 				var forLoop_Inputs_CharsPerUnit_ = __slot_HFasQTW8abzML0l0AafV0N;
 				_CoreLibBasics_.Primitive.String._Operations_.NewLine(out var forLoop_Inputs_NewLine);
@@ -108,9 +108,9 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 				var splitString_Options = __v_ReEK8AgaNYOMZ4ZAySXZCZ;
 				// Splitting uses StringSplitOptions.None, so empty lines survive. Consecutive
 				// newlines in the log stay as blank lines in the output.
-				_CoreLibBasics_.Primitive.String._Operations_.Split_String(imguiStyle_Store, splitString_NewLine, splitString_Options, out var splitString_Split);
+				_CoreLibBasics_.Primitive.String._Operations_.Split_String(text, splitString_NewLine, splitString_Options, out var splitString_Split);
 				var calc_Input_ = imguiStyle_ContentRegion_X;
-				var imguiStyle_Input_1 = imguiStyle_instance.__p_SkL0H1hOHzOM38Zn8JaS4k;
+				var imguiStyle_Input_1 = wrapState.__p_SkL0H1hOHzOM38Zn8JaS4k;
 				VL.ImGui.Context imguiStyle_Input__ImGui_Context_1 = default;
 				VL.ImGui.IStyle imguiStyle_Input__Style = default;
 				var imguiStyle_Input_1__Inputs = imguiStyle_Input_1.Inputs;
@@ -125,19 +125,19 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 				// (2*4 + 14) = 378.
 				_CoreLibBasics_._2D.Vector2._Operations_.X(imguiStyle_style.FramePadding, out var calc_FramePadding_X);
 				var calc_calc_x__2 = 2f;
-				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(calc_FramePadding_X, calc_calc_x__2, out var calc_calc_num);
+				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(calc_FramePadding_X, calc_calc_x__2, out var paddingWidth);
 				var calc_ScrollbarSize = imguiStyle_style.ScrollbarSize;
-				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorPlus(calc_calc_num, calc_ScrollbarSize, out var calc_calc_num_1);
-				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(calc_Input_, calc_calc_num_1, out var calc_calc_num_2);
-				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(calc_calc_num_2, forLoop_Inputs_CharsPerUnit_, out var calc_calc_num_3);
+				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorPlus(paddingWidth, calc_ScrollbarSize, out var reservedWidth);
+				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(calc_Input_, reservedWidth, out var usableWidth);
+				_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(usableWidth, forLoop_Inputs_CharsPerUnit_, out var charCapacity);
 				// Floor makes the line limit a whole character count, so a partial character slot
 				// never lets a line exceed the limit.
-				_CoreLibBasics_.Primitive.Float32._Operations_.Floor(calc_calc_num_3, out var calc_calc_num_1_);
+				_CoreLibBasics_.Primitive.Float32._Operations_.Floor(charCapacity, out var maxLineLength);
 				// Per-line instances from the previous run are reused through the lifetime
 				// manager. A fresh manager is created only on the first run.
-				var forLoop_lifetime = !imguiStyle_instance.__loop_TWCASGwczbZOCxumqexyJD.IsDefault ? (imguiStyle_instance.__loop_TWCASGwczbZOCxumqexyJD) : (new VL.AppServices.CompilerServices.Intrinsics.LifetimeManager(new global::System.Collections.Generic.List<object>()));
+				var forLoop_lifetime = !wrapState.__loop_TWCASGwczbZOCxumqexyJD.IsDefault ? (wrapState.__loop_TWCASGwczbZOCxumqexyJD) : (new VL.AppServices.CompilerServices.Intrinsics.LifetimeManager(new global::System.Collections.Generic.List<object>()));
 				var forLoop_iterator = forLoop_lifetime.GetIterator(context);
-				var forLoop_builder = VL.Core.Utils.CollectionBuilders.GetBuilder(imguiStyle_instance.__cp_TWSWhAwx1bzMA7t2gztlAA, 16);
+				var forLoop_builder = VL.Core.Utils.CollectionBuilders.GetBuilder(wrapState.__cp_TWSWhAwx1bzMA7t2gztlAA, 16);
 				VL.Lib.Collections.Spread<VL.Lib.Collections.Spread<string>> forLoop_result;
 				try
 				{
@@ -159,10 +159,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 						_CoreLibBasics_.Primitive.String._Operations_.Length(stringLength_Input, out var stringLength_Length_);
 						// Only lines strictly longer than the limit are broken up. A line exactly
 						// as long as the limit stays whole.
-						_CoreLibBasics_.Primitive.Integer32._Operations_.OperatorGreater(stringLength_Length_, calc_calc_num_1_, out var stringLength__GreaterThan_Whole);
-						var newLine_NewLine_ = forLoop_Input_;
+						_CoreLibBasics_.Primitive.Integer32._Operations_.OperatorGreater(stringLength_Length_, maxLineLength, out var stringLength__GreaterThan_Whole);
+						var line = forLoop_Input_;
 						var splitCount_InputBuilder = VL.Core.Utils.CollectionBuilders.GetBuilder(forLoop_output.__pin_group_Input_In_UkCqDFgJa10OtwbC80TC9l, 1);
-						splitCount_InputBuilder.Add(newLine_NewLine_);
+						splitCount_InputBuilder.Add(line);
 						var splitCount_Input = splitCount_InputBuilder.Commit();
 						// A short line is wrapped as a one-element spread, so both branches yield
 						// a spread of strings and the results can be flattened uniformly.
@@ -174,7 +174,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 							// Split_Count cuts an overlong line into pieces of at most the
 							// computed character count. Words may be cut mid-way, because the
 							// split is by count, not at spaces.
-							_CoreLibBasics_.Primitive.String._Operations_.Split_Count(splitCount_Input_, calc_calc_num_1_, out var splitCount_Split);
+							_CoreLibBasics_.Primitive.String._Operations_.Split_Count(splitCount_Input_, maxLineLength, out var splitCount_Split);
 							splitCount_Split_ = splitCount_Split;
 						}
 						else
@@ -223,57 +223,57 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
 				// object identity stable when nothing differs.
 				if (Context.IsImmutable)
 				{
-					__Cc9sBMRM1IbLwnoj0zfq7r imguiStyle_instance_;
-					if (object.Equals(imguiStyle_Input_1, imguiStyle_instance.__p_SkL0H1hOHzOM38Zn8JaS4k)
-					 && !(forLoop_lifetime != imguiStyle_instance.__loop_TWCASGwczbZOCxumqexyJD)
-					 && object.Equals(forLoop_result, imguiStyle_instance.__cp_TWSWhAwx1bzMA7t2gztlAA)) imguiStyle_instance_ = imguiStyle_instance;
+					__Cc9sBMRM1IbLwnoj0zfq7r nextWrapState;
+					if (object.Equals(imguiStyle_Input_1, wrapState.__p_SkL0H1hOHzOM38Zn8JaS4k)
+					 && !(forLoop_lifetime != wrapState.__loop_TWCASGwczbZOCxumqexyJD)
+					 && object.Equals(forLoop_result, wrapState.__cp_TWSWhAwx1bzMA7t2gztlAA)) nextWrapState = wrapState;
 					else
 					{
-						imguiStyle_instance_ = new __Cc9sBMRM1IbLwnoj0zfq7r(imguiStyle_instance);
-						imguiStyle_instance_.__p_SkL0H1hOHzOM38Zn8JaS4k = imguiStyle_Input_1;
-						imguiStyle_instance_.__loop_TWCASGwczbZOCxumqexyJD = forLoop_lifetime;
-						imguiStyle_instance_.__cp_TWSWhAwx1bzMA7t2gztlAA = forLoop_result;
+						nextWrapState = new __Cc9sBMRM1IbLwnoj0zfq7r(wrapState);
+						nextWrapState.__p_SkL0H1hOHzOM38Zn8JaS4k = imguiStyle_Input_1;
+						nextWrapState.__loop_TWCASGwczbZOCxumqexyJD = forLoop_lifetime;
+						nextWrapState.__cp_TWSWhAwx1bzMA7t2gztlAA = forLoop_result;
 					}
-					imguiStyle_instance = imguiStyle_instance_;
+					wrapState = nextWrapState;
 				}
 				else
 				{
-					imguiStyle_instance.__p_SkL0H1hOHzOM38Zn8JaS4k = imguiStyle_Input_1;
-					imguiStyle_instance.__loop_TWCASGwczbZOCxumqexyJD = forLoop_lifetime;
-					imguiStyle_instance.__cp_TWSWhAwx1bzMA7t2gztlAA = forLoop_result;
+					wrapState.__p_SkL0H1hOHzOM38Zn8JaS4k = imguiStyle_Input_1;
+					wrapState.__loop_TWCASGwczbZOCxumqexyJD = forLoop_lifetime;
+					wrapState.__cp_TWSWhAwx1bzMA7t2gztlAA = forLoop_result;
 				}
 				imguiStyle_outputSymbol = global::System.ValueTuple.Create<string>(join_Output);
 				// The new state and output are stored against the current key, so the next call
 				// with the same text and width hits the cache.
-				imguiStyle_cacheManager = imguiStyle_cacheManager.Update(imguiStyle_inputSymbol, context.IsImmutable, imguiStyle_cacheManager_InputsChanged, imguiStyle_instance, imguiStyle_outputSymbol);
+				imguiStyle_cacheManager = imguiStyle_cacheManager.Update(cacheKey, context.IsImmutable, hasOutputs, wrapState, imguiStyle_outputSymbol);
 			}
 			else
 			{
-				imguiStyle_cacheManager.Update(imguiStyle_inputSymbol, context.IsImmutable, imguiStyle_cacheManager_InputsChanged);
+				imguiStyle_cacheManager.Update(cacheKey, context.IsImmutable, hasOutputs);
 			}
 			imguiStyle_Output__Line_Out = imguiStyle_outputSymbol.Item1;
 			Output_Out = imguiStyle_Output__Line_Out;
-			imguiStyle_self_ = this;
+			result = this;
 			// Copy-on-write for this node: a new WordWrap_P is returned only under an immutable
 			// context and only when a field actually changed. Callers must use the returned
 			// instance.
 			if (Context.IsImmutable)
 			{
-				if (object.Equals(imguiStyle_Input, __p_IMgoaqgKfDdNKPGCE4EbPP)
-				 && object.Equals(imguiStyle_cacheManager, __cache_JnwpogMIksXMck63BrcQH0)) imguiStyle_self_ = imguiStyle_self_;
+				if (object.Equals(contentRegionAvailNode, __p_IMgoaqgKfDdNKPGCE4EbPP)
+				 && object.Equals(imguiStyle_cacheManager, __cache_JnwpogMIksXMck63BrcQH0)) result = result;
 				else
 				{
-					imguiStyle_self_ = new WordWrap_P(this);
-					imguiStyle_self_.__p_IMgoaqgKfDdNKPGCE4EbPP = imguiStyle_Input;
-					imguiStyle_self_.__cache_JnwpogMIksXMck63BrcQH0 = imguiStyle_cacheManager;
+					result = new WordWrap_P(this);
+					result.__p_IMgoaqgKfDdNKPGCE4EbPP = contentRegionAvailNode;
+					result.__cache_JnwpogMIksXMck63BrcQH0 = imguiStyle_cacheManager;
 				}
 			}
 			else
 			{
-				this.__p_IMgoaqgKfDdNKPGCE4EbPP = imguiStyle_Input;
+				this.__p_IMgoaqgKfDdNKPGCE4EbPP = contentRegionAvailNode;
 				this.__cache_JnwpogMIksXMck63BrcQH0 = imguiStyle_cacheManager;
 			}
-			return imguiStyle_self_;
+			return result;
 		}
 		
 		[VL.AppServices.CompilerServices.ElementAttribute(DocumentId = "R2LICEmlSXxL8HJLbLuhGm", PersistentId = "HFasQTW8abzML0l0AafV0N", Name = "__slot_HFasQTW8abzML0l0AafV0N", IsAutoGenerated = true)]
