@@ -77,8 +77,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
     public EllipsedText_P Update([VL.Core.Import.PinAttribute(Name = "Context")] VL.ImGui.Context Context_In, [VL.AppServices.CompilerServices.SerializedDefaultValueAttribute("[Text]", false)][VL.Core.Import.PinAttribute(Name = "Input")] global::System.String Input_In, [VL.Core.Import.PinAttribute(Name = "Context")] out VL.ImGui.Context Context_Out)
     {
       var vLNodeContext_ = this.__GetContext__();
-      var PolyMin_In = __slot_KFUI2sGMbw6Ojyv6fCCn9c;
-      var FontScale_In = __slot_BedK7HJgjZ9Lc8QFCtJeJZ;
+      var widthOffset = __slot_KFUI2sGMbw6Ojyv6fCCn9c;
+      var charsPerUnit = __slot_BedK7HJgjZ9Lc8QFCtJeJZ;
       var __in0__ = Context_In;
       var __node0__ = __p_LXpsVG3lMBPPNaJVwo2QA7;
       VL.AppServices.CompilationHelper.WritePin(__node0__.Inputs[0], ref __in0__);
@@ -96,8 +96,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       // Worked example: with an available width X of 200, (200 - 0.3) * 19 = 3794.3, and Floor
       // gives a limit of 3794 characters. The two static slots set the offset and the factor, so
       // changing either one changes where the text is cut.
-      _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(X_out, PolyMin_In, out global::System.Single OperatorMinus_out);
-      _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(OperatorMinus_out, FontScale_In, out global::System.Single OperatorMultiply_out);
+      _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(X_out, widthOffset, out global::System.Single OperatorMinus_out);
+      _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(OperatorMinus_out, charsPerUnit, out global::System.Single OperatorMultiply_out);
       _CoreLibBasics_.Primitive.Float32._Operations_.Floor(OperatorMultiply_out, out global::System.Int32 Floor_out);
       var Const_i32_maxLower = 0;
       // Clamping at 0 keeps the limit from going negative when the region is narrower than the
@@ -105,7 +105,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       // otherwise receive a negative length.
       _CoreLibBasics_.Math.Ranges.Generic._Operations_.Max<global::System.Int32, __AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(Floor_out, Const_i32_maxLower, out global::System.Int32 MaxInt_out);
       var __in93__ = Input_In;
-      VL.ImGui.Context OUT_OnWrap;
+      VL.ImGui.Context afterCutTextContext;
       // This state holds the cut-text nodes. It is created on first use and kept while the wrapped
       // mode is on, so switching back reuses the same Text and SameLine nodes instead of building
       // new ones.
@@ -152,7 +152,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         // In cut mode the context leaving this branch is the one after SameLine, which places the
         // button next to the text. In wrapped mode the button goes below the wrapped block
         // instead.
-        OUT_OnWrap = OnBeforeLine;
+        afterCutTextContext = OnBeforeLine;
         // In an immutable context the state is copied only when a node reference changed.
         // Unchanged nodes keep the same state object, so equality checks higher up can return this
         // instance as it is.
@@ -179,9 +179,9 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
       }
       else
       {
-        OUT_OnWrap = OnIsL;
+        afterCutTextContext = OnIsL;
       }
-      var OnWrapL = OUT_OnWrap;
+      var OnWrapL = afterCutTextContext;
       VL.ImGui.Context OUT_OnPad;
       var __state_1__ = VL.AppServices.CompilationHelper.Restore<__LtmxotLaYuHN9xtJodw7Ds>(__if_PpTshcOnKLUOWXepJDT2ES, vLNodeContext_);
       // Only one of the two text branches draws each frame: the cut line when Pad is false, the
