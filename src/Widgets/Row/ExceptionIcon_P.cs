@@ -122,7 +122,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
         public ExceptionIcon_P Update([global::VL.Core.Import.Pin(Name="Context")]global::VL.ImGui.Context Context_In, [global::VL.Core.Import.Pin(Name="Input")]global::VL.Core.Logging.LogMessage Input_In, [global::VL.Core.Import.Pin(Name="Context")]out global::VL.ImGui.Context Context_Out, [global::VL.Core.Import.Pin(Name="Has Exception")]out bool Has_Exception_Out)
         {
             var nodeContext = __GetContext__();
-            var vInput = Context_In;
+            var contextIn = Context_In;
             // The exception test only checks that Exception is assigned. Its type and message are
             // never read.
             _CoreLibBasics_.Primitive.Object._Operations_.IsAssigned(Input_In.Exception, out var OUT_IsAssigned, out var OUT_IsNotAssigned);
@@ -162,7 +162,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     // GetFontSize is fed the incoming context. Its output context is then threaded
                     // into the triangle, so the triangle draws after the font-size query.
                     var __c11_SKFeAXOxrVMOv2d5U2GvvC = __f_SVBLbNhakwxQaX3cE9WprW.__p_SKFeAXOxrVMOv2d5U2GvvC;
-                    VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(__c11_SKFeAXOxrVMOv2d5U2GvvC.Inputs[0], ref vInput);
+                    VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(__c11_SKFeAXOxrVMOv2d5U2GvvC.Inputs[0], ref contextIn);
                     __c11_SKFeAXOxrVMOv2d5U2GvvC.Update();
                     var __c11_SKFeAXOxrVMOv2d5U2GvvC_Outputs = __c11_SKFeAXOxrVMOv2d5U2GvvC.Outputs;
                     VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__c11_SKFeAXOxrVMOv2d5U2GvvC_Outputs[0], out var By_1);
@@ -171,17 +171,17 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     // font size of 16 it is (0, 16 - 0.03) = (0, 15.97).
                     _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(Font_Size, __f_PqqUC8GhbzvMD1lUm0l3mZ, out var OUT_PointA_Y);
                     _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(0.0f, OUT_PointA_Y, out var __v_Point_A_Original);
-                    // Point C is half a font size to the right on the same line as A. OUT_Int1 is
+                    // Point C is half a font size to the right on the same line as A. quarterFontSize is
                     // a quarter of the font size, so the apex sits between A and C. With 16 this
                     // gives C = (8, 15.97).
-                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(Font_Size, __f_UxrdYGfLjN5NuESSKHDDE4, out var OUT_Int0);
-                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(OUT_Int0, __f_UxrdYGfLjN5NuESSKHDDE4, out var OUT_Int1);
+                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(Font_Size, __f_UxrdYGfLjN5NuESSKHDDE4, out var halfFontSize);
+                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(halfFontSize, __f_UxrdYGfLjN5NuESSKHDDE4, out var quarterFontSize);
                     // Point B is the raised apex. Its y is the font size minus 70 percent of it.
                     // With 16 that is 16 - 11.2 = 4.8, so B = (4, 4.8).
-                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(Font_Size, __f_NPe33mhsmSfM2O5V5KUSMm, out var OUT_Int2);
-                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(Font_Size, OUT_Int2, out var OUT_Point_B_Y);
-                    _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(OUT_Int1, OUT_Point_B_Y, out var __v_Point_B_Original);
-                    _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(OUT_Int0, OUT_PointA_Y, out var __v_Point_C_Original);
+                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(Font_Size, __f_NPe33mhsmSfM2O5V5KUSMm, out var apexHeight);
+                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(Font_Size, apexHeight, out var OUT_Point_B_Y);
+                    _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(quarterFontSize, OUT_Point_B_Y, out var __v_Point_B_Original);
+                    _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(halfFontSize, OUT_PointA_Y, out var __v_Point_C_Original);
                     var __c11_N8GPfaHgn6pMgmOtShHK1s = __f_SVBLbNhakwxQaX3cE9WprW.__p_N8GPfaHgn6pMgmOtShHK1s;
                     // A null style goes into SetDrawList. Its only role here is to select the draw
                     // list held in the static field, and the style it returns is passed on to the
@@ -192,8 +192,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.IStyle>(__c11_N8GPfaHgn6pMgmOtShHK1s_Inputs[0], ref __c11_N8GPfaHgn6pMgmOtShHK1s_StyleInput);
                     VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.DrawList>(__c11_N8GPfaHgn6pMgmOtShHK1s_Inputs[1], ref __c11_N8GPfaHgn6pMgmOtShHK1s_DrawListInput);
                     __c11_N8GPfaHgn6pMgmOtShHK1s.Update();
-                    VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.IStyle>(__c11_N8GPfaHgn6pMgmOtShHK1s.Outputs[0], out var By_2);
-                    var __f_T2YBCWwTPimLNVX1QTqm8L = By_2;
+                    VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.IStyle>(__c11_N8GPfaHgn6pMgmOtShHK1s.Outputs[0], out var drawListStyle);
+                    var __f_T2YBCWwTPimLNVX1QTqm8L = drawListStyle;
                     var __c11_VFfLrZWt7ynPTYwoXIUhwk = __f_SVBLbNhakwxQaX3cE9WprW.__p_VFfLrZWt7ynPTYwoXIUhwk;
                     // The triangle is filled, so the tiny thickness only matters if filling is
                     // switched off.
@@ -221,7 +221,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     var By_3 = __output__9qjOazyP3IEPpNgONEJO5U;
                     // SameLine is offset from the top of the row by the font size minus 0.04. With
                     // 16 that is 15.96, which keeps the text that follows on the icon's line.
-                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(Font_Size, __f_PT9IvVW16KZPrjx3oWQbNk, out var OUT_Measure_Y);
+                    _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(Font_Size, __f_PT9IvVW16KZPrjx3oWQbNk, out var sameLineSpacing);
                     var __c11_PiqN7stFTW9L4jyXlQwv3D = __f_SVBLbNhakwxQaX3cE9WprW.__p_PiqN7stFTW9L4jyXlQwv3D;
                     var __c11_PiqN7stFTW9L4jyXlQwv3D_OffsetFromStartXInput = 0.0f;
                     var __c11_PiqN7stFTW9L4jyXlQwv3D_Inputs = __c11_PiqN7stFTW9L4jyXlQwv3D.Inputs;
@@ -230,8 +230,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     VL.AppServices.CompilationHelper.WritePin<float>(__c11_PiqN7stFTW9L4jyXlQwv3D_Inputs[1], ref __c11_PiqN7stFTW9L4jyXlQwv3D_OffsetFromStartXInput);
                     // The x offset of zero together with this y offset places the cursor relative
                     // to the start of the line, not after the triangle.
-                    var __c11_PiqN7stFTW9L4jyXlQwv3D_OffsetFromStartYInput = OUT_Measure_Y;
-                    VL.AppServices.CompilationHelper.WritePin<float>(__c11_PiqN7stFTW9L4jyXlQwv3D_Inputs[2], ref __c11_PiqN7stFTW9L4jyXlQwv3D_OffsetFromStartYInput);
+                    var __c11_PiqN7stFTW9L4jyXlQwv3D_SpacingInput = sameLineSpacing;
+                    VL.AppServices.CompilationHelper.WritePin<float>(__c11_PiqN7stFTW9L4jyXlQwv3D_Inputs[2], ref __c11_PiqN7stFTW9L4jyXlQwv3D_SpacingInput);
                     __c11_PiqN7stFTW9L4jyXlQwv3D.Update();
                     VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__c11_PiqN7stFTW9L4jyXlQwv3D.Outputs[0], out var __output__plBTWQe6cdKNA3l47uja8f);
                     // The context returned to the caller is the one that has passed through
@@ -240,7 +240,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     By = __output__plBTWQe6cdKNA3l47uja8f;
                     var __c11_FAPVjBZ9HN4PANM8wa9kjH = __f_SVBLbNhakwxQaX3cE9WprW.__p_FAPVjBZ9HN4PANM8wa9kjH;
                     // GetFrameHeight receives the original incoming context, not the chained one.
-                    VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(__c11_FAPVjBZ9HN4PANM8wa9kjH.Inputs[0], ref vInput);
+                    VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(__c11_FAPVjBZ9HN4PANM8wa9kjH.Inputs[0], ref contextIn);
                     __c11_FAPVjBZ9HN4PANM8wa9kjH.Update();
                     var __c11_FAPVjBZ9HN4PANM8wa9kjH_Outputs = __c11_FAPVjBZ9HN4PANM8wa9kjH.Outputs;
                     VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__c11_FAPVjBZ9HN4PANM8wa9kjH_Outputs[0], out var __output__m8UL4wY73xyOHUQhG4dkXx);
@@ -283,7 +283,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
             }
             else
             {
-                By = vInput;
+                By = contextIn;
             }
             // Has Exception mirrors the same test that gated drawing, so it is true exactly when
             // an icon was drawn.
