@@ -87,16 +87,16 @@ public sealed class MoveToRight_P
         // a region max X of 400 and a width of 120 the offset is 280. A width larger than max X
         // gives a negative offset, which is passed on unchanged.
         _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(x, Width_In, out float __operator_subtract_result_BFdTdprhdK1RbdZt9Puj36);
-        var __node_content_NOgUBmJrhhJMjiyb5f5EPP__offset = __operator_subtract_result_BFdTdprhdK1RbdZt9Puj36;
+        var __node_content_NOgUBmJrhhJMjiyb5f5EPP__offset_from_start_x = __operator_subtract_result_BFdTdprhdK1RbdZt9Puj36;
         var __p_NOgUBmJrhhJMjiyb5f5EPP = this.__p_NOgUBmJrhhJMjiyb5f5EPP;
         // This input gets the same fixed -1 on every call; only the offset input varies with
         // Width.
-        global::System.Single __node_content_NOgUBmJrhhJMjiyb5f5EPP__offset_from_start_x = -1;
+        global::System.Single __node_content_NOgUBmJrhhJMjiyb5f5EPP__spacing = -1;
         VL.Core.IVLPin[] __pinOutputs_NOgUBmJrhhJMjiyb5f5EPP; VL.ImGui.Context __node_content_NOgUBmJrhhJMjiyb5f5EPP__output;
         var __pinInputs_NOgUBmJrhhJMjiyb5f5EPP = __p_NOgUBmJrhhJMjiyb5f5EPP.Inputs;
         VL.AppServices.CompilationHelper.WritePin(__pinInputs_NOgUBmJrhhJMjiyb5f5EPP[0], ref __node_content_NOgUBmJrhhJMjiyb5f5EPP__context_opening);
-        VL.AppServices.CompilationHelper.WritePin(__pinInputs_NOgUBmJrhhJMjiyb5f5EPP[1], ref __node_content_NOgUBmJrhhJMjiyb5f5EPP__offset);
-        VL.AppServices.CompilationHelper.WritePin(__pinInputs_NOgUBmJrhhJMjiyb5f5EPP[2], ref __node_content_NOgUBmJrhhJMjiyb5f5EPP__offset_from_start_x);
+        VL.AppServices.CompilationHelper.WritePin(__pinInputs_NOgUBmJrhhJMjiyb5f5EPP[1], ref __node_content_NOgUBmJrhhJMjiyb5f5EPP__offset_from_start_x);
+        VL.AppServices.CompilationHelper.WritePin(__pinInputs_NOgUBmJrhhJMjiyb5f5EPP[2], ref __node_content_NOgUBmJrhhJMjiyb5f5EPP__spacing);
         __p_NOgUBmJrhhJMjiyb5f5EPP.Update();
         __pinOutputs_NOgUBmJrhhJMjiyb5f5EPP = __p_NOgUBmJrhhJMjiyb5f5EPP.Outputs;
         VL.AppServices.CompilationHelper.ReadPin(__pinOutputs_NOgUBmJrhhJMjiyb5f5EPP[0], out __node_content_NOgUBmJrhhJMjiyb5f5EPP__output);
