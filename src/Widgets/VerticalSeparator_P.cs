@@ -121,18 +121,18 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__local___p_SEng5mft5eYLUEaAxeE900.Outputs[0], out __local_Context_2);
             var __local_Padding_In_0 = Padding_In;
             float __local_2 = 2f;
-            float __local_offsetY;
+            float __local_spacingAfter;
             // The gap after the line is twice the padding, so the separator sits off-centre,
             // further from what follows. With the default padding of 0.1, the gap before is 0.1
             // and the gap after is 0.2.
-            _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(__local_Padding_In_0, __local_2, out __local_offsetY);
+            _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(__local_Padding_In_0, __local_2, out __local_spacingAfter);
             VL.ImGui.Context __local_Context_3 = __local_Context_2;
             float __local_0;
             _CoreLibBasics_._2D.Vector2._Operations_.Y(__local_rectSize, out __local_0);
-            Stride.Core.Mathematics.Vector2 __local_rectBottomRight;
+            Stride.Core.Mathematics.Vector2 __local_lineEnd;
             // X is zero, so both points share one X and the segment is vertical. For an item 20
             // high, the points are (0, 0) and (0, 20).
-            _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(0f, __local_0, out __local_rectBottomRight);
+            _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(0f, __local_0, out __local_lineEnd);
             // This start point is the stored default vector and is never written here, so the line
             // always starts at the same point as the second point's zero X. Both points are
             // positioned by the AtCursor draw list, which places them relative to the cursor left
@@ -143,7 +143,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             // stored field then stays stable between frames.
             VL.Core.Utils.CollectionBuilders.SpreadBuilder<Stride.Core.Mathematics.Vector2> spreadBuilder = VL.Core.Utils.CollectionBuilders.GetBuilder<Stride.Core.Mathematics.Vector2>(__pin_group_Input_In_OzewbS5qMFoLAaOWwTuGkv, 2);
             spreadBuilder.Add(__local_3);
-            spreadBuilder.Add(__local_rectBottomRight);
+            spreadBuilder.Add(__local_lineEnd);
             VL.Lib.Collections.Spread<Stride.Core.Mathematics.Vector2> __local_pin___in;
             __local_pin___in = spreadBuilder.Commit();
             VL.Lib.Collections.Spread<Stride.Core.Mathematics.Vector2> __local_4;
@@ -187,7 +187,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             float __local_1_1 = 0f;
             VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(__local___p_U9jAtVbxZdPMoQLhHthWxr.Inputs[0], ref __local_Context_5);
             VL.AppServices.CompilationHelper.WritePin<float>(__local___p_U9jAtVbxZdPMoQLhHthWxr.Inputs[1], ref __local_1_1);
-            VL.AppServices.CompilationHelper.WritePin<float>(__local___p_U9jAtVbxZdPMoQLhHthWxr.Inputs[2], ref __local_offsetY);
+            VL.AppServices.CompilationHelper.WritePin<float>(__local___p_U9jAtVbxZdPMoQLhHthWxr.Inputs[2], ref __local_spacingAfter);
             __local___p_U9jAtVbxZdPMoQLhHthWxr.Update();
             VL.ImGui.Context __local_Context_6;
             VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__local___p_U9jAtVbxZdPMoQLhHthWxr.Outputs[0], out __local_Context_6);
