@@ -151,7 +151,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                                                          "TkMqxyt2kbNMGRgZy1iAcZ"),
                                            false);
             
-            var node = this;
+            var instance = this;
             __p_OREH9G8LfzEOL0z8pvfQfo = __Popup_OREH9G8LfzEOL0z8pvfQfo;
             __p_HcFT6BTGy4OLTIbeG1I6pX = __GetMousePos_HcFT6BTGy4OLTIbeG1I6pX;
             __p_QtGjVypMZRbMOhHi94GDWk = __Channel_QtGjVypMZRbMOhHi94GDWk;
@@ -160,7 +160,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
             __p_TkMqxyt2kbNMGRgZy1iAcZ = __Channel_TkMqxyt2kbNMGRgZy1iAcZ;
             __customRegion_OREH9G8LfzEOL0z8pvfQfo = null;
             
-            return node;
+            return instance;
         }
         
         [global::VL.Core.CompilerServices.CreateNewAttribute]
@@ -218,7 +218,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                 (
                 )
         {
-            var node = this;
+            var instance = this;
             // The dynamic nodes are left null in the default instance; only the typed members get
             // default values.
             __p_HcFT6BTGy4OLTIbeG1I6pX = null;
@@ -228,7 +228,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
             __p_TkMqxyt2kbNMGRgZy1iAcZ = global::_VL_Reactive_.Reactive.Channel_P<bool>.CreateDefault<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>();
             __p_OREH9G8LfzEOL0z8pvfQfo = global::_VL_ImGui_.ImGui.Widgets.Popup_P.CreateDefault();
             __customRegion_OREH9G8LfzEOL0z8pvfQfo = null;
-            return node;
+            return instance;
         }
 
         /// <summary>
@@ -616,7 +616,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                 // on the first frame it comes from PatchCreate.
                 var state = global::VL.AppServices.CompilationHelper.Restore<__PtVDZiNz1XxOOzDnpq7nna>(stateInput, NodeContext);
                 
-                var __position_B1FcQUzxDIhPLULsIrN6h1 = __slot_B1FcQUzxDIhPLULsIrN6h1;
+                var __size_B1FcQUzxDIhPLULsIrN6h1 = __slot_B1FcQUzxDIhPLULsIrN6h1;
                 
                 var __label_UwQ4bvRCGJiMx95Ktptvfi = __slot_UwQ4bvRCGJiMx95Ktptvfi;
                 
@@ -640,7 +640,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                 global::VL.AppServices.CompilationHelper.WritePin<string>(pins[2], ref __label_UwQ4bvRCGJiMx95Ktptvfi);
                 // Only the first row gets the stored position slot of (1.2, 0); the other two use
                 // a zero size or position vector.
-                global::VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(pins[3], ref __position_B1FcQUzxDIhPLULsIrN6h1);
+                global::VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(pins[3], ref __size_B1FcQUzxDIhPLULsIrN6h1);
                 global::VL.AppServices.CompilationHelper.WritePin<global::ImGuiNET.ImGuiSelectableFlags>(pins[4], ref flags_IZccIOSlfz8OrlJFS02zyr);
                 global::VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.IStyle>(pins[5], ref style_IZccIOSlfz8OrlJFS02zyr);
                 __Selectable_IZccIOSlfz8OrlJFS02zyr.Update();
@@ -658,7 +658,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                 var context_MeWlbQ0wsXBQTGWWIegy5g = context_IZccIOSlfz8OrlJFS02zyr_1;
                 var __Selectable_MeWlbQ0wsXBQTGWWIegy5g = state.__p_MeWlbQ0wsXBQTGWWIegy5g;
                 var selected_MeWlbQ0wsXBQTGWWIegy5g = global::VL.AppServices.CompilationHelper.CopyAndReturn<global::VL.Lib.Reactive.IChannel<bool>, bool>(__v_L5rkrKgp5VdOQTR2mzir0T, state.__monadicValue_L5rkrKgp5VdOQTR2mzir0T);
-                var position_MeWlbQ0wsXBQTGWWIegy5g = __v_K2gnZeZ2bQXOhQ7O715VHH;
+                var size_MeWlbQ0wsXBQTGWWIegy5g = __v_K2gnZeZ2bQXOhQ7O715VHH;
                 // AllowOverlap lets this row share space with items drawn over it; the first row
                 // uses None.
                 var flags_MeWlbQ0wsXBQTGWWIegy5g = __v_RPchWFa5jjIPbfRzjTaGVq;
@@ -667,7 +667,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                 global::VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(pins_1[0], ref context_MeWlbQ0wsXBQTGWWIegy5g);
                 global::VL.AppServices.CompilationHelper.WritePin<global::VL.Lib.Reactive.IChannel<bool>>(pins_1[1], ref selected_MeWlbQ0wsXBQTGWWIegy5g);
                 global::VL.AppServices.CompilationHelper.WritePin<string>(pins_1[2], ref __label_LA2P69i0mgXLFasS7zv7I8);
-                global::VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(pins_1[3], ref position_MeWlbQ0wsXBQTGWWIegy5g);
+                global::VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(pins_1[3], ref size_MeWlbQ0wsXBQTGWWIegy5g);
                 global::VL.AppServices.CompilationHelper.WritePin<global::ImGuiNET.ImGuiSelectableFlags>(pins_1[4], ref flags_MeWlbQ0wsXBQTGWWIegy5g);
                 global::VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.IStyle>(pins_1[5], ref style_MeWlbQ0wsXBQTGWWIegy5g);
                 __Selectable_MeWlbQ0wsXBQTGWWIegy5g.Update();
@@ -695,28 +695,28 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     out flags_JYd8G8fg6STPrt72UowdZd);
                 var __Selectable_JYd8G8fg6STPrt72UowdZd = state.__p_JYd8G8fg6STPrt72UowdZd;
                 var selected_JYd8G8fg6STPrt72UowdZd = global::VL.AppServices.CompilationHelper.CopyAndReturn<global::VL.Lib.Reactive.IChannel<bool>, bool>(__v_P4HsEgpzGd1NjOLkraHGPq, state.__monadicValue_P4HsEgpzGd1NjOLkraHGPq);
-                var position_JYd8G8fg6STPrt72UowdZd = __v_CjqcmvhwQP6NDdaUXvJFl0;
+                var size_JYd8G8fg6STPrt72UowdZd = __v_CjqcmvhwQP6NDdaUXvJFl0;
                 var style_JYd8G8fg6STPrt72UowdZd = default(global::VL.ImGui.IStyle);
                 var pins_2 = __Selectable_JYd8G8fg6STPrt72UowdZd.Inputs;
                 global::VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(pins_2[0], ref context_JYd8G8fg6STPrt72UowdZd);
                 global::VL.AppServices.CompilationHelper.WritePin<global::VL.Lib.Reactive.IChannel<bool>>(pins_2[1], ref selected_JYd8G8fg6STPrt72UowdZd);
                 global::VL.AppServices.CompilationHelper.WritePin<string>(pins_2[2], ref __label_UWhtwp4JZmdMGBn8uPD9os);
-                global::VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(pins_2[3], ref position_JYd8G8fg6STPrt72UowdZd);
+                global::VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(pins_2[3], ref size_JYd8G8fg6STPrt72UowdZd);
                 global::VL.AppServices.CompilationHelper.WritePin<global::ImGuiNET.ImGuiSelectableFlags>(pins_2[4], ref flags_JYd8G8fg6STPrt72UowdZd);
                 global::VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.IStyle>(pins_2[5], ref style_JYd8G8fg6STPrt72UowdZd);
                 __Selectable_JYd8G8fg6STPrt72UowdZd.Update();
                 pins_2 = __Selectable_JYd8G8fg6STPrt72UowdZd.Outputs;
                 global::VL.ImGui.Context context_JYd8G8fg6STPrt72UowdZd_1;
                 global::VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(pins_2[0], out context_JYd8G8fg6STPrt72UowdZd_1);
-                bool goto_source_Selected;
-                global::VL.AppServices.CompilationHelper.ReadPin<bool>(pins_2[1], out goto_source_Selected);
+                bool GoToSource_Clicked;
+                global::VL.AppServices.CompilationHelper.ReadPin<bool>(pins_2[1], out GoToSource_Clicked);
                 bool __Selected_Changed_JYd8G8fg6STPrt72UowdZd_1;
                 global::VL.AppServices.CompilationHelper.ReadPin<bool>(pins_2[2], out __Selected_Changed_JYd8G8fg6STPrt72UowdZd_1);
                 
                 // The three actions run after all three selectables have drawn, so a click never
                 // cuts the menu short and each row of the popup is emitted every frame the popup
                 // is open.
-                if (goto_source_Selected)
+                if (GoToSource_Clicked)
                 {
                     // Jumps to the entry's source; this reads the selection output of the third
                     // selectable, not a click output.
