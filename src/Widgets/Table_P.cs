@@ -228,7 +228,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // space the table will occupy. The region also uses its Y as the visible height.
                 CompilationHelper.ReadPin(outputs[0], out global::VL.ImGui.Context GetContentRegionAvail_Context);
                 CompilationHelper.ReadPin(outputs[1], out global::Stride.Core.Mathematics.Vector2 GetContentRegionAvail_Available_Region);
-                var __p_Table_Renderer_R__Context_75 = GetContentRegionAvail_Context;
+                var tableContext = GetContentRegionAvail_Context;
                 var Table_Renderer_R_Selected = Selected_Message_In;
                 var Table_Renderer_R_Size = GetContentRegionAvail_Available_Region;
                 var Table_Renderer_R_Input = Input_In;
@@ -249,7 +249,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // When the wheel moved, false is pushed into the AutoScroll channel selected from
                 // State. The resulting channel is passed into the table region, where it gates the
                 // scroll-to-end step and is updated again at the end of the frame.
-                _VL_Reactive_.Reactive.Channel._Operations_.EnsureValue<IChannel<bool>, bool>(Select_ByPath_P_channel_177_124, false, null, false, Float32_GreaterThan_166, out var Float32_Ensure_Value_337);
+                _VL_Reactive_.Reactive.Channel._Operations_.EnsureValue<IChannel<bool>, bool>(Select_ByPath_P_channel_177_124, false, null, false, Float32_GreaterThan_166, out var autoScrollChannel);
                 
                 // The frame style sets only padding and rounding. The border and color pins
                 // receive empty Optionals, which leave the current style values unchanged.
@@ -257,15 +257,15 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 global::VL.Core.Optional<float> SetFrameStyle_Rounding_60 = Table_Rounding_In;
                 var node_3 = __p_R7xGtqsas4TPeo7np9vrhk;
                 global::VL.ImGui.IStyle SetFrameStyle_Context_52 = null;
-                var SetFrameStyle_Border_Size_53_120 = default(global::VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
-                var SetFrameStyle_Border_Size_53_121 = default(global::VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
-                var SetFrameStyle_Border_Size_53_122 = default(global::VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
+                var frameBackground = default(global::VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
+                var frameHovered = default(global::VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
+                var frameActive = default(global::VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
                 var SetFrameStyle_Border_Size_53_123 = default(global::VL.Core.Optional<float>);
                 var inputs_3 = node_3.Inputs;
                 CompilationHelper.WritePin(inputs_3[0], ref SetFrameStyle_Context_52);
-                CompilationHelper.WritePin(inputs_3[1], ref SetFrameStyle_Border_Size_53_120);
-                CompilationHelper.WritePin(inputs_3[2], ref SetFrameStyle_Border_Size_53_121);
-                CompilationHelper.WritePin(inputs_3[3], ref SetFrameStyle_Border_Size_53_122);
+                CompilationHelper.WritePin(inputs_3[1], ref frameBackground);
+                CompilationHelper.WritePin(inputs_3[2], ref frameHovered);
+                CompilationHelper.WritePin(inputs_3[3], ref frameActive);
                 CompilationHelper.WritePin(inputs_3[4], ref SetFrameStyle_Padding_58_97);
                 CompilationHelper.WritePin(inputs_3[5], ref SetFrameStyle_Border_Size_53_123);
                 CompilationHelper.WritePin(inputs_3[6], ref SetFrameStyle_Rounding_60);
@@ -345,7 +345,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                     Table_Renderer_R_Selected,
                     Table_Renderer_R_Size,
                     Table_Renderer_R_Input,
-                    Float32_Ensure_Value_337,
+                    autoScrollChannel,
                 });
                 region_39.EndChanges();
                 // The delegates point at a RegionPatch built anew in every Update. It carries this
@@ -358,7 +358,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // Row_Groups_In, 6, is passed to the table node. It matches the six
                 // TableSetupColumn calls inside the region: one untitled column plus Time, Source,
                 // Id, Message and Category. Adding or removing a column means changing both.
-                node_1 = node_1.Update(region_39, __p_Table_Renderer_R__Context_75, Table_Label, Row_Groups_In, Table_Size, Table_Inner_Width, SetHeaderStyle_Context_88, TableFlags_All, out var Table_Renderer_R_Context_39);
+                node_1 = node_1.Update(region_39, tableContext, Table_Label, Row_Groups_In, Table_Size, Table_Inner_Width, SetHeaderStyle_Context_88, TableFlags_All, out var Table_Renderer_R_Context_39);
                 Context_Out = Table_Renderer_R_Context_39;
                 
                 // With an immutable context, Update must not mutate this instance. It returns this
@@ -820,22 +820,22 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 var Table_Renderer_R_Selected_121 = (global::VL.Lib.Reactive.IChannel<global::VL.Core.Logging.LogMessage>)incomingLinks_89[0];
                 var Table_Renderer_R_Size_121 = (global::Stride.Core.Mathematics.Vector2)incomingLinks_89[1];
                 var Table_Renderer_R_Input_121 = (global::System.Collections.Generic.IEnumerable<global::VL.Core.Logging.LogMessage>)incomingLinks_89[2];
-                var Float32_Ensure_Value_337_121 = (global::VL.Lib.Reactive.IChannel<bool>)incomingLinks_89[3];
+                var autoScrollChannel = (global::VL.Lib.Reactive.IChannel<bool>)incomingLinks_89[3];
                 // Restores the state object produced by CreatePatch or by the previous frame.
                 var state = CompilationHelper.Restore<__Bfour06Q3QwQMIOOhAAsmY>(stateInput_87, PatchContext);
-                var Select_Data_171 = __slot_G33vMN0s3wQOuRRNrATmDC;
+                var timeLabel = __slot_G33vMN0s3wQOuRRNrATmDC;
                 
-                var Delta_Threshold_335 = __slot_VxiMRqpCRWtQTxK7AKa2o9;
+                var timeColumnWidth = __slot_VxiMRqpCRWtQTxK7AKa2o9;
                 
-                var Header_Name_Table_Column_386_121 = __slot_A30RKMEuDkuM06anfPCCmC;
+                var firstColumnFlags = __slot_A30RKMEuDkuM06anfPCCmC;
                 
                 var Time_Column_387_121 = __slot_Qzvl5anELaDQJn626nwbxK;
                 
                 var Time_Column_387_123 = __slot_BztM2QHZ0WCPuOz39eFviT;
                 
-                var Time_Column_387_125 = __slot_QNzpdGwl4jZQJC7Zh8XrYB;
+                var sourceColumnWidth = __slot_QNzpdGwl4jZQJC7Zh8XrYB;
                 
-                var Time_Column_387_131 = __slot_CGN00VFwsBnMBryNEdNKAy;
+                var sourceColumnFlags = __slot_CGN00VFwsBnMBryNEdNKAy;
                 
                 var Header_Name_Table_Column_388_121 = __slot_U2ATTv0RxadPHJIVVVvHIw;
                 
@@ -851,13 +851,13 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 
                 var Message_Column_398_123 = __slot_VK3X2Y0od9POOp54vAn4rl;
                 
-                var Message_Column_398_126 = __slot_MvucyFcvO1SLh0uCnFobTJ;
+                var categoryColumnWidth = __slot_MvucyFcvO1SLh0uCnFobTJ;
                 
-                var Message_Column_398_131 = __slot_TeYu2LxsmUHNoLCjoXTikt;
+                var categoryColumnFlags = __slot_TeYu2LxsmUHNoLCjoXTikt;
                 
                 var Header_Name_Table_Column_402_121 = __slot_P6aiScc05mINvcfTZ8CftI;
                 
-                var Sort_Scale_Table_Default_166_121 = __slot_Hw9NdGA95FaOQQWG8UZVCD;
+                var frozenRows = __slot_Hw9NdGA95FaOQQWG8UZVCD;
 
                 var node_14 = state.__p_KkoTQ5pVUPUOMfQyYZPrmT;
                 // A null context on the query and command nodes is passed on as is. These nodes
@@ -878,7 +878,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 CompilationHelper.WritePin(inputs_13[0], ref TableSetupColumn_Context_In_121);
                 CompilationHelper.WritePin(inputs_13[1], ref TableSetupColumn_Label_121);
                 CompilationHelper.WritePin(inputs_13[2], ref GetFontSize_Size_121);
-                CompilationHelper.WritePin(inputs_13[3], ref Header_Name_Table_Column_386_121);
+                CompilationHelper.WritePin(inputs_13[3], ref firstColumnFlags);
                 node_13.Update();
                 CompilationHelper.ReadPin(node_13.Outputs[0], out global::VL.ImGui.Context TableSetupColumn_Context_121);
                 
@@ -887,8 +887,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 var node_12 = state.__p_MUjh4oqNVuWPiKhnoD5UMx;
                 var inputs_12 = node_12.Inputs;
                 CompilationHelper.WritePin(inputs_12[0], ref TableSetupColumn_Context_121);
-                CompilationHelper.WritePin(inputs_12[1], ref Select_Data_171);
-                CompilationHelper.WritePin(inputs_12[2], ref Delta_Threshold_335);
+                CompilationHelper.WritePin(inputs_12[1], ref timeLabel);
+                CompilationHelper.WritePin(inputs_12[2], ref timeColumnWidth);
                 CompilationHelper.WritePin(inputs_12[3], ref SortFlags_451);
                 node_12.Update();
                 CompilationHelper.ReadPin(node_12.Outputs[0], out global::VL.ImGui.Context TableSetupColumn_Context_122);
@@ -897,8 +897,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 var inputs_11 = node_11.Inputs;
                 CompilationHelper.WritePin(inputs_11[0], ref TableSetupColumn_Context_122);
                 CompilationHelper.WritePin(inputs_11[1], ref Header_Name_Table_Column_388_121);
-                CompilationHelper.WritePin(inputs_11[2], ref Time_Column_387_125);
-                CompilationHelper.WritePin(inputs_11[3], ref Time_Column_387_131);
+                CompilationHelper.WritePin(inputs_11[2], ref sourceColumnWidth);
+                CompilationHelper.WritePin(inputs_11[3], ref sourceColumnFlags);
                 node_11.Update();
                 CompilationHelper.ReadPin(node_11.Outputs[0], out global::VL.ImGui.Context TableSetupColumn_Context_123);
                 
@@ -924,8 +924,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 var inputs_8 = node_8.Inputs;
                 CompilationHelper.WritePin(inputs_8[0], ref TableSetupColumn_Context_125);
                 CompilationHelper.WritePin(inputs_8[1], ref Header_Name_Table_Column_402_121);
-                CompilationHelper.WritePin(inputs_8[2], ref Message_Column_398_126);
-                CompilationHelper.WritePin(inputs_8[3], ref Message_Column_398_131);
+                CompilationHelper.WritePin(inputs_8[2], ref categoryColumnWidth);
+                CompilationHelper.WritePin(inputs_8[3], ref categoryColumnFlags);
                 node_8.Update();
                 CompilationHelper.ReadPin(node_8.Outputs[0], out global::VL.ImGui.Context TableSetupColumn_Context_126);
                 
@@ -936,7 +936,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 var inputs_7 = node_7.Inputs;
                 CompilationHelper.WritePin(inputs_7[0], ref TableSetupColumn_Context_126);
                 CompilationHelper.WritePin(inputs_7[1], ref Scroll_Freeze_Columns_121);
-                CompilationHelper.WritePin(inputs_7[2], ref Sort_Scale_Table_Default_166_121);
+                CompilationHelper.WritePin(inputs_7[2], ref frozenRows);
                 node_7.Update();
                 CompilationHelper.ReadPin(node_7.Outputs[0], out global::VL.ImGui.Context TableSetupScrollFreeze_Context_121);
                 
@@ -1016,34 +1016,34 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         // and the scrollbar length stays about right.
                         CompilationHelper.ReadPin(outputs_15[1], out global::Stride.Core.Mathematics.Vector2 Value_166);
                         var Message_166 = Col_Value_in_Message_166;
-                        var lastValue4_163 = CompilationHelper.Restore<__PuaMjqNXCfpNX3XW9bsTZ2>(loopState__166.__if_HsMKEf1qAl4Na8IVmzrh3y, PatchContext);
+                        var visibleRowState = CompilationHelper.Restore<__PuaMjqNXCfpNX3XW9bsTZ2>(loopState__166.__if_HsMKEf1qAl4Na8IVmzrh3y, PatchContext);
                         global::VL.ImGui.Context Row_Renderer_R_Context_166;
                         // A Row_P state is created the first time a row slot becomes visible, then
                         // kept in the slot's loop state. If the row scrolls out and back in, the
                         // same Row_P is used again instead of a new one.
                         if (Contains_Value)
                         {
-                            if (lastValue4_163 is null)
+                            if (visibleRowState is null)
                             {
-                                lastValue4_163 = new __PuaMjqNXCfpNX3XW9bsTZ2();
-                                var node_26 = lastValue4_163.__p_OzipY0Fzng0Ltv5aphAoxh;
+                                visibleRowState = new __PuaMjqNXCfpNX3XW9bsTZ2();
+                                var node_26 = visibleRowState.__p_OzipY0Fzng0Ltv5aphAoxh;
                                 node_26 = Row_P.Create(PatchContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "OzipY0Fzng0Ltv5aphAoxh"));
-                                lastValue4_163.__p_OzipY0Fzng0Ltv5aphAoxh = node_26;
+                                visibleRowState.__p_OzipY0Fzng0Ltv5aphAoxh = node_26;
                             }
-                            var node_17 = lastValue4_163.__p_OzipY0Fzng0Ltv5aphAoxh;
+                            var node_17 = visibleRowState.__p_OzipY0Fzng0Ltv5aphAoxh;
                             node_17 = node_17.Update(GetItemRectSize_Context_166, Message_166, Table_Renderer_R_Selected_121, out var __p_Row_Renderer_R__Context_100_166);
                             Row_Renderer_R_Context_166 = __p_Row_Renderer_R__Context_100_166;
                             if (Owner.__GetContext__().IsImmutable)
                             {
-                                if (!Equals(node_17, lastValue4_163.__p_OzipY0Fzng0Ltv5aphAoxh))
+                                if (!Equals(node_17, visibleRowState.__p_OzipY0Fzng0Ltv5aphAoxh))
                                 {
-                                    lastValue4_163 = new __PuaMjqNXCfpNX3XW9bsTZ2(lastValue4_163);
-                                    lastValue4_163.__p_OzipY0Fzng0Ltv5aphAoxh = node_17;
+                                    visibleRowState = new __PuaMjqNXCfpNX3XW9bsTZ2(visibleRowState);
+                                    visibleRowState.__p_OzipY0Fzng0Ltv5aphAoxh = node_17;
                                 }
                             }
                             else
                             {
-                                lastValue4_163.__p_OzipY0Fzng0Ltv5aphAoxh = node_17;
+                                visibleRowState.__p_OzipY0Fzng0Ltv5aphAoxh = node_17;
                             }
                         }
                         else
@@ -1054,7 +1054,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         // visible row measured 600 by 18, the hidden row after it becomes a Dummy
                         // of 600 by 18, and the next hidden row copies that again.
                         var Dummy_Size_166 = Value_166;
-                        var lastValue5_163 = CompilationHelper.Restore<__J9zvFj1uQPqObCEMpy7ptZ>(loopState__166.__if_FOA1onX69tsOl4D0rT0SkL, PatchContext);
+                        var placeholderState = CompilationHelper.Restore<__J9zvFj1uQPqObCEMpy7ptZ>(loopState__166.__if_FOA1onX69tsOl4D0rT0SkL, PatchContext);
                         global::VL.ImGui.Context Row_End_Context_166;
                         // This branch covers rows outside the scroll range. It opens a table row,
                         // steps into the first column and fills it with a Dummy of the borrowed
@@ -1062,21 +1062,21 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         // rows after it keep the right positions.
                         if (!(Contains_Value))
                         {
-                            if (lastValue5_163 is null)
+                            if (placeholderState is null)
                             {
-                                lastValue5_163 = new __J9zvFj1uQPqObCEMpy7ptZ();
-                                var node_21 = lastValue5_163.__p_OrN9SVJiQdlPML3A9Zxr7M;
+                                placeholderState = new __J9zvFj1uQPqObCEMpy7ptZ();
+                                var node_21 = placeholderState.__p_OrN9SVJiQdlPML3A9Zxr7M;
                                 node_21 = CompilationHelper.CreateNodeById(PatchContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "OrF6VWXfFxtUQE2P4Upk4A"), "TableNextRow", "ImGui.Commands");
-                                lastValue5_163.__p_OrN9SVJiQdlPML3A9Zxr7M = node_21;
-                                var node_22 = lastValue5_163.__p_KWWZC89vIJdNRmv7ih8BoP;
+                                placeholderState.__p_OrN9SVJiQdlPML3A9Zxr7M = node_21;
+                                var node_22 = placeholderState.__p_KWWZC89vIJdNRmv7ih8BoP;
                                 node_22 = CompilationHelper.CreateNodeById(PatchContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "KWDHQ56oCJsSGpa1bm9VtA"), "TableNextColumn", "ImGui.Commands");
-                                lastValue5_163.__p_KWWZC89vIJdNRmv7ih8BoP = node_22;
-                                var node_23 = lastValue5_163.__p_BabfGuP7BH1LhDcvW8gZvY;
+                                placeholderState.__p_KWWZC89vIJdNRmv7ih8BoP = node_22;
+                                var node_23 = placeholderState.__p_BabfGuP7BH1LhDcvW8gZvY;
                                 node_23 = CompilationHelper.CreateNodeById(PatchContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BajrFwR0BR0FyAcxN0hBlB"), "Dummy", "ImGui.Widgets");
-                                lastValue5_163.__p_BabfGuP7BH1LhDcvW8gZvY = node_23;
+                                placeholderState.__p_BabfGuP7BH1LhDcvW8gZvY = node_23;
                             }
                             var TableNextRow_72_166 = Row_Renderer_R_Context_166;
-                            var node_20 = lastValue5_163.__p_OrN9SVJiQdlPML3A9Zxr7M;
+                            var node_20 = placeholderState.__p_OrN9SVJiQdlPML3A9Zxr7M;
                             var TableNextRow_MinRowHeight_166 = 0f;
                             var TableNextRow_RowFlags_124 = __v_CqqTSICjij6MkIDJsc0HW6;
                             var inputs_20 = node_20.Inputs;
@@ -1086,14 +1086,14 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                             node_20.Update();
                             CompilationHelper.ReadPin(node_20.Outputs[0], out global::VL.ImGui.Context __p_TableNextRow_72_166);
                             var TableNextColumn_1_166 = __p_TableNextRow_72_166;
-                            var node_25 = lastValue5_163.__p_KWWZC89vIJdNRmv7ih8BoP;
+                            var node_25 = placeholderState.__p_KWWZC89vIJdNRmv7ih8BoP;
                             CompilationHelper.WritePin(node_25.Inputs[0], ref TableNextColumn_1_166);
                             node_25.Update();
                             var outputs_25 = node_25.Outputs;
                             CompilationHelper.ReadPin(outputs_25[0], out global::VL.ImGui.Context TableNextColumn_Context_166);
                             CompilationHelper.ReadPin(outputs_25[1], out bool TableNextColumn_Visible_166);
                             var Dummy_Context_In_166 = TableNextColumn_Context_166;
-                            var node_24 = lastValue5_163.__p_BabfGuP7BH1LhDcvW8gZvY;
+                            var node_24 = placeholderState.__p_BabfGuP7BH1LhDcvW8gZvY;
                             var inputs_24 = node_24.Inputs;
                             CompilationHelper.WritePin(inputs_24[0], ref Dummy_Context_In_166);
                             CompilationHelper.WritePin(inputs_24[1], ref Dummy_Size_166);
@@ -1102,21 +1102,21 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                             Row_End_Context_166 = __p_Dummy_24_166;
                             if (Owner.__GetContext__().IsImmutable)
                             {
-                                if (!(Equals(node_20, lastValue5_163.__p_OrN9SVJiQdlPML3A9Zxr7M)
-                                && Equals(node_25, lastValue5_163.__p_KWWZC89vIJdNRmv7ih8BoP)
-                                && Equals(node_24, lastValue5_163.__p_BabfGuP7BH1LhDcvW8gZvY)))
+                                if (!(Equals(node_20, placeholderState.__p_OrN9SVJiQdlPML3A9Zxr7M)
+                                && Equals(node_25, placeholderState.__p_KWWZC89vIJdNRmv7ih8BoP)
+                                && Equals(node_24, placeholderState.__p_BabfGuP7BH1LhDcvW8gZvY)))
                                 {
-                                    lastValue5_163 = new __J9zvFj1uQPqObCEMpy7ptZ(lastValue5_163);
-                                    lastValue5_163.__p_OrN9SVJiQdlPML3A9Zxr7M = node_20;
-                                    lastValue5_163.__p_KWWZC89vIJdNRmv7ih8BoP = node_25;
-                                    lastValue5_163.__p_BabfGuP7BH1LhDcvW8gZvY = node_24;
+                                    placeholderState = new __J9zvFj1uQPqObCEMpy7ptZ(placeholderState);
+                                    placeholderState.__p_OrN9SVJiQdlPML3A9Zxr7M = node_20;
+                                    placeholderState.__p_KWWZC89vIJdNRmv7ih8BoP = node_25;
+                                    placeholderState.__p_BabfGuP7BH1LhDcvW8gZvY = node_24;
                                 }
                             }
                             else
                             {
-                                lastValue5_163.__p_OrN9SVJiQdlPML3A9Zxr7M = node_20;
-                                lastValue5_163.__p_KWWZC89vIJdNRmv7ih8BoP = node_25;
-                                lastValue5_163.__p_BabfGuP7BH1LhDcvW8gZvY = node_24;
+                                placeholderState.__p_OrN9SVJiQdlPML3A9Zxr7M = node_20;
+                                placeholderState.__p_KWWZC89vIJdNRmv7ih8BoP = node_25;
+                                placeholderState.__p_BabfGuP7BH1LhDcvW8gZvY = node_24;
                             }
                         }
                         else
@@ -1128,22 +1128,22 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         {
                             if (!(Equals(node_16, loopState__166.__p_I5rhplUBH5CPjUCzxQM3ZN)
                             && Equals(node_15, loopState__166.__p_Vvf56jq0XBJNNqQnMPNikj)
-                            && Equals(lastValue4_163, loopState__166.__if_HsMKEf1qAl4Na8IVmzrh3y)
-                            && Equals(lastValue5_163, loopState__166.__if_FOA1onX69tsOl4D0rT0SkL)))
+                            && Equals(visibleRowState, loopState__166.__if_HsMKEf1qAl4Na8IVmzrh3y)
+                            && Equals(placeholderState, loopState__166.__if_FOA1onX69tsOl4D0rT0SkL)))
                             {
                                 loopState__166 = new __S2wBoHoWaemMBNKqiZhVA6(loopState__166);
                                 loopState__166.__p_I5rhplUBH5CPjUCzxQM3ZN = node_16;
                                 loopState__166.__p_Vvf56jq0XBJNNqQnMPNikj = node_15;
-                                loopState__166.__if_HsMKEf1qAl4Na8IVmzrh3y = lastValue4_163;
-                                loopState__166.__if_FOA1onX69tsOl4D0rT0SkL = lastValue5_163;
+                                loopState__166.__if_HsMKEf1qAl4Na8IVmzrh3y = visibleRowState;
+                                loopState__166.__if_FOA1onX69tsOl4D0rT0SkL = placeholderState;
                             }
                         }
                         else
                         {
                             loopState__166.__p_I5rhplUBH5CPjUCzxQM3ZN = node_16;
                             loopState__166.__p_Vvf56jq0XBJNNqQnMPNikj = node_15;
-                            loopState__166.__if_HsMKEf1qAl4Na8IVmzrh3y = lastValue4_163;
-                            loopState__166.__if_FOA1onX69tsOl4D0rT0SkL = lastValue5_163;
+                            loopState__166.__if_HsMKEf1qAl4Na8IVmzrh3y = visibleRowState;
+                            loopState__166.__if_FOA1onX69tsOl4D0rT0SkL = placeholderState;
                         }
                         
                         iterator.Update(loopState__166);
@@ -1159,9 +1159,9 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                     // enumerating the input throws.
                     __loop_184 = iterator.Commit();
                 }
-                var TableFlags_0_121 = Loop_Context_121;
+                var afterRowsContext = Loop_Context_121;
                 var node_4 = state.__p_MqYmGneuZkeOQ2M5d82Iyu;
-                CompilationHelper.WritePin(node_4.Inputs[0], ref TableFlags_0_121);
+                CompilationHelper.WritePin(node_4.Inputs[0], ref afterRowsContext);
                 node_4.Update();
                 var outputs_4 = node_4.Outputs;
                 CompilationHelper.ReadPin(outputs_4[0], out global::VL.ImGui.Context GetScroll_Context_122);
@@ -1175,7 +1175,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 var __p_SetScrollHereY_52_121 = GetScrollMax_Context_121;
                 // Reads the current AutoScroll value. The bool output gates SetScrollHereY, so the
                 // view jumps to the end only while AutoScroll is true.
-                _VL_Reactive_.Reactive.Channel._Operations_.Value<bool>(Float32_Ensure_Value_337_121, out var value13_0_121, out var value13_1_121);
+                _VL_Reactive_.Reactive.Channel._Operations_.Value<bool>(autoScrollChannel, out var autoScrollChannelOut, out var autoScroll);
                 var node_2 = state.__p_BqONvpwQHfHLkEJHto5KwK;
                 // Ratio 0 asks ImGui to put the current cursor at the top of the view. Here the
                 // cursor sits after the last row, and ImGui clamps the scroll to its maximum, so
@@ -1185,7 +1185,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 var inputs_2 = node_2.Inputs;
                 CompilationHelper.WritePin(inputs_2[0], ref __p_SetScrollHereY_52_121);
                 CompilationHelper.WritePin(inputs_2[1], ref SetScrollHereY_Ratio_121);
-                CompilationHelper.WritePin(inputs_2[2], ref value13_1_121);
+                CompilationHelper.WritePin(inputs_2[2], ref autoScroll);
                 node_2.Update();
                 CompilationHelper.ReadPin(node_2.Outputs[0], out global::VL.ImGui.Context SetScrollHereY_Context_121);
                 var Scroll_Maximum_165 = GetScrollMax_Scroll_Maximum_121;
@@ -1193,7 +1193,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // Compares the scroll position with the maximum scroll, read before SetScrollHereY
                 // takes effect. The result is true only when the view already sits at the very
                 // bottom. Both axes are compared, so any horizontal scroll makes it false.
-                _CoreLibBasics_._2D.Vector2._Operations_.OperatorEquals(Scroll_Maximum_165, Scroll_Position_165, out bool Bool_Equality);
+                _CoreLibBasics_._2D.Vector2._Operations_.OperatorEquals(Scroll_Maximum_165, Scroll_Position_165, out bool isAtBottom);
                 string Exception_Ensure_Value_337_121 = null;
                 bool Force_Ensure_Value_337_121 = false;
                 var Passthrough_Ensure_Value_337_121 = true;
@@ -1201,7 +1201,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // turns following on again, and one who stays above it keeps it off. This runs
                 // after the value is used above, so in the frame where the wheel turned the view
                 // does not jump first.
-                _VL_Reactive_.Reactive.Channel._Operations_.EnsureValue<global::VL.Lib.Reactive.IChannel<bool>, bool>(value13_0_121, Bool_Equality, Exception_Ensure_Value_337_121, Force_Ensure_Value_337_121, Passthrough_Ensure_Value_337_121, out var Float32_Ensure_Value_337_121_668);
+                _VL_Reactive_.Reactive.Channel._Operations_.EnsureValue<global::VL.Lib.Reactive.IChannel<bool>, bool>(autoScrollChannelOut, isAtBottom, Exception_Ensure_Value_337_121, Force_Ensure_Value_337_121, Passthrough_Ensure_Value_337_121, out var Float32_Ensure_Value_337_121_668);
                 
                 // The same immutable-or-in-place rule as in Update, applied to the region state.
                 if (Owner.__GetContext__().IsImmutable)
