@@ -1113,10 +1113,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                     }
                     var copyButton = regionState.__p_Qjfk7Mw4NvqM93805SiVWT;
                     copyButton = copyButton.Update(context, out context, out var copyClicked);
-                    var copyTooltipText = regionState.__p_B1QMMpU1oqHMZIZXIvfmwY;
+                    var copyTooltipNode = regionState.__p_B1QMMpU1oqHMZIZXIvfmwY;
                     // The tooltip follows its button directly, so it attaches to that button as
                     // the last item.
-                    copyTooltipText = copyTooltipText.Update(context, copyTooltip, out context);
+                    copyTooltipNode = copyTooltipNode.Update(context, copyTooltip, out context);
                     var sameLine = regionState.__p_VgAaCo9IIleOpvuUQJ3Wfd;
                     {
                         var offsetFromStart = 0f;
@@ -1133,8 +1133,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                     }
                     var saveButton = regionState.__p_BAGRwu9vPg5QMYl9uYbD2U;
                     saveButton = saveButton.Update(context, out context, out var saveClicked);
-                    var saveTooltipText = regionState.__p_JAli0HXYbc9NzouFiE8YfM;
-                    saveTooltipText = saveTooltipText.Update(context, saveTooltip, out context);
+                    var saveTooltipNode = regionState.__p_JAli0HXYbc9NzouFiE8YfM;
+                    saveTooltipNode = saveTooltipNode.Update(context, saveTooltip, out context);
                     
                     global::_CoreLibBasics_.IO._Operations_.SystemFolder(RawView_P.__v_HWeIGBf965kMymPKcaylJU, out var startFolder);
                     global::_CoreLibBasics_.IO.Path._Operations_.ToString(startFolder, out var initialDirectory);
@@ -1194,7 +1194,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                     // node changed. A mutable context writes the nodes in place.
                     if (Owner.__GetContext__().IsImmutable)
                     {
-                        if (!(object.Equals(setDrawList, regionState.__p_T9oCrm3EVG1NZ3jyiTYthu) && object.Equals(rect, regionState.__p_D8Pg1JZcZhPPohctghba7w) && object.Equals(setCursorPosition, regionState.__p_CGDmo0c9TCuOI6dCQmdXWy) && object.Equals(copyButton, regionState.__p_Qjfk7Mw4NvqM93805SiVWT) && object.Equals(copyTooltipText, regionState.__p_B1QMMpU1oqHMZIZXIvfmwY) && object.Equals(sameLine, regionState.__p_VgAaCo9IIleOpvuUQJ3Wfd) && object.Equals(saveButton, regionState.__p_BAGRwu9vPg5QMYl9uYbD2U) && object.Equals(saveTooltipText, regionState.__p_JAli0HXYbc9NzouFiE8YfM) && object.Equals(fileDialog, regionState.__p_SssvcXmbbCzMK60e8zyobh) && object.Equals(writerState, regionState.__if_UQeKCweESTsPvpUOYgw4VY)))
+                        if (!(object.Equals(setDrawList, regionState.__p_T9oCrm3EVG1NZ3jyiTYthu) && object.Equals(rect, regionState.__p_D8Pg1JZcZhPPohctghba7w) && object.Equals(setCursorPosition, regionState.__p_CGDmo0c9TCuOI6dCQmdXWy) && object.Equals(copyButton, regionState.__p_Qjfk7Mw4NvqM93805SiVWT) && object.Equals(copyTooltipNode, regionState.__p_B1QMMpU1oqHMZIZXIvfmwY) && object.Equals(sameLine, regionState.__p_VgAaCo9IIleOpvuUQJ3Wfd) && object.Equals(saveButton, regionState.__p_BAGRwu9vPg5QMYl9uYbD2U) && object.Equals(saveTooltipNode, regionState.__p_JAli0HXYbc9NzouFiE8YfM) && object.Equals(fileDialog, regionState.__p_SssvcXmbbCzMK60e8zyobh) && object.Equals(writerState, regionState.__if_UQeKCweESTsPvpUOYgw4VY)))
                         {
                             regionState = new __VsNE4mISRUDN6l1zRT90U5(regionState)
                             {
@@ -1202,10 +1202,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                                 __p_D8Pg1JZcZhPPohctghba7w = rect,
                                 __p_CGDmo0c9TCuOI6dCQmdXWy = setCursorPosition,
                                 __p_Qjfk7Mw4NvqM93805SiVWT = copyButton,
-                                __p_B1QMMpU1oqHMZIZXIvfmwY = copyTooltipText,
+                                __p_B1QMMpU1oqHMZIZXIvfmwY = copyTooltipNode,
                                 __p_VgAaCo9IIleOpvuUQJ3Wfd = sameLine,
                                 __p_BAGRwu9vPg5QMYl9uYbD2U = saveButton,
-                                __p_JAli0HXYbc9NzouFiE8YfM = saveTooltipText,
+                                __p_JAli0HXYbc9NzouFiE8YfM = saveTooltipNode,
                                 __p_SssvcXmbbCzMK60e8zyobh = fileDialog,
                                 __if_UQeKCweESTsPvpUOYgw4VY = writerState,
                             };
@@ -1217,10 +1217,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         regionState.__p_D8Pg1JZcZhPPohctghba7w = rect;
                         regionState.__p_CGDmo0c9TCuOI6dCQmdXWy = setCursorPosition;
                         regionState.__p_Qjfk7Mw4NvqM93805SiVWT = copyButton;
-                        regionState.__p_B1QMMpU1oqHMZIZXIvfmwY = copyTooltipText;
+                        regionState.__p_B1QMMpU1oqHMZIZXIvfmwY = copyTooltipNode;
                         regionState.__p_VgAaCo9IIleOpvuUQJ3Wfd = sameLine;
                         regionState.__p_BAGRwu9vPg5QMYl9uYbD2U = saveButton;
-                        regionState.__p_JAli0HXYbc9NzouFiE8YfM = saveTooltipText;
+                        regionState.__p_JAli0HXYbc9NzouFiE8YfM = saveTooltipNode;
                         regionState.__p_SssvcXmbbCzMK60e8zyobh = fileDialog;
                         regionState.__if_UQeKCweESTsPvpUOYgw4VY = writerState;
                     }
@@ -1247,54 +1247,54 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             {
                 using (var appHostFrame = Owner.__GetAppHost__().MakeCurrentIfNone())
                 {
-                    var Region_StateIn_L = new __VsNE4mISRUDN6l1zRT90U5();
+                    var regionState = new __VsNE4mISRUDN6l1zRT90U5();
                     {
-                        var CopyButton_L = Region_StateIn_L.__p_Qjfk7Mw4NvqM93805SiVWT;
+                        var CopyButton_L = regionState.__p_Qjfk7Mw4NvqM93805SiVWT;
                         CopyButton_L = _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.CopyButton_P.Create(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Qjyq5Ni1WlaN43374SoMUI"));
                         
-                        Region_StateIn_L.__p_Qjfk7Mw4NvqM93805SiVWT = CopyButton_L;
+                        regionState.__p_Qjfk7Mw4NvqM93805SiVWT = CopyButton_L;
                     }
                     {
-                        Region_StateIn_L.__p_CGDmo0c9TCuOI6dCQmdXWy = global::VL.AppServices.CompilationHelper.CreateNodeById(
+                        regionState.__p_CGDmo0c9TCuOI6dCQmdXWy = global::VL.AppServices.CompilationHelper.CreateNodeById(
                             OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "CGNvb7k8OTpJW5aTWbkCCl"), "SetCursorPosition", "ImGui.Commands");
                     }
                     {
-                        Region_StateIn_L.__p_D8Pg1JZcZhPPohctghba7w = global::VL.AppServices.CompilationHelper.CreateNodeById(
+                        regionState.__p_D8Pg1JZcZhPPohctghba7w = global::VL.AppServices.CompilationHelper.CreateNodeById(
                             OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "D8Pg1JZcZhPPohctghba7w"), "Rect", "ImGui.Primitives");
                     }
                     {
-                        Region_StateIn_L.__p_T9oCrm3EVG1NZ3jyiTYthu = global::VL.AppServices.CompilationHelper.CreateNodeById(
+                        regionState.__p_T9oCrm3EVG1NZ3jyiTYthu = global::VL.AppServices.CompilationHelper.CreateNodeById(
                             OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "T9jXbs3GWF3VF8pybTJbju"), "SetDrawList", "ImGui.Styling");
                     }
                     {
-                        var SaveButton_L = Region_StateIn_L.__p_BAGRwu9vPg5QMYl9uYbD2U;
+                        var SaveButton_L = regionState.__p_BAGRwu9vPg5QMYl9uYbD2U;
                         SaveButton_L = _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P.Create(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BAEIkq1oPr3FSGl6hHtV7L"));
                         
-                        Region_StateIn_L.__p_BAGRwu9vPg5QMYl9uYbD2U = SaveButton_L;
+                        regionState.__p_BAGRwu9vPg5QMYl9uYbD2U = SaveButton_L;
                     }
                     {
-                        Region_StateIn_L.__p_VgAaCo9IIleOpvuUQJ3Wfd = global::VL.AppServices.CompilationHelper.CreateNodeById(
+                        regionState.__p_VgAaCo9IIleOpvuUQJ3Wfd = global::VL.AppServices.CompilationHelper.CreateNodeById(
                             OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "VgMzEc7NAwoUtacLRY8Ffb"), "SameLine", "ImGui.Commands");
                     }
                     {
-                        var TooltipText_L = Region_StateIn_L.__p_B1QMMpU1oqHMZIZXIvfmwY;
+                        var TooltipText_L = regionState.__p_B1QMMpU1oqHMZIZXIvfmwY;
                         TooltipText_L = TooltipText_P.Create(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "B1GJAlY7roUVJGUFOubmkB"));
                         
-                        Region_StateIn_L.__p_B1QMMpU1oqHMZIZXIvfmwY = TooltipText_L;
+                        regionState.__p_B1QMMpU1oqHMZIZXIvfmwY = TooltipText_L;
                     }
                     {
-                        var FileDialogSave_L = Region_StateIn_L.__p_SssvcXmbbCzMK60e8zyobh;
+                        var FileDialogSave_L = regionState.__p_SssvcXmbbCzMK60e8zyobh;
                         _VL_CoreLib_Windows_.IO.FileDialog_Save._Operations_.Create_H(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "SsndxLfhdXyEU78a4wsthx"), out FileDialogSave_L);
                         
-                        Region_StateIn_L.__p_SssvcXmbbCzMK60e8zyobh = FileDialogSave_L;
+                        regionState.__p_SssvcXmbbCzMK60e8zyobh = FileDialogSave_L;
                     }
                     {
-                        var TooltipText_L = Region_StateIn_L.__p_JAli0HXYbc9NzouFiE8YfM;
+                        var TooltipText_L = regionState.__p_JAli0HXYbc9NzouFiE8YfM;
                         TooltipText_L = TooltipText_P.Create(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "JAkk1CBVqx6PjxtOhB9UfB"));
                         
-                        Region_StateIn_L.__p_JAli0HXYbc9NzouFiE8YfM = TooltipText_L;
+                        regionState.__p_JAli0HXYbc9NzouFiE8YfM = TooltipText_L;
                     }
-                    stateOutput = Region_StateIn_L;
+                    stateOutput = regionState;
                     initialOutputs = (global::VL.Lib.Collections.Spread<object>)global::VL.Core.CompilerServices.CollectionExtensions.CreateSpreadOfObjects(global::System.Array.Empty<object>());
                 }
             }
