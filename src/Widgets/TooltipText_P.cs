@@ -609,11 +609,11 @@ public sealed class TooltipText_P : PatchedObject<TooltipText_P>, IDisposable
         {
             using (var frame = Owner.__GetAppHost__().MakeCurrentIfNone())
             {
-                var restored = new __SmuxGKWsdttNMP7cxPF3QQ();
-                var textWrappedNode = restored.__p_BZkEyTLejLxMmyrNJB6bAi;
+                var patchState = new __SmuxGKWsdttNMP7cxPF3QQ();
+                var textWrappedNode = patchState.__p_BZkEyTLejLxMmyrNJB6bAi;
                 textWrappedNode = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BZlJgOLeqPuQbtlJOM9eXc"), "Text (Wrapped)", "ImGui.Widgets");
-                restored.__p_BZkEyTLejLxMmyrNJB6bAi = textWrappedNode;
-                stateOutput = restored;
+                patchState.__p_BZkEyTLejLxMmyrNJB6bAi = textWrappedNode;
+                stateOutput = patchState;
                 initialOutputs = Spread<object>.Empty;
             }
         }
