@@ -341,7 +341,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             string tooltipTimeFormat = __slot_DG63ioBozn6Qcr0b5AwAoA;
             ImGuiMouseButton leftButton = __slot_TY5Qv7DsVXxPNvEMlu4rSR;
             ImGuiTableBgTarget rowBgTarget = __slot_RNcjUBvSz81M9ipUry4XrO;
-            // The visible time uses the short "T" pattern, while the tooltip at 485 shows the full
+            // The visible time uses the short "T" pattern, while timeTooltip shows the full
             // date with milliseconds.
             string timeFormat = __slot_SSh6t92zmeDLGnDL5lUS2L;
             float rowHeightPadding = __slot_N9r5n1Cq4EAMiKDslz6BQv;
@@ -514,7 +514,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(rightClickedOutputs[0], out VL.ImGui.Context rightClickedContext);
             VL.AppServices.CompilationHelper.ReadPin<bool>(rightClickedOutputs[1], out bool rightClicked);
             // This context is kept separately because the context menu is opened from the state
-            // right after the right-click query at 901.
+            // right after the right-click query of rightClickedNode.
             context = rightClickedContext;
 
             // time column
@@ -529,7 +529,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             _CoreLibBasics_.System.DateTime._Operations_.ToString_Format(timestamp, timeFormat, out string timeText);
             VL.Core.IVLNode timeTextNode = __p_HM3OYSIO4rxQMnyNqmwXgj;
             // The time, source, event and category text is drawn disabled, which dims it. The
-            // message text at 548 is not disabled, so it stands out.
+            // message text of messageTextNode is not disabled, so it stands out.
             bool timeTextDisabled = true;
             VL.ImGui.IStyle timeTextStyle = null;
             VL.Core.IVLPin[] timeTextInputs = timeTextNode.Inputs;
@@ -805,7 +805,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 {
                     // Region delegates can run outside this node's call, so the app host is made
                     // current for their duration if none is current.
-                    using (var disposingAppHostFrame = __GetAppHost__().MakeCurrentIfNone())
+                    using (var detailsAppHostFrame = __GetAppHost__().MakeCurrentIfNone())
                     {
                         object message = detailsIncomingLinks[0];
                         var logMessage = (VL.Core.Logging.LogMessage)detailsIncomingLinks[1];
@@ -933,14 +933,14 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 };
                 detailsRegion.PatchDisposer = (object detailsStateInput, IReadOnlyList<object> detailsInputs) =>
                 {
-                    using (var disposingAppHostFrame = __GetAppHost__().MakeCurrentIfNone())
+                    using (var detailsAppHostFrame = __GetAppHost__().MakeCurrentIfNone())
                     {
                         VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(VL.AppServices.CompilationHelper.Restore<__LBiwxj6TGeLNdc5NcszUTa>(detailsStateInput, nodeContext));
                     }
                 };
                 detailsRegion.PatchCreator = (IReadOnlyList<object> detailsInitialInputs, out object detailsStateOutput, out VL.Lib.Collections.Spread<object> detailsInitialOutputs) =>
                 {
-                    using (var disposingAppHostFrame = __GetAppHost__().MakeCurrentIfNone())
+                    using (var detailsAppHostFrame = __GetAppHost__().MakeCurrentIfNone())
                     {
                         var detailsPatch = new __LBiwxj6TGeLNdc5NcszUTa();
                         detailsPatch.__p_B0wXSdibzPsMXkdv5TLrXJ = _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.CopyButton_P.Create(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "B0hZDagitEnIBzmb8WAxNT"));
