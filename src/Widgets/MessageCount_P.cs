@@ -78,7 +78,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
         [return: PinAttribute(IsState=true)]
         public MessageCount_P Update([PinAttribute(Name="Context")] Context Context_In, [PinAttribute(Name="Input")] int Input_In, [PinAttribute(Name="Text")] string Text_In, [SerializedDefaultValueAttribute("True", false)][PinAttribute(Name="Has Exception")] bool Has_Exception_In, [SerializedDefaultValueAttribute("1, 1, 1, 1", false)][PinAttribute(Name="Background")] Color4 Background_In, [PinAttribute(Name="Context")] out Context Context_Out )
         {
-            var self = base.__GetContext__();
+            var nodeContext = base.__GetContext__();
             var threshold = __slot_P6OBxczzmT6MWLDOWoD4j8;
             var context = Context_In;
             // Strictly greater than the threshold of 0, so a count of 0 or below draws nothing.
@@ -89,7 +89,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             var hasException = Has_Exception_In;
             var background = Background_In;
             Context result;
-            var state = VL.AppServices.CompilationHelper.Restore<__C7JfNvAP4lJNvwDJCYWznN>(__if_SY0PXs8wJyLQdXvcwefAX7, self);
+            var state = VL.AppServices.CompilationHelper.Restore<__C7JfNvAP4lJNvwDJCYWznN>(__if_SY0PXs8wJyLQdXvcwefAX7, nodeContext);
             if (isGreaterThan)
             {
                 // Nodes and the theme are created once, the first time a positive count arrives,
@@ -98,18 +98,18 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 {
                     state = new __C7JfNvAP4lJNvwDJCYWznN()
                     {
-                        __monadicValue_TDQPJXHAVCvQBXHv1U6OFa = VL.AppServices.CompilationHelper.CreateMonadicValue<IChannel<Unit>, Unit>(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "TDQPJXHAVCvQBXHv1U6OFa"))
+                        __monadicValue_TDQPJXHAVCvQBXHv1U6OFa = VL.AppServices.CompilationHelper.CreateMonadicValue<IChannel<Unit>, Unit>(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "TDQPJXHAVCvQBXHv1U6OFa"))
                     };
-                    state.__p_JPMfQKGd0sXNEYz18HREfw = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "JPGqYKOv3pEOWMj07TRFjk"), "Button", "ImGui.Widgets");
-                    state.__p_UmeVuTYMVVYMgqaQUVak2f = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "UmaZiXQCFJTYmncMBKcp0y"), "Rect", "ImGui.Primitives");
-                    state.__p_CRdwocQQBiHLqBRztebwlh = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "CRdwocQQBiHLqBRztebwlh"), "SameLine", "ImGui.Commands");
-                    state.__p_AMOBznxd9HXO4ZoNwsRqxY = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "AMRCdfmg5HXL5XfJzzDmsD"), "CalcTextSize", "ImGui.Queries");
-                    state.__p_POrtPiwr94aPqEQDSHi4NL = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "POqgMetz83tXeXJHFKv3AF"), "CalcTextSize", "ImGui.Queries");
-                    state.__p_I4apqo6PClaMSaOwfWaNKS = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "I4tvdv8TPdaDSxCinSbUFF"), "GetContentRegionAvail", "ImGui.Queries");
-                    state.__p_RDFRL0cIyqVMzZyvUaPD6A = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "RDNLG4sLgqJGnAgwNpBO9I"), "SetDrawList", "ImGui.Styling");
-                    state.__p_M8RwiyG0w37Npc8qBRoL0l = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "M8MmrdE8y89Rzz8dPFeN8e"), "SetButtonStyle", "ImGui.Styling");
-                    state.__p_NojBP62kXbfNyyJ8t2PibR = VL.AppServices.CompilationHelper.CreateNodeById(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "NokKJ85qMtuNyvE1n6IhqO"), "SetFrameStyle", "ImGui.Styling");
-                    state.__p_MpfLSi1kWYrLCvz3Xcetx2 = Theme_P.Create(self.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "MpuWLy2vKNtGWhe5Xvsld1"));
+                    state.__p_JPMfQKGd0sXNEYz18HREfw = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "JPGqYKOv3pEOWMj07TRFjk"), "Button", "ImGui.Widgets");
+                    state.__p_UmeVuTYMVVYMgqaQUVak2f = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "UmaZiXQCFJTYmncMBKcp0y"), "Rect", "ImGui.Primitives");
+                    state.__p_CRdwocQQBiHLqBRztebwlh = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "CRdwocQQBiHLqBRztebwlh"), "SameLine", "ImGui.Commands");
+                    state.__p_AMOBznxd9HXO4ZoNwsRqxY = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "AMRCdfmg5HXL5XfJzzDmsD"), "CalcTextSize", "ImGui.Queries");
+                    state.__p_POrtPiwr94aPqEQDSHi4NL = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "POqgMetz83tXeXJHFKv3AF"), "CalcTextSize", "ImGui.Queries");
+                    state.__p_I4apqo6PClaMSaOwfWaNKS = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "I4tvdv8TPdaDSxCinSbUFF"), "GetContentRegionAvail", "ImGui.Queries");
+                    state.__p_RDFRL0cIyqVMzZyvUaPD6A = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "RDNLG4sLgqJGnAgwNpBO9I"), "SetDrawList", "ImGui.Styling");
+                    state.__p_M8RwiyG0w37Npc8qBRoL0l = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "M8MmrdE8y89Rzz8dPFeN8e"), "SetButtonStyle", "ImGui.Styling");
+                    state.__p_NojBP62kXbfNyyJ8t2PibR = VL.AppServices.CompilationHelper.CreateNodeById(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "NokKJ85qMtuNyvE1n6IhqO"), "SetFrameStyle", "ImGui.Styling");
+                    state.__p_MpfLSi1kWYrLCvz3Xcetx2 = Theme_P.Create(nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "MpuWLy2vKNtGWhe5Xvsld1"));
                 }
                 var frameRounding = __slot_LT82DDH3xFvPMPAUKxPUKb;
                 var padding = __slot_Kzr56xKZKOFLQgGxnTo0Yt;
