@@ -660,7 +660,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.FilterUI
 
 					try
 					{
-						foreach (var toggle in sources.AsSpan())
+						foreach (var source in sources.AsSpan())
 						{
 							// Toggle states are matched to sources by position: the n-th source
 							// always reuses the n-th state, so its button, same-line and
@@ -679,16 +679,16 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.FilterUI
 
 							// A source missing from the amounts dictionary gets a count of 0
 							// rather than failing.
-							amounts.TryGetValue(toggle, out var amount);
-							_Operations_.AddAmount(toggle, amount, out var toggleWithAmount);
+							amounts.TryGetValue(source, out var amount);
+							_Operations_.AddAmount(source, amount, out var sourceWithAmount);
 							// The part before the separator is the visible text and the part after
 							// it is the ImGui ID. Keeping the ID as the source name keeps the
 							// button's identity stable while its count changes. Example: "Net
 							// (12)###Net" and "Net (13)###Net" are the same button to ImGui. The
 							// exact visible text comes from AddAmount.
-							var label = toggleWithAmount + LabelIdSeparator + toggle;
+							var label = sourceWithAmount + LabelIdSeparator + source;
 
-							_VL_Collections_.Collections.Spread._Operations_.Contains<string>(selection, toggle, out var isActive);
+							_VL_Collections_.Collections.Spread._Operations_.Contains<string>(selection, source, out var isActive);
 
 							var activeStyle = CompilationHelper.Restore<ActiveStyleState>(toggleState.ActiveStyle, NodeContext);
 
@@ -735,12 +735,12 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.FilterUI
 								// active one is removed, so each click toggles its source.
 								if (!isActive)
 								{
-									_VL_Collections_.Collections.Spread._Operations_.Add<string>(newSelection, toggle, out newSelection);
+									_VL_Collections_.Collections.Spread._Operations_.Add<string>(newSelection, source, out newSelection);
 								}
 
 								if (isActive)
 								{
-									_VL_Collections_.Collections.Spread._Operations_.Remove<string>(newSelection, toggle, out newSelection);
+									_VL_Collections_.Collections.Spread._Operations_.Remove<string>(newSelection, source, out newSelection);
 								}
 
 								_VL_Collections_.Collections.Spread._Operations_.IsEmpty<string>(newSelection, out var isEmpty);
