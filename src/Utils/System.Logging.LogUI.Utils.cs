@@ -69,12 +69,12 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
                 out var _RowLevels_Selections_);
             // A fixed persistent id gives the filter record a stable sub context, so repeated
             // calls produce records with the same identity path.
-            var newNode = ctx.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "MYDw9UZn4enWdjbbqyBTpT");
+            var filterContext = ctx.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "MYDw9UZn4enWdjbbqyBTpT");
             // The empty string leaves the text part of the filter empty, so only the level
             // selections restrict rows by default.
             _VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R
                 Output = _VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R
-                .Create(newNode,
+                .Create(filterContext,
                         _RowLevels_Selections_,
                         "");
 
@@ -89,8 +89,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
         {
             // Returns the shared static spread of source names, App and Sys, so every call hands
             // out the same instance.
-            var newNodeDefT_dots_Source_sq__V_Out = __slot_GwoIEhlTJfNN1POJCoCXkX;
-            Output_Out = newNodeDefT_dots_Source_sq__V_Out;
+            var sources = __slot_GwoIEhlTJfNN1POJCoCXkX;
+            Output_Out = sources;
         }
 
         [Element(Name = "SevColor",
@@ -136,8 +136,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils
         {
             // The list is ordered from Critical to Trace, and DefaultFilter pairs it element by
             // element with its six flags, so the two must stay the same length and order.
-            var newNodeDefT_dots_LogLevel_sq__V_Out_Value = __slot_R1nZXdzFO7kNIZsgyYgczK;
-            Output_Out = newNodeDefT_dots_LogLevel_sq__V_Out_Value;
+            var levels = __slot_R1nZXdzFO7kNIZsgyYgczK;
+            Output_Out = levels;
         }
 
         [Element(Name = "AddException",
