@@ -71,14 +71,14 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils;
             // True only on the first frame after Enabled turns on (and on the very first call
             // while enabled), so the auto-fit and initial size apply once; later frames leave the
             // user's dragged height alone.
-            var onBottom_Edge = Enabled_In && !lastEnabled;
+            var justEnabled = Enabled_In && !lastEnabled;
             lastEnabled = Enabled_In;
 
             var baseFlags = ImGuiChildFlags.FrameStyle | ImGuiChildFlags.Border;
             var childFlags =
                     baseFlags
                     | ImGuiChildFlags.ResizeY
-                    | (onBottom_Edge ? ImGuiChildFlags.AutoResizeY : default);
+                    | (justEnabled ? ImGuiChildFlags.AutoResizeY : default);
 
             // Disabled framing keeps border and frame style but drops resizing and auto-fit.
             Flags_Out = Enabled_In ? childFlags : baseFlags;
@@ -86,7 +86,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils;
             // On the rising edge the initial height leaves five frame heights below the panel,
             // e.g. avail (400, 300) with frame height 20 gives (400, 200); otherwise default lets
             // the child keep its own size.
-            Size_Out = onBottom_Edge ? avail - new Vector2(0f, frameHeight * FrameHeightFactor) : default;
+            Size_Out = justEnabled ? avail - new Vector2(0f, frameHeight * FrameHeightFactor) : default;
             Context_Out = ctx;
             return this;
         }
