@@ -124,11 +124,11 @@ namespace _VL_LogView_.System.Logging.LogUI
             // update, so the enclosing region receives whatever outputValues it produced.
             Input_In.OutputValues = outputValues;
             // After the region finishes, the value captured before the write is pushed back, so
-            // Value_In is visible only while the region executes. Moving this above line 94 would
-            // hide Value_In from the region.
+            // Value_In is visible only while the region executes. Moving this above the
+            // regionPatch update would hide Value_In from the region.
             _VL_Reactive_.Reactive.Channel._Operations_.EnsureValue<IChannel<T>, T>(ensuredChannel, formerValue, null, false, true, out IChannel<T> finalChannel);
 
-            var __outputValues__ = this;
+            var result = this;
             if (__Node_Context__.IsImmutable)
             {
                 // Copy-on-change: if the channel, region state and former value all equal the
@@ -141,7 +141,7 @@ namespace _VL_LogView_.System.Logging.LogUI
                     __copy__.__p_Uj6D4XmtndQNqPyYrclvvI = globalChannel;
                     __copy__.__if_MlUdFJ1yG9LOyzYistvPrH = regionState;
                     __copy__.Former_Value = formerValue;
-                    __outputValues__ = __copy__;
+                    result = __copy__;
                 }
             }
             else
@@ -150,7 +150,7 @@ namespace _VL_LogView_.System.Logging.LogUI
                 __if_MlUdFJ1yG9LOyzYistvPrH = regionState;
                 Former_Value = formerValue;
             }
-            return __outputValues__;
+            return result;
         }
 
         [Smell(SymbolSmell.Constructor)]
