@@ -92,14 +92,14 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.SeverityFilter
             [return: global::VL.Core.Import.Pin(IsState = true)]
             public static DisabledItem_P CreateDefault()
             {
-                DisabledItem_P existingDummy;
+                DisabledItem_P instanceInProgress;
                 // A non-null thread-static marker means CreateDefault was re-entered on this
                 // thread while an instance was still being built. The half-built instance is
                 // handed to ReportRecursive instead of starting a second build, which would
                 // otherwise recurse without end.
-                if ((existingDummy = __instanceBeingConstructed__) != null)
+                if ((instanceInProgress = __instanceBeingConstructed__) != null)
                 {
-                    return VL.AppServices.CompilationHelper.ReportRecursive<DisabledItem_P>(existingDummy);
+                    return VL.AppServices.CompilationHelper.ReportRecursive<DisabledItem_P>(instanceInProgress);
                 }
                 try
                 {
