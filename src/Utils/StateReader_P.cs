@@ -598,7 +598,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Utils {
                     var holder = VL.AppServices.CompilationHelper.Restore<StateReader_P.__Pf7VvpCoqr3NTnVwSmNBJs>(stateInput, Context);
                     // Only the filter part of the state is written; the two flags are not
                     // persisted.
-                    state.Split(out bool firstFlag, out bool secondFlag, out var filter);
+                    state.Split(out bool structuredView, out bool autoScroll, out var filter);
                     var serializeContext = Context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "UqBwbLHOpFRPSjpekqdfrX");
                     _System_Serialization_.System.Serialization._Operations_.Serialize<_VL_LogView_.System.Logging.LogUI.Widgets.FilterRecord_R>(filter, serializeContext, true, out var filterElement);
         
