@@ -100,7 +100,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             var by_24210 = Context_In;
             var gm_24212 = Input_In.Overflow;
             VL.ImGui.Context dj_792;
-            var __ifResult_24204 = VL.AppServices.CompilationHelper.Restore<__NcOp3W8shP8Pfxz8Fn0j1C>(__if_L88ZZqd4TOPQYwnB8GedW1_24213, nc_6);
+            var bannerState = VL.AppServices.CompilationHelper.Restore<__NcOp3W8shP8Pfxz8Fn0j1C>(__if_L88ZZqd4TOPQYwnB8GedW1_24213, nc_6);
             // Everything inside this branch runs only while the recorder reports an overflow. When
             // there is no overflow, the incoming context is passed through untouched and no nodes
             // are updated. The saved state is still restored first, so the nodes survive across
@@ -116,30 +116,30 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // The child nodes are created lazily, on the first frame that shows the banner.
                 // After that they are reused from the restored state instead of being rebuilt on
                 // every overflow frame.
-                if (__ifResult_24204 is null)
+                if (bannerState is null)
                 {
-                    __ifResult_24204 = new __NcOp3W8shP8Pfxz8Fn0j1C();
-                    var gb_23640 = __ifResult_24204.__p_VioTUZyHEUUOJBwkfCaa2f;
+                    bannerState = new __NcOp3W8shP8Pfxz8Fn0j1C();
+                    var gb_23640 = bannerState.__p_VioTUZyHEUUOJBwkfCaa2f;
                     gb_23640 = global::_VL_ImGui_.ImGui.Widgets.ChildWindow_P.Create(nc_6.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "VihLYMpGPQTPZMjyeSbr3l"));
-                    __ifResult_24204.__p_VioTUZyHEUUOJBwkfCaa2f = gb_23640;
-                    var gc_1762 = __ifResult_24204.__p_Pn0h6qQKh7CP9jVWVshxef;
+                    bannerState.__p_VioTUZyHEUUOJBwkfCaa2f = gb_23640;
+                    var gc_1762 = bannerState.__p_Pn0h6qQKh7CP9jVWVshxef;
                     gc_1762 = VL.AppServices.CompilationHelper.CreateNodeById(nc_6.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Pn4z2gANj2MZ7oFWFleala"), "GetFontSize", "ImGui.Queries");
-                    __ifResult_24204.__p_Pn0h6qQKh7CP9jVWVshxef = gc_1762;
-                    var gd_1696 = __ifResult_24204.__p_BmqMxIZ6LleLWC8ZD57wsk;
+                    bannerState.__p_Pn0h6qQKh7CP9jVWVshxef = gc_1762;
+                    var gd_1696 = bannerState.__p_BmqMxIZ6LleLWC8ZD57wsk;
                     gd_1696 = VL.AppServices.CompilationHelper.CreateNodeById(nc_6.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BmcEpMZ7FpkIDA2HJ56yuu"), "SetChildWindowStyle", "ImGui.Styling");
-                    __ifResult_24204.__p_BmqMxIZ6LleLWC8ZD57wsk = gd_1696;
-                    var ge_2135 = __ifResult_24204.__p_CnDU45lOzb4NmVqKEv7tc4;
+                    bannerState.__p_BmqMxIZ6LleLWC8ZD57wsk = gd_1696;
+                    var ge_2135 = bannerState.__p_CnDU45lOzb4NmVqKEv7tc4;
                     ge_2135 = VL.AppServices.CompilationHelper.CreateNodeById(nc_6.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "CnXK19bUyx3HfBbXNr3on7"), "SetBorderStyle", "ImGui.Styling");
-                    __ifResult_24204.__p_CnDU45lOzb4NmVqKEv7tc4 = ge_2135;
-                    var gf_2050 = __ifResult_24204.__p_Qkner28WyOKN7cS7G3G6KZ;
+                    bannerState.__p_CnDU45lOzb4NmVqKEv7tc4 = ge_2135;
+                    var gf_2050 = bannerState.__p_Qkner28WyOKN7cS7G3G6KZ;
                     gf_2050 = VL.AppServices.CompilationHelper.CreateNodeById(nc_6.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Qkkho88LeCSO6jY3X6D1LM"), "SetWindowStyle", "ImGui.Styling");
-                    __ifResult_24204.__p_Qkner28WyOKN7cS7G3G6KZ = gf_2050;
-                    var gg_1969 = __ifResult_24204.__p_NWkEPjZEogcPgBuNoPGgHu;
+                    bannerState.__p_Qkner28WyOKN7cS7G3G6KZ = gf_2050;
+                    var gg_1969 = bannerState.__p_NWkEPjZEogcPgBuNoPGgHu;
                     gg_1969 = global::_VL_LogView_.System.Logging.LogUI.Utils.Theme_P.Create(nc_6.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "NWkEPjZEogcPgBuNoPGgHu"));
-                    __ifResult_24204.__p_NWkEPjZEogcPgBuNoPGgHu = gg_1969;
+                    bannerState.__p_NWkEPjZEogcPgBuNoPGgHu = gg_1969;
                 }
                 var gn_24218 = gn_24145; 
-                var dt_24147 = __ifResult_24204.__p_Pn0h6qQKh7CP9jVWVshxef;
+                var dt_24147 = bannerState.__p_Pn0h6qQKh7CP9jVWVshxef;
                 VL.AppServices.CompilationHelper.WritePin(dt_24147.Inputs[0], ref by_24210);
                 dt_24147.Update();
                 var go_24216 = dt_24147.Outputs;
@@ -156,7 +156,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // requested height.
                 var dy_10634 = dn_24145 | do_24145;
                 var dz_10634 = (VL.Core.Optional<global::Stride.Core.Mathematics.Vector2>)(gn_24218);
-                var ea_19518 = __ifResult_24204.__p_Qkner28WyOKN7cS7G3G6KZ;
+                var ea_19518 = bannerState.__p_Qkner28WyOKN7cS7G3G6KZ;
                 VL.ImGui.IStyle eb_60010 = null;
                 VL.Core.Optional<global::Stride.Core.Mathematics.Color4> ec_55380 = default(VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
                 VL.Core.Optional<global::Stride.Core.Mathematics.Color4> ed_55480 = default(VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
@@ -191,14 +191,14 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 ea_19518.Update();
                 var eo_54716 = ea_19518.Outputs;
                 global::VL.AppServices.CompilationHelper.ReadPin(eo_54716[0], out VL.ImGui.IStyle ep_9100);
-                var eq_42761 = __ifResult_24204.__p_NWkEPjZEogcPgBuNoPGgHu;
+                var eq_42761 = bannerState.__p_NWkEPjZEogcPgBuNoPGgHu;
                 eq_42761 = eq_42761.Update(out global::_VL_Themes_.Graphics.Themes.ColorTheme_R er_1919, out VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Color4> es_1857);
                 // The Accent call yields six colours. Its first output feeds the background blend,
                 // and its second becomes the border colour. The remaining outputs are ignored
                 // here.
                 er_1919.Accent(out global::Stride.Core.Mathematics.Color4 et_7213, out global::Stride.Core.Mathematics.Color4 eu_7250, out global::Stride.Core.Mathematics.Color4 ev_7282, out global::Stride.Core.Mathematics.Color4 ew_7314, out global::Stride.Core.Mathematics.Color4 ex_7346, out global::Stride.Core.Mathematics.Color4 ey_7378);
                 var ez_48048 = (VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(eu_7250);
-                var fa_58690 = __ifResult_24204.__p_CnDU45lOzb4NmVqKEv7tc4;
+                var fa_58690 = bannerState.__p_CnDU45lOzb4NmVqKEv7tc4;
                 VL.Core.Optional<global::Stride.Core.Mathematics.Color4> fb_58715 = default(VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
                 global::VL.Core.IVLPin[] gq_20026 = fa_58690.Inputs; 
                 // The styles are chained in a fixed order: window style first, then border, then
@@ -219,7 +219,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 // pure split colour.
                 _CoreLibBasics_.Color.RGBA._Operations_.Lerp(et_7213, fe_4997, dp_24139, out global::Stride.Core.Mathematics.Color4 fp_7669);
                 var fq_50827 = (VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(fp_7669);
-                var fr_57515 = __ifResult_24204.__p_BmqMxIZ6LleLWC8ZD57wsk;
+                var fr_57515 = bannerState.__p_BmqMxIZ6LleLWC8ZD57wsk;
                 VL.Core.Optional<float> fs_50966 = default(VL.Core.Optional<float>);
                 VL.Core.Optional<float> ft_51066 = default(VL.Core.Optional<float>);
                 global::VL.Core.IVLPin[] gr_20042 = fr_57515.Inputs; 
@@ -230,13 +230,13 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 fr_57515.Update();
                 var fu_54390 = fr_57515.Outputs;
                 global::VL.AppServices.CompilationHelper.ReadPin(fu_54390[0], out VL.ImGui.IStyle fv_6136);
-                var fw_55141 = __ifResult_24204.__p_VioTUZyHEUUOJBwkfCaa2f;
+                var fw_55141 = bannerState.__p_VioTUZyHEUUOJBwkfCaa2f;
                 // This empty string is passed to the child window as its label argument.
                 var fx_2135 = "";
                 // The custom region is reused from the saved state when one exists. Its create,
                 // update and dispose callbacks are reassigned on every frame because those
                 // delegates capture this call's node context.
-                var fy_2135 = __ifResult_24204.__customRegion_VioTUZyHEUUOJBwkfCaa2f ?? new global::VL.AppServices.CompilerServices.CustomRegion.CustomRegion();
+                var fy_2135 = bannerState.__customRegion_VioTUZyHEUUOJBwkfCaa2f ?? new global::VL.AppServices.CompilerServices.CustomRegion.CustomRegion();
                 fy_2135.newPatchSymbol = 45930429; 
                 fy_2135.BeginChanges();
                 fy_2135.SetInputValues(global::System.Array.Empty<object>());
@@ -261,19 +261,19 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                 if (base.__GetContext__().IsImmutable)
                 {
                     __NcOp3W8shP8Pfxz8Fn0j1C gv_24230;
-                    if (object.Equals(dt_24147, __ifResult_24204.__p_Pn0h6qQKh7CP9jVWVshxef)
-                        && object.Equals(ea_19518, __ifResult_24204.__p_Qkner28WyOKN7cS7G3G6KZ)
-                        && object.Equals(eq_42761, __ifResult_24204.__p_NWkEPjZEogcPgBuNoPGgHu)
-                        && object.Equals(fa_58690, __ifResult_24204.__p_CnDU45lOzb4NmVqKEv7tc4)
-                        && object.Equals(fr_57515, __ifResult_24204.__p_BmqMxIZ6LleLWC8ZD57wsk)
-                        && object.Equals(fy_2135, __ifResult_24204.__customRegion_VioTUZyHEUUOJBwkfCaa2f)
-                        && object.Equals(fw_55141, __ifResult_24204.__p_VioTUZyHEUUOJBwkfCaa2f))
+                    if (object.Equals(dt_24147, bannerState.__p_Pn0h6qQKh7CP9jVWVshxef)
+                        && object.Equals(ea_19518, bannerState.__p_Qkner28WyOKN7cS7G3G6KZ)
+                        && object.Equals(eq_42761, bannerState.__p_NWkEPjZEogcPgBuNoPGgHu)
+                        && object.Equals(fa_58690, bannerState.__p_CnDU45lOzb4NmVqKEv7tc4)
+                        && object.Equals(fr_57515, bannerState.__p_BmqMxIZ6LleLWC8ZD57wsk)
+                        && object.Equals(fy_2135, bannerState.__customRegion_VioTUZyHEUUOJBwkfCaa2f)
+                        && object.Equals(fw_55141, bannerState.__p_VioTUZyHEUUOJBwkfCaa2f))
                     {
-                        gv_24230 = __ifResult_24204;
+                        gv_24230 = bannerState;
                     }
                     else
                     {
-                        gv_24230 = new __NcOp3W8shP8Pfxz8Fn0j1C(__ifResult_24204);
+                        gv_24230 = new __NcOp3W8shP8Pfxz8Fn0j1C(bannerState);
                         gv_24230.__p_Pn0h6qQKh7CP9jVWVshxef = dt_24147;
                         gv_24230.__p_Qkner28WyOKN7cS7G3G6KZ = ea_19518;
                         gv_24230.__p_NWkEPjZEogcPgBuNoPGgHu = eq_42761;
@@ -282,17 +282,17 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                         gv_24230.__customRegion_VioTUZyHEUUOJBwkfCaa2f = fy_2135;
                         gv_24230.__p_VioTUZyHEUUOJBwkfCaa2f = fw_55141;
                     }
-                    __ifResult_24204 = gv_24230;
+                    bannerState = gv_24230;
                 }
                 else
                 {
-                    __ifResult_24204.__p_Pn0h6qQKh7CP9jVWVshxef = dt_24147;
-                    __ifResult_24204.__p_Qkner28WyOKN7cS7G3G6KZ = ea_19518;
-                    __ifResult_24204.__p_NWkEPjZEogcPgBuNoPGgHu = eq_42761;
-                    __ifResult_24204.__p_CnDU45lOzb4NmVqKEv7tc4 = fa_58690;
-                    __ifResult_24204.__p_BmqMxIZ6LleLWC8ZD57wsk = fr_57515;
-                    __ifResult_24204.__customRegion_VioTUZyHEUUOJBwkfCaa2f = fy_2135;
-                    __ifResult_24204.__p_VioTUZyHEUUOJBwkfCaa2f = fw_55141;
+                    bannerState.__p_Pn0h6qQKh7CP9jVWVshxef = dt_24147;
+                    bannerState.__p_Qkner28WyOKN7cS7G3G6KZ = ea_19518;
+                    bannerState.__p_NWkEPjZEogcPgBuNoPGgHu = eq_42761;
+                    bannerState.__p_CnDU45lOzb4NmVqKEv7tc4 = fa_58690;
+                    bannerState.__p_BmqMxIZ6LleLWC8ZD57wsk = fr_57515;
+                    bannerState.__customRegion_VioTUZyHEUUOJBwkfCaa2f = fy_2135;
+                    bannerState.__p_VioTUZyHEUUOJBwkfCaa2f = fw_55141;
                 }
             }
             else
@@ -307,20 +307,20 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
             if (base.__GetContext__().IsImmutable)
             {
                 QueueWarningBanner_P gw_24231;
-                if (object.Equals(__ifResult_24204, __if_L88ZZqd4TOPQYwnB8GedW1_24213))
+                if (object.Equals(bannerState, __if_L88ZZqd4TOPQYwnB8GedW1_24213))
                 {
                     gw_24231 = dm_5687;
                 }
                 else
                 {
                     gw_24231 = new QueueWarningBanner_P(this);
-                    gw_24231.__if_L88ZZqd4TOPQYwnB8GedW1 = __ifResult_24204;
+                    gw_24231.__if_L88ZZqd4TOPQYwnB8GedW1 = bannerState;
                 }
                 dm_5687 = gw_24231;
             }
             else
             {
-                __if_L88ZZqd4TOPQYwnB8GedW1 = __ifResult_24204;
+                __if_L88ZZqd4TOPQYwnB8GedW1 = bannerState;
             }
             return dm_5687;
 
