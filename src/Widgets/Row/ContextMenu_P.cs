@@ -718,8 +718,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                 // is open.
                 if (GoToSource_Clicked)
                 {
-                    // Jumps to the entry's source; this reads the selection output of the third
-                    // selectable, not a click output.
+                    // Jumps to the entry's source when the third selectable is clicked.
                     global::_VL_LogView_.System.Logging.LogUI.Utils._Operations_.GoToSource(Input_In_1);
                 }
                 if (CopyMessage_Clicked)

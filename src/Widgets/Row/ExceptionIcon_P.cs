@@ -219,7 +219,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     __c11_VFfLrZWt7ynPTYwoXIUhwk.Update();
                     VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(__c11_VFfLrZWt7ynPTYwoXIUhwk.Outputs[0], out var __output__9qjOazyP3IEPpNgONEJO5U);
                     var By_3 = __output__9qjOazyP3IEPpNgONEJO5U;
-                    // SameLine is offset from the top of the row by the font size minus 0.04. With
+                    // The SameLine spacing is the font size minus 0.04. With
                     // 16 that is 15.96, which keeps the text that follows on the icon's line.
                     _CoreLibBasics_.Primitive.Float32._Operations_.OperatorMinus(Font_Size, __f_PT9IvVW16KZPrjx3oWQbNk, out var sameLineSpacing);
                     var __c11_PiqN7stFTW9L4jyXlQwv3D = __f_SVBLbNhakwxQaX3cE9WprW.__p_PiqN7stFTW9L4jyXlQwv3D;
@@ -228,7 +228,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Row
                     var __c11_PiqN7stFTW9L4jyXlQwv3D_ContextInput = By_3;
                     VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(__c11_PiqN7stFTW9L4jyXlQwv3D_Inputs[0], ref __c11_PiqN7stFTW9L4jyXlQwv3D_ContextInput);
                     VL.AppServices.CompilationHelper.WritePin<float>(__c11_PiqN7stFTW9L4jyXlQwv3D_Inputs[1], ref __c11_PiqN7stFTW9L4jyXlQwv3D_OffsetFromStartXInput);
-                    // The x offset of zero together with this y offset places the cursor relative
+                    // The x offset of zero together with this spacing places the cursor relative
                     // to the start of the line, not after the triangle.
                     var __c11_PiqN7stFTW9L4jyXlQwv3D_SpacingInput = sameLineSpacing;
                     VL.AppServices.CompilationHelper.WritePin<float>(__c11_PiqN7stFTW9L4jyXlQwv3D_Inputs[2], ref __c11_PiqN7stFTW9L4jyXlQwv3D_SpacingInput);
