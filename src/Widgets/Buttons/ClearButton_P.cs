@@ -158,8 +158,8 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
 			// Tags the context with this definition so that sub-contexts created in __Create__
 			// resolve under this node.
 			Node_Context = Node_Context.WithDefinitionId(@"R2LICEmlSXxL8HJLbLuhGm", @"ASlgnQSo74kL4uMdQnFTNW");
-			var @__AS__ = new ClearButton_P(Node_Context, VL.Core.PatchedObject.NewIdentity());
-			return @__AS__.__Create__(Node_Context);
+			var instance = new ClearButton_P(Node_Context, VL.Core.PatchedObject.NewIdentity());
+			return instance.__Create__(Node_Context);
 		}
 		
 		[VL.Core.CompilerServices.CreateDefaultAttribute]
@@ -202,132 +202,132 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
 		[return: VL.Core.Import.PinAttribute(IsState = true)]
 		public ClearButton_P Update([VL.Core.Import.PinAttribute(Name = "Context")]VL.ImGui.Context Context_In, [VL.Core.Import.PinAttribute(Name = "Context")]out VL.ImGui.Context Context_Out, [VL.Core.Import.PinAttribute(Name = "Bang")]out bool Bang_Out)
 		{
-			var __AS__ = __slot_LFiYLhh9gpMLqevBirZXlv;
-			var __I5FO0cO3__ = __slot_ItrUiYxOOQNPaKdHsUX60b;
-			var __EJKpCpta__ = __slot_NU0nOHTfeWjOjAuWbKaiQL;
-			var __2rcL2gvp__ = __slot_VKazbsaKobJOt2SW7QK2tr;
-			var __5oF6I81S__ = __slot_QAdltI3sZlWLfItvClOZ8A;
-			var __FU59mYD1__ = Context_In;
-			var __LAvEfXXI__ = __p_PVv2C9irgx6NPNdGHigLbz;
+			var padding = __slot_LFiYLhh9gpMLqevBirZXlv;
+			var iconPicture = __slot_ItrUiYxOOQNPaKdHsUX60b;
+			var tooltipText = __slot_NU0nOHTfeWjOjAuWbKaiQL;
+			var iconOffset = __slot_VKazbsaKobJOt2SW7QK2tr;
+			var separatorPadding = __slot_QAdltI3sZlWLfItvClOZ8A;
+			var contextIn = Context_In;
+			var fontSizeQuery = __p_PVv2C9irgx6NPNdGHigLbz;
 			// The font size is read first because it sets the size of everything placed below.
-			VL.AppServices.CompilationHelper.WritePin(__LAvEfXXI__.Inputs[0], ref __FU59mYD1__);
-			__LAvEfXXI__.Update();
-			var __fvEZa8Zg__ = __LAvEfXXI__.Outputs;
-			VL.AppServices.CompilationHelper.ReadPin(__fvEZa8Zg__[0], out VL.ImGui.Context __ghSqSUm5__);
-			VL.AppServices.CompilationHelper.ReadPin(__fvEZa8Zg__[1], out float __6FD8OvHP__);
-			var __NJCZCRA8__ = __ghSqSUm5__;
-			var __oONyRQ6K__ = __p_C6ObIsXSCq4NACTcZLzqSJ;
+			VL.AppServices.CompilationHelper.WritePin(fontSizeQuery.Inputs[0], ref contextIn);
+			fontSizeQuery.Update();
+			var fontSizeOutputs = fontSizeQuery.Outputs;
+			VL.AppServices.CompilationHelper.ReadPin(fontSizeOutputs[0], out VL.ImGui.Context contextAfterFontSize);
+			VL.AppServices.CompilationHelper.ReadPin(fontSizeOutputs[1], out float fontSize);
+			var contextForCursor = contextAfterFontSize;
+			var cursorQuery = __p_C6ObIsXSCq4NACTcZLzqSJ;
 			// The cursor is captured before the button is submitted, because the button advances
 			// it. The layer is later drawn at this captured point.
-			VL.AppServices.CompilationHelper.WritePin(__oONyRQ6K__.Inputs[0], ref __NJCZCRA8__);
-			__oONyRQ6K__.Update();
-			var __dy9DzKRV__ = __oONyRQ6K__.Outputs;
-			VL.AppServices.CompilationHelper.ReadPin(__dy9DzKRV__[0], out VL.ImGui.Context __AK2grvce__);
-			VL.AppServices.CompilationHelper.ReadPin(__dy9DzKRV__[1], out Vector2 __OgPsepFJ__);
-			var __N3ZGrov3__ = __AK2grvce__;
-			var __mHSiVfge__ = __6FD8OvHP__;
-			var __XWYT2AHT__ = __6FD8OvHP__;
+			VL.AppServices.CompilationHelper.WritePin(cursorQuery.Inputs[0], ref contextForCursor);
+			cursorQuery.Update();
+			var cursorOutputs = cursorQuery.Outputs;
+			VL.AppServices.CompilationHelper.ReadPin(cursorOutputs[0], out VL.ImGui.Context contextAfterCursor);
+			VL.AppServices.CompilationHelper.ReadPin(cursorOutputs[1], out Vector2 cursorPosition);
+			var contextForButton = contextAfterCursor;
+			var fontSizeX = fontSize;
+			var fontSizeY = fontSize;
 			// The square size is font size plus padding, for example 0.2 + 0.08 = 0.28 on each
 			// axis. The same vector sizes the button, the picture and the layer, so all three stay
 			// aligned.
-			_CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(__mHSiVfge__, __XWYT2AHT__, out Vector2 __DtiMouHX__);
-			_CoreLibBasics_._2D.Vector2._Operations_.OperatorPlus(__DtiMouHX__, __AS__, out Vector2 __l44S3v2n__);
-			var __D9appVe6__ = __p_VBEdjlekh7VMMBwjdvGgKj;
+			_CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(fontSizeX, fontSizeY, out Vector2 fontSizeVector);
+			_CoreLibBasics_._2D.Vector2._Operations_.OperatorPlus(fontSizeVector, padding, out Vector2 buttonSize);
+			var buttonNode = __p_VBEdjlekh7VMMBwjdvGgKj;
 			// Each frame gets a fresh default channel that is copied into the stored channel. The
 			// button input therefore always sees the stored channel instance.
-			var __P9dkWh93__ = VL.AppServices.CompilationHelper.CopyAndReturn(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(), __monadicValue_VhnGZMGTqdLLVzKyf2UxVb);
-			var __6tNSJdze__ = @"";
-			var __kKrxFAqW__ = __v_Lfk52Ti1To5LOZrR9ZLFwx;
-			var __1Vo5ID1O__ = __D9appVe6__.Inputs;
-			VL.AppServices.CompilationHelper.WritePin(__1Vo5ID1O__[0], ref __N3ZGrov3__);
-			VL.AppServices.CompilationHelper.WritePin(__1Vo5ID1O__[1], ref __P9dkWh93__);
-			VL.AppServices.CompilationHelper.WritePin(__1Vo5ID1O__[2], ref __6tNSJdze__);
+			var channel = VL.AppServices.CompilationHelper.CopyAndReturn(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(), __monadicValue_VhnGZMGTqdLLVzKyf2UxVb);
+			var label = @"";
+			var buttonFlags = __v_Lfk52Ti1To5LOZrR9ZLFwx;
+			var buttonInputs = buttonNode.Inputs;
+			VL.AppServices.CompilationHelper.WritePin(buttonInputs[0], ref contextForButton);
+			VL.AppServices.CompilationHelper.WritePin(buttonInputs[1], ref channel);
+			VL.AppServices.CompilationHelper.WritePin(buttonInputs[2], ref label);
 			// The button gets the computed size. Its hit area is exactly the rectangle the icon is
 			// drawn into.
-			VL.AppServices.CompilationHelper.WritePin(__1Vo5ID1O__[3], ref __l44S3v2n__);
-			VL.AppServices.CompilationHelper.WritePin(__1Vo5ID1O__[4], ref __kKrxFAqW__);
-			__D9appVe6__.Update();
-			var __40vYUyUQ__ = __D9appVe6__.Outputs;
-			VL.AppServices.CompilationHelper.ReadPin(__40vYUyUQ__[0], out VL.ImGui.Context __trM8t6Qo__);
+			VL.AppServices.CompilationHelper.WritePin(buttonInputs[3], ref buttonSize);
+			VL.AppServices.CompilationHelper.WritePin(buttonInputs[4], ref buttonFlags);
+			buttonNode.Update();
+			var buttonOutputs = buttonNode.Outputs;
+			VL.AppServices.CompilationHelper.ReadPin(buttonOutputs[0], out VL.ImGui.Context contextAfterButton);
 			// Click flag of this frame. It is held until the end and becomes Bang.
-			VL.AppServices.CompilationHelper.ReadPin(__40vYUyUQ__[1], out bool __3hua0cuG__);
-			var __oCY2SQeF__ = __trM8t6Qo__;
-			var __MS11wfxA__ = __p_SetaDFTEA6JNeL3nyrcRn8;
-			var __WgPmXdIJ__ = __v_NNuQNipKEMIPsWnWi7eTAE;
-			var __BfGgoCnM__ = __MS11wfxA__.Inputs;
+			VL.AppServices.CompilationHelper.ReadPin(buttonOutputs[1], out bool clicked);
+			var contextForHover = contextAfterButton;
+			var hoverQuery = __p_SetaDFTEA6JNeL3nyrcRn8;
+			var hoveredFlags = __v_NNuQNipKEMIPsWnWi7eTAE;
+			var hoverInputs = hoverQuery.Inputs;
 			// Must follow the button directly. IsItemHovered refers to the last submitted item, so
 			// any item inserted in between would be queried instead.
-			VL.AppServices.CompilationHelper.WritePin(__BfGgoCnM__[0], ref __oCY2SQeF__);
-			VL.AppServices.CompilationHelper.WritePin(__BfGgoCnM__[1], ref __WgPmXdIJ__);
-			__MS11wfxA__.Update();
-			var __2qvDykfZ__ = __MS11wfxA__.Outputs;
-			VL.AppServices.CompilationHelper.ReadPin(__2qvDykfZ__[0], out VL.ImGui.Context __v5wUePPQ__);
-			VL.AppServices.CompilationHelper.ReadPin(__2qvDykfZ__[1], out bool __sAW9Hn39__);
-			var __8QGLb2lD__ = __sAW9Hn39__;
-			var __Dwl0fVSS__ = __p_FkUnG8M5dN7PYdMYERRQ5E;
+			VL.AppServices.CompilationHelper.WritePin(hoverInputs[0], ref contextForHover);
+			VL.AppServices.CompilationHelper.WritePin(hoverInputs[1], ref hoveredFlags);
+			hoverQuery.Update();
+			var hoverOutputs = hoverQuery.Outputs;
+			VL.AppServices.CompilationHelper.ReadPin(hoverOutputs[0], out VL.ImGui.Context contextAfterHover);
+			VL.AppServices.CompilationHelper.ReadPin(hoverOutputs[1], out bool itemHovered);
+			var hovered = itemHovered;
+			var themeNode = __p_FkUnG8M5dN7PYdMYERRQ5E;
 			// The theme is updated every frame, so colour changes show up without recreating the
 			// button.
-			__Dwl0fVSS__ = __Dwl0fVSS__.Update(out _VL_Themes_.Graphics.Themes.ColorTheme_R __hDkMP24r__, out VL.Lib.Collections.Spread<Color4> __Baa2FdKp__);
-			__hDkMP24r__.Split(out Color4 __V6c6mwbZ__, out Color4 __PadTLawE__, out Color4 __69hZt8f3__, out Color4 __IqsEwgik__, out Color4 __QUxPn5vZ__, out Color4 __SlAHxMq7__, out Color4 __L9N4SHY2__, out Color4 __kDWXO4Id__, out Color4 __mW7Z9d1S__, out Color4 __cmwQkSl0__, out Color4 __kxcbpQe8__);
+			themeNode = themeNode.Update(out _VL_Themes_.Graphics.Themes.ColorTheme_R colorTheme, out VL.Lib.Collections.Spread<Color4> severityColors);
+			colorTheme.Split(out Color4 primary, out Color4 secondary, out Color4 input, out Color4 output, out Color4 operations, out Color4 mutations, out Color4 schedules, out Color4 errors, out Color4 warnings, out Color4 infos, out Color4 debugs);
 			// Only the first accent output is used, as the hover colour.
-			__hDkMP24r__.Accent(out Color4 __tm1CPj5z__, out Color4 __4EfPtAml__, out Color4 __rxzj2Gh3__, out Color4 __62cTZLg9__, out _, out _);
+			colorTheme.Accent(out Color4 normal, out Color4 hover, out Color4 active, out Color4 focused, out _, out _);
 			// Chooses the tint: the last Split output when not hovered, the first accent colour
 			// when hovered.
-			_CoreLibBasics_.Control._Operations_.Switch_Boolean(__8QGLb2lD__, __kxcbpQe8__, __tm1CPj5z__, out Color4 __K7W3PvXT__);
-			var __Axc3LIrA__ = __p_OYHS9DuGAwTOhCmT65m666;
-			var __gFXxFY1W__ = __v_IKaNKJsk0UaLn4VPdzIkw3;
+			_CoreLibBasics_.Control._Operations_.Switch_Boolean(hovered, debugs, normal, out Color4 tint);
+			var lightingNode = __p_OYHS9DuGAwTOhCmT65m666;
+			var lightingMultiply = __v_IKaNKJsk0UaLn4VPdzIkw3;
 			// The lighting filter multiplies by white and adds the chosen colour. The icon's own
 			// colours are replaced by the tint rather than mixed with it.
-			__Axc3LIrA__ = __Axc3LIrA__.Update(__gFXxFY1W__, __K7W3PvXT__, out SKColorFilter __hG06apCn__);
-			var __2ufECWvI__ = __p_FQpVQOqHd8oMOQv7f1OgHF;
-			var __VcJTKE4r__ = __v_E2YKIl9V8X9PDj0Xsn3wn6;
+			lightingNode = lightingNode.Update(lightingMultiply, tint, out SKColorFilter colorFilter);
+			var setColorFilterNode = __p_FQpVQOqHd8oMOQv7f1OgHF;
+			var inputPaint = __v_E2YKIl9V8X9PDj0Xsn3wn6;
 			// The filter is set on a default paint held in a static field. The returned paint, not
 			// the static one, goes on to DrawPicture.
-			__2ufECWvI__ = __2ufECWvI__.Update(__VcJTKE4r__, __hG06apCn__, out _VL_Skia_.Graphics.Skia.SkiaPaint_R __sAy8LFPp__);
-			var __6Ta5FJwp__ = __p_LWA9IF8qIxANs2vxOz6ySl;
-			var __woHNIZIi__ = __I5FO0cO3__;
-			var __8WqKJu7E__ = __v_I4PeAPr9fxDMeHH3lV8K2V;
-			var __8uJ8Zlg1__ = __v_JTuHRI7vPdMOgnnhI0GCxB;
+			setColorFilterNode = setColorFilterNode.Update(inputPaint, colorFilter, out _VL_Skia_.Graphics.Skia.SkiaPaint_R tintedPaint);
+			var drawPictureNode = __p_LWA9IF8qIxANs2vxOz6ySl;
+			var picture = iconPicture;
+			var sizeMode = __v_I4PeAPr9fxDMeHH3lV8K2V;
+			var anchor = __v_JTuHRI7vPdMOgnnhI0GCxB;
 			// Enables the picture layer on every frame. Visibility depends only on whether this
 			// node is updated.
-			var __zeFfyg40__ = true;
-			VL.Skia.ILayer __2oJIRWdW__ = default;
-			RectangleF __XdFGrSsL__ = default;
+			var enabled = true;
+			VL.Skia.ILayer layer = default;
+			RectangleF bounds = default;
 			// DrawPicture fills the layer by ref. The rectangle output is not used further.
-			__6Ta5FJwp__ = __6Ta5FJwp__.Update(__woHNIZIi__, __2rcL2gvp__, __l44S3v2n__, __8WqKJu7E__, __8uJ8Zlg1__, __sAy8LFPp__, __zeFfyg40__, ref __2oJIRWdW__, ref __XdFGrSsL__);
-			var __gUUG4G5o__ = __p_MnY7mFnX5qcQNPDdsDkGRN;
+			drawPictureNode = drawPictureNode.Update(picture, iconOffset, buttonSize, sizeMode, anchor, tintedPaint, enabled, ref layer, ref bounds);
+			var tooltipNode = __p_MnY7mFnX5qcQNPDdsDkGRN;
 			// Uses the context from the hover query, so the tooltip is attached to the invisible
 			// button and appears while it is hovered.
-			__gUUG4G5o__ = __gUUG4G5o__.Update(__v5wUePPQ__, __EJKpCpta__, out VL.ImGui.Context __1APhgymj__);
-			var __JrD00ano__ = __OgPsepFJ__;
-			var __hihlKmIX__ = __p_MfBpkzwPxotQCfjGNPzLLf;
-			var __KUcmrL0I__ = __hihlKmIX__.Inputs;
+			tooltipNode = tooltipNode.Update(contextAfterHover, tooltipText, out VL.ImGui.Context contextAfterTooltip);
+			var restorePosition = cursorPosition;
+			var setCursorCommand = __p_MfBpkzwPxotQCfjGNPzLLf;
+			var setCursorInputs = setCursorCommand.Inputs;
 			// Moves the cursor back to the point read before the button. The layer widget then
 			// occupies the same rectangle instead of being placed after the button.
-			VL.AppServices.CompilationHelper.WritePin(__KUcmrL0I__[0], ref __1APhgymj__);
-			VL.AppServices.CompilationHelper.WritePin(__KUcmrL0I__[1], ref __JrD00ano__);
-			__hihlKmIX__.Update();
-			VL.AppServices.CompilationHelper.ReadPin(__hihlKmIX__.Outputs[0], out VL.ImGui.Context __7ZJpvakG__);
-			var __VsmTEedu__ = __7ZJpvakG__;
-			var __UrbFP3Jv__ = __p_VmefqT5c6lWNM5SkGDiA4N;
-			var __KtvbAV4P__ = __v_QJgL1jsJrDLM8dTTMfMfvi;
+			VL.AppServices.CompilationHelper.WritePin(setCursorInputs[0], ref contextAfterTooltip);
+			VL.AppServices.CompilationHelper.WritePin(setCursorInputs[1], ref restorePosition);
+			setCursorCommand.Update();
+			VL.AppServices.CompilationHelper.ReadPin(setCursorCommand.Outputs[0], out VL.ImGui.Context contextAfterSetCursor);
+			var contextForLayer = contextAfterSetCursor;
+			var layerWidgetNode = __p_VmefqT5c6lWNM5SkGDiA4N;
+			var space = __v_QJgL1jsJrDLM8dTTMfMfvi;
 			// Passed to the layer widget alongside the DIP space. DIP is the same unit space as
 			// the font-based size, so the icon matches the button.
-			var __M2LLARuU__ = false;
-			var __NKD3oQ4j__ = __v_H4HYCYk06d7OSNIXImmcTJ;
+			var forceAdvance = false;
+			var eventFilter = __v_H4HYCYk06d7OSNIXImmcTJ;
 			// The layer widget reuses the button size. This second item advances the cursor again,
 			// so the cursor ends past the button exactly once.
-			__UrbFP3Jv__ = __UrbFP3Jv__.Update(__VsmTEedu__, __2oJIRWdW__, __l44S3v2n__, __KtvbAV4P__, __M2LLARuU__, __NKD3oQ4j__, out VL.ImGui.Context __x49iFKDZ__);
-			var __Fsj27Ajs__ = __p_HFsdawOOBstLO31I9LaFqL;
-			var __kfvH8OvH__ = __IqsEwgik__;
+			layerWidgetNode = layerWidgetNode.Update(contextForLayer, layer, buttonSize, space, forceAdvance, eventFilter, out VL.ImGui.Context contextAfterLayer);
+			var separatorNode = __p_HFsdawOOBstLO31I9LaFqL;
+			var separatorColor = output;
 			// Inline separator value. It is passed before the static 0.03 value.
-			var __gHRH04QG__ = 0.01f;
+			var separatorThickness = 0.01f;
 			// Uses the fourth colour from the theme split and takes the context after the layer.
 			// The separator therefore follows the icon on the same line flow.
-			__Fsj27Ajs__ = __Fsj27Ajs__.Update(__x49iFKDZ__, __kfvH8OvH__, __gHRH04QG__, __5oF6I81S__, out VL.ImGui.Context __hsDdGy4r__);
-			var __Ega4MjX7__ = __3hua0cuG__;
-			Context_Out = __hsDdGy4r__;
-			Bang_Out = __Ega4MjX7__;
+			separatorNode = separatorNode.Update(contextAfterLayer, separatorColor, separatorThickness, separatorPadding, out VL.ImGui.Context contextAfterSeparator);
+			var bang = clicked;
+			Context_Out = contextAfterSeparator;
+			Bang_Out = bang;
 			ClearButton_P __result__ = this;
 			// In an immutable context, changed child nodes produce a copy and the caller must use
 			// the returned instance. Otherwise the fields are updated in place and this instance
@@ -337,7 +337,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
 				ClearButton_P __copy__;
 				// Reference equality on every child. When nothing changed, the same instance is
 				// returned and no copy is made.
-				if (global::System.Object.Equals(__LAvEfXXI__, __p_PVv2C9irgx6NPNdGHigLbz) && global::System.Object.Equals(__oONyRQ6K__, __p_C6ObIsXSCq4NACTcZLzqSJ) && global::System.Object.Equals(__D9appVe6__, __p_VBEdjlekh7VMMBwjdvGgKj) && global::System.Object.Equals(__MS11wfxA__, __p_SetaDFTEA6JNeL3nyrcRn8) && global::System.Object.Equals(__Dwl0fVSS__, __p_FkUnG8M5dN7PYdMYERRQ5E) && global::System.Object.Equals(__Axc3LIrA__, __p_OYHS9DuGAwTOhCmT65m666) && global::System.Object.Equals(__2ufECWvI__, __p_FQpVQOqHd8oMOQv7f1OgHF) && global::System.Object.Equals(__6Ta5FJwp__, __p_LWA9IF8qIxANs2vxOz6ySl) && global::System.Object.Equals(__gUUG4G5o__, __p_MnY7mFnX5qcQNPDdsDkGRN) && global::System.Object.Equals(__hihlKmIX__, __p_MfBpkzwPxotQCfjGNPzLLf) && global::System.Object.Equals(__UrbFP3Jv__, __p_VmefqT5c6lWNM5SkGDiA4N) && global::System.Object.Equals(__Fsj27Ajs__, __p_HFsdawOOBstLO31I9LaFqL))
+				if (global::System.Object.Equals(fontSizeQuery, __p_PVv2C9irgx6NPNdGHigLbz) && global::System.Object.Equals(cursorQuery, __p_C6ObIsXSCq4NACTcZLzqSJ) && global::System.Object.Equals(buttonNode, __p_VBEdjlekh7VMMBwjdvGgKj) && global::System.Object.Equals(hoverQuery, __p_SetaDFTEA6JNeL3nyrcRn8) && global::System.Object.Equals(themeNode, __p_FkUnG8M5dN7PYdMYERRQ5E) && global::System.Object.Equals(lightingNode, __p_OYHS9DuGAwTOhCmT65m666) && global::System.Object.Equals(setColorFilterNode, __p_FQpVQOqHd8oMOQv7f1OgHF) && global::System.Object.Equals(drawPictureNode, __p_LWA9IF8qIxANs2vxOz6ySl) && global::System.Object.Equals(tooltipNode, __p_MnY7mFnX5qcQNPDdsDkGRN) && global::System.Object.Equals(setCursorCommand, __p_MfBpkzwPxotQCfjGNPzLLf) && global::System.Object.Equals(layerWidgetNode, __p_VmefqT5c6lWNM5SkGDiA4N) && global::System.Object.Equals(separatorNode, __p_HFsdawOOBstLO31I9LaFqL))
 				{
 					__copy__ = __result__;
 				}
@@ -346,35 +346,35 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
 					// Copies share every field with this instance and then replace only the child
 					// nodes. The icon picture and channel stay shared.
 					__copy__ = new ClearButton_P(this);
-					__copy__.__p_PVv2C9irgx6NPNdGHigLbz = __LAvEfXXI__;
-					__copy__.__p_C6ObIsXSCq4NACTcZLzqSJ = __oONyRQ6K__;
-					__copy__.__p_VBEdjlekh7VMMBwjdvGgKj = __D9appVe6__;
-					__copy__.__p_SetaDFTEA6JNeL3nyrcRn8 = __MS11wfxA__;
-					__copy__.__p_FkUnG8M5dN7PYdMYERRQ5E = __Dwl0fVSS__;
-					__copy__.__p_OYHS9DuGAwTOhCmT65m666 = __Axc3LIrA__;
-					__copy__.__p_FQpVQOqHd8oMOQv7f1OgHF = __2ufECWvI__;
-					__copy__.__p_LWA9IF8qIxANs2vxOz6ySl = __6Ta5FJwp__;
-					__copy__.__p_MnY7mFnX5qcQNPDdsDkGRN = __gUUG4G5o__;
-					__copy__.__p_MfBpkzwPxotQCfjGNPzLLf = __hihlKmIX__;
-					__copy__.__p_VmefqT5c6lWNM5SkGDiA4N = __UrbFP3Jv__;
-					__copy__.__p_HFsdawOOBstLO31I9LaFqL = __Fsj27Ajs__;
+					__copy__.__p_PVv2C9irgx6NPNdGHigLbz = fontSizeQuery;
+					__copy__.__p_C6ObIsXSCq4NACTcZLzqSJ = cursorQuery;
+					__copy__.__p_VBEdjlekh7VMMBwjdvGgKj = buttonNode;
+					__copy__.__p_SetaDFTEA6JNeL3nyrcRn8 = hoverQuery;
+					__copy__.__p_FkUnG8M5dN7PYdMYERRQ5E = themeNode;
+					__copy__.__p_OYHS9DuGAwTOhCmT65m666 = lightingNode;
+					__copy__.__p_FQpVQOqHd8oMOQv7f1OgHF = setColorFilterNode;
+					__copy__.__p_LWA9IF8qIxANs2vxOz6ySl = drawPictureNode;
+					__copy__.__p_MnY7mFnX5qcQNPDdsDkGRN = tooltipNode;
+					__copy__.__p_MfBpkzwPxotQCfjGNPzLLf = setCursorCommand;
+					__copy__.__p_VmefqT5c6lWNM5SkGDiA4N = layerWidgetNode;
+					__copy__.__p_HFsdawOOBstLO31I9LaFqL = separatorNode;
 				}
 				__result__ = __copy__;
 			}
 			else
 			{
-				__p_PVv2C9irgx6NPNdGHigLbz = __LAvEfXXI__;
-				__p_C6ObIsXSCq4NACTcZLzqSJ = __oONyRQ6K__;
-				__p_VBEdjlekh7VMMBwjdvGgKj = __D9appVe6__;
-				__p_SetaDFTEA6JNeL3nyrcRn8 = __MS11wfxA__;
-				__p_FkUnG8M5dN7PYdMYERRQ5E = __Dwl0fVSS__;
-				__p_OYHS9DuGAwTOhCmT65m666 = __Axc3LIrA__;
-				__p_FQpVQOqHd8oMOQv7f1OgHF = __2ufECWvI__;
-				__p_LWA9IF8qIxANs2vxOz6ySl = __6Ta5FJwp__;
-				__p_MnY7mFnX5qcQNPDdsDkGRN = __gUUG4G5o__;
-				__p_MfBpkzwPxotQCfjGNPzLLf = __hihlKmIX__;
-				__p_VmefqT5c6lWNM5SkGDiA4N = __UrbFP3Jv__;
-				__p_HFsdawOOBstLO31I9LaFqL = __Fsj27Ajs__;
+				__p_PVv2C9irgx6NPNdGHigLbz = fontSizeQuery;
+				__p_C6ObIsXSCq4NACTcZLzqSJ = cursorQuery;
+				__p_VBEdjlekh7VMMBwjdvGgKj = buttonNode;
+				__p_SetaDFTEA6JNeL3nyrcRn8 = hoverQuery;
+				__p_FkUnG8M5dN7PYdMYERRQ5E = themeNode;
+				__p_OYHS9DuGAwTOhCmT65m666 = lightingNode;
+				__p_FQpVQOqHd8oMOQv7f1OgHF = setColorFilterNode;
+				__p_LWA9IF8qIxANs2vxOz6ySl = drawPictureNode;
+				__p_MnY7mFnX5qcQNPDdsDkGRN = tooltipNode;
+				__p_MfBpkzwPxotQCfjGNPzLLf = setCursorCommand;
+				__p_VmefqT5c6lWNM5SkGDiA4N = layerWidgetNode;
+				__p_HFsdawOOBstLO31I9LaFqL = separatorNode;
 			}
 			return __result__;
 		}
@@ -388,60 +388,60 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
 		{
 			// Throws instead of overflowing the stack when nested creation goes too deep.
 			global::System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
-			var __AS__ = Node_Context;
-			var __AV5river__ = __slot_QOexuHLNfvAOGOULas1yg6;
-			var __1Ozl1CVU__ = __p_POMFHyVCovGOaHixw7IzTE;
-			__1Ozl1CVU__ = _VL_Skia_.Graphics.Skia.IO.SVGReader_P.Create(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"POMFHyVCovGOaHixw7IzTE"));
-			var __L83kKIhS__ = true;
+			var context = Node_Context;
+			var iconPath = __slot_QOexuHLNfvAOGOULas1yg6;
+			var svgReader = __p_POMFHyVCovGOaHixw7IzTE;
+			svgReader = _VL_Skia_.Graphics.Skia.IO.SVGReader_P.Create(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"POMFHyVCovGOaHixw7IzTE"));
+			var read = true;
 			// The SVG is read here and only here. The true input requests the read, and the
 			// resulting picture is stored for all later frames.
-			__1Ozl1CVU__ = __1Ozl1CVU__.Update(__AV5river__, __L83kKIhS__, out SKPicture __1tiV62IG__);
-			var __CwuJq7lU__ = __p_C6ObIsXSCq4NACTcZLzqSJ;
+			svgReader = svgReader.Update(iconPath, read, out SKPicture iconPicture);
+			var cursorQuery = __p_C6ObIsXSCq4NACTcZLzqSJ;
 			// The ImGui queries and commands are created by name and category. They are driven
 			// through untyped input and output pins, so pin indices in Update must match these
 			// nodes.
-			__CwuJq7lU__ = VL.AppServices.CompilationHelper.CreateNodeById(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"C6ObIsXSCq4NACTcZLzqSJ"), "GetCursorPos", "ImGui.Queries");
-			var __0zJFHtnJ__ = __p_PVv2C9irgx6NPNdGHigLbz;
-			__0zJFHtnJ__ = VL.AppServices.CompilationHelper.CreateNodeById(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"PVv2C9irgx6NPNdGHigLbz"), "GetFontSize", "ImGui.Queries");
-			var __OXtZFIvQ__ = __p_MfBpkzwPxotQCfjGNPzLLf;
-			__OXtZFIvQ__ = VL.AppServices.CompilationHelper.CreateNodeById(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"MfBpkzwPxotQCfjGNPzLLf"), "SetCursorPosition", "ImGui.Commands");
-			var __Hzsybs9X__ = __p_MnY7mFnX5qcQNPDdsDkGRN;
-			__Hzsybs9X__ = TooltipText_P.Create(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"MnY7mFnX5qcQNPDdsDkGRN"));
-			var __d4vvX4VB__ = __p_SetaDFTEA6JNeL3nyrcRn8;
-			__d4vvX4VB__ = VL.AppServices.CompilationHelper.CreateNodeById(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"SetaDFTEA6JNeL3nyrcRn8"), "IsItemHovered", "ImGui.Queries");
-			var __weIPvWUd__ = __p_VBEdjlekh7VMMBwjdvGgKj;
-			__weIPvWUd__ = VL.AppServices.CompilationHelper.CreateNodeById(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"VBEdjlekh7VMMBwjdvGgKj"), "InvisibleButton", "ImGui.Widgets");
-			var __lPZqjw72__ = __p_VmefqT5c6lWNM5SkGDiA4N;
-			__lPZqjw72__ = _VL_ImGui_Skia_.ImGui.Widgets.LayerWidget_P.Create(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"VmefqT5c6lWNM5SkGDiA4N"));
-			var __mQqMUGga__ = __p_LWA9IF8qIxANs2vxOz6ySl;
-			__mQqMUGga__ = _VL_Skia_.Graphics.Skia.Layers.DrawPicture_P.Create(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"LWA9IF8qIxANs2vxOz6ySl"));
-			var __xxTheYNC__ = __p_FQpVQOqHd8oMOQv7f1OgHF;
-			__xxTheYNC__ = _VL_Skia_.Graphics.Skia.Paint.SetColorFilter_P.Create(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"FQpVQOqHd8oMOQv7f1OgHF"));
-			var __in3XQFk7__ = __p_OYHS9DuGAwTOhCmT65m666;
-			__in3XQFk7__ = _VL_Skia_.Graphics.Skia.Paint.ColorFilters.Lighting_P.Create(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"OYHS9DuGAwTOhCmT65m666"));
-			var __OpnEuNya__ = __p_FkUnG8M5dN7PYdMYERRQ5E;
-			__OpnEuNya__ = _VL_LogView_.System.Logging.LogUI.Utils.Theme_P.Create(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"FkUnG8M5dN7PYdMYERRQ5E"));
-			var __2QXVvZqW__ = __p_HFsdawOOBstLO31I9LaFqL;
-			__2QXVvZqW__ = VerticalSeparator_P.Create(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"HFsdawOOBstLO31I9LaFqL"));
-			var __24FiO9Vt__ = this;
+			cursorQuery = VL.AppServices.CompilationHelper.CreateNodeById(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"C6ObIsXSCq4NACTcZLzqSJ"), "GetCursorPos", "ImGui.Queries");
+			var fontSizeQuery = __p_PVv2C9irgx6NPNdGHigLbz;
+			fontSizeQuery = VL.AppServices.CompilationHelper.CreateNodeById(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"PVv2C9irgx6NPNdGHigLbz"), "GetFontSize", "ImGui.Queries");
+			var setCursorCommand = __p_MfBpkzwPxotQCfjGNPzLLf;
+			setCursorCommand = VL.AppServices.CompilationHelper.CreateNodeById(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"MfBpkzwPxotQCfjGNPzLLf"), "SetCursorPosition", "ImGui.Commands");
+			var tooltipNode = __p_MnY7mFnX5qcQNPDdsDkGRN;
+			tooltipNode = TooltipText_P.Create(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"MnY7mFnX5qcQNPDdsDkGRN"));
+			var hoverQuery = __p_SetaDFTEA6JNeL3nyrcRn8;
+			hoverQuery = VL.AppServices.CompilationHelper.CreateNodeById(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"SetaDFTEA6JNeL3nyrcRn8"), "IsItemHovered", "ImGui.Queries");
+			var buttonNode = __p_VBEdjlekh7VMMBwjdvGgKj;
+			buttonNode = VL.AppServices.CompilationHelper.CreateNodeById(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"VBEdjlekh7VMMBwjdvGgKj"), "InvisibleButton", "ImGui.Widgets");
+			var layerWidgetNode = __p_VmefqT5c6lWNM5SkGDiA4N;
+			layerWidgetNode = _VL_ImGui_Skia_.ImGui.Widgets.LayerWidget_P.Create(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"VmefqT5c6lWNM5SkGDiA4N"));
+			var drawPictureNode = __p_LWA9IF8qIxANs2vxOz6ySl;
+			drawPictureNode = _VL_Skia_.Graphics.Skia.Layers.DrawPicture_P.Create(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"LWA9IF8qIxANs2vxOz6ySl"));
+			var setColorFilterNode = __p_FQpVQOqHd8oMOQv7f1OgHF;
+			setColorFilterNode = _VL_Skia_.Graphics.Skia.Paint.SetColorFilter_P.Create(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"FQpVQOqHd8oMOQv7f1OgHF"));
+			var lightingNode = __p_OYHS9DuGAwTOhCmT65m666;
+			lightingNode = _VL_Skia_.Graphics.Skia.Paint.ColorFilters.Lighting_P.Create(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"OYHS9DuGAwTOhCmT65m666"));
+			var themeNode = __p_FkUnG8M5dN7PYdMYERRQ5E;
+			themeNode = _VL_LogView_.System.Logging.LogUI.Utils.Theme_P.Create(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"FkUnG8M5dN7PYdMYERRQ5E"));
+			var separatorNode = __p_HFsdawOOBstLO31I9LaFqL;
+			separatorNode = VerticalSeparator_P.Create(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"HFsdawOOBstLO31I9LaFqL"));
+			var instance = this;
 			// The channel that backs the button input is created under its own sub-context and
 			// lives for the whole instance.
-			__monadicValue_VhnGZMGTqdLLVzKyf2UxVb = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"VhnGZMGTqdLLVzKyf2UxVb"));
-			__p_POMFHyVCovGOaHixw7IzTE = __1Ozl1CVU__;
-			__slot_ItrUiYxOOQNPaKdHsUX60b = __1tiV62IG__;
-			__p_C6ObIsXSCq4NACTcZLzqSJ = __CwuJq7lU__;
-			__p_PVv2C9irgx6NPNdGHigLbz = __0zJFHtnJ__;
-			__p_MfBpkzwPxotQCfjGNPzLLf = __OXtZFIvQ__;
-			__p_MnY7mFnX5qcQNPDdsDkGRN = __Hzsybs9X__;
-			__p_SetaDFTEA6JNeL3nyrcRn8 = __d4vvX4VB__;
-			__p_VBEdjlekh7VMMBwjdvGgKj = __weIPvWUd__;
-			__p_VmefqT5c6lWNM5SkGDiA4N = __lPZqjw72__;
-			__p_LWA9IF8qIxANs2vxOz6ySl = __mQqMUGga__;
-			__p_FQpVQOqHd8oMOQv7f1OgHF = __xxTheYNC__;
-			__p_OYHS9DuGAwTOhCmT65m666 = __in3XQFk7__;
-			__p_FkUnG8M5dN7PYdMYERRQ5E = __OpnEuNya__;
-			__p_HFsdawOOBstLO31I9LaFqL = __2QXVvZqW__;
-			return __24FiO9Vt__;
+			__monadicValue_VhnGZMGTqdLLVzKyf2UxVb = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"VhnGZMGTqdLLVzKyf2UxVb"));
+			__p_POMFHyVCovGOaHixw7IzTE = svgReader;
+			__slot_ItrUiYxOOQNPaKdHsUX60b = iconPicture;
+			__p_C6ObIsXSCq4NACTcZLzqSJ = cursorQuery;
+			__p_PVv2C9irgx6NPNdGHigLbz = fontSizeQuery;
+			__p_MfBpkzwPxotQCfjGNPzLLf = setCursorCommand;
+			__p_MnY7mFnX5qcQNPDdsDkGRN = tooltipNode;
+			__p_SetaDFTEA6JNeL3nyrcRn8 = hoverQuery;
+			__p_VBEdjlekh7VMMBwjdvGgKj = buttonNode;
+			__p_VmefqT5c6lWNM5SkGDiA4N = layerWidgetNode;
+			__p_LWA9IF8qIxANs2vxOz6ySl = drawPictureNode;
+			__p_FQpVQOqHd8oMOQv7f1OgHF = setColorFilterNode;
+			__p_OYHS9DuGAwTOhCmT65m666 = lightingNode;
+			__p_FkUnG8M5dN7PYdMYERRQ5E = themeNode;
+			__p_HFsdawOOBstLO31I9LaFqL = separatorNode;
+			return instance;
 		}
 		
 		/// <summary>
@@ -452,10 +452,10 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
 		[return: VL.Core.Import.PinAttribute(IsState = true)]
 		public ClearButton_P __CreateDefault__()
 		{
-			var __AS__ = VL.Core.NodeContext.CurrentRoot;
-			var __magE0rxG__ = this;
+			var context = VL.Core.NodeContext.CurrentRoot;
+			var instance = this;
 			// Uses the current root context, because no node context is supplied on this path.
-			__monadicValue_VhnGZMGTqdLLVzKyf2UxVb = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(__AS__.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"VhnGZMGTqdLLVzKyf2UxVb"));
+			__monadicValue_VhnGZMGTqdLLVzKyf2UxVb = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(context.CreateSubContext(@"R2LICEmlSXxL8HJLbLuhGm", @"VhnGZMGTqdLLVzKyf2UxVb"));
 			__slot_ItrUiYxOOQNPaKdHsUX60b = _VL_Skia_.Graphics.Skia.Unwrapped.SKPicture._Operations_.CreateDefault();
 			__p_PVv2C9irgx6NPNdGHigLbz = null;
 			__p_C6ObIsXSCq4NACTcZLzqSJ = null;
@@ -470,7 +470,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
 			__p_VmefqT5c6lWNM5SkGDiA4N = _VL_ImGui_Skia_.ImGui.Widgets.LayerWidget_P.CreateDefault();
 			__p_HFsdawOOBstLO31I9LaFqL = VerticalSeparator_P.CreateDefault();
 			__p_POMFHyVCovGOaHixw7IzTE = _VL_Skia_.Graphics.Skia.IO.SVGReader_P.CreateDefault();
-			return __magE0rxG__;
+			return instance;
 		}
 		
         #endregion methods
