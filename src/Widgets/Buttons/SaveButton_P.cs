@@ -136,181 +136,181 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
             // the current font size, lays the icon over that same spot, and reports whether the
             // area was left-clicked this frame. The ImGui context is threaded through every node
             // in turn, so the order of the steps below is the order of the ImGui calls.
-            var __slot_REW5Qxy1f5rMzY7iuLkvW9 = this.__slot_REW5Qxy1f5rMzY7iuLkvW9;
-            var __slot_Lz1oHiJ0KPPPWbGlIcpvdy = _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P.__slot_Lz1oHiJ0KPPPWbGlIcpvdy;
-            var __v_By1WosltX2mMo7441KYN0R = Context_In;
-            var __p_HxdvPdQM1NSNrIU82sh5CR = this.__p_HxdvPdQM1NSNrIU82sh5CR;
-            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(__p_HxdvPdQM1NSNrIU82sh5CR.Inputs[0],ref __v_By1WosltX2mMo7441KYN0R);
-            __p_HxdvPdQM1NSNrIU82sh5CR.Update();
-            var __p_HxdvPdQM1NSNrIU82sh5CR_Outputs = __p_HxdvPdQM1NSNrIU82sh5CR.Outputs;
-            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(__p_HxdvPdQM1NSNrIU82sh5CR_Outputs[0],out global::VL.ImGui.Context __v_DaYJPEur5fsSeMIJ5UQlMN);
-            VL.AppServices.CompilationHelper.ReadPin<float>(__p_HxdvPdQM1NSNrIU82sh5CR_Outputs[1],out float __v_3jVrTZyDwuZQRRfa3GtJQZ);
-            var __v_ojEkiW55DcDNVUnG5qjVaM = __v_DaYJPEur5fsSeMIJ5UQlMN;
+            var iconPicture = this.__slot_REW5Qxy1f5rMzY7iuLkvW9;
+            var iconPosition = _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P.__slot_Lz1oHiJ0KPPPWbGlIcpvdy;
+            var contextIn = Context_In;
+            var fontSizeQuery = this.__p_HxdvPdQM1NSNrIU82sh5CR;
+            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(fontSizeQuery.Inputs[0],ref contextIn);
+            fontSizeQuery.Update();
+            var fontSizeOutputs = fontSizeQuery.Outputs;
+            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(fontSizeOutputs[0],out global::VL.ImGui.Context contextAfterFontSize);
+            VL.AppServices.CompilationHelper.ReadPin<float>(fontSizeOutputs[1],out float fontSize);
+            var contextForCursor = contextAfterFontSize;
             // The cursor position is read here, before the button is laid out. Laying out the
             // button advances the cursor, and this saved position is what SetCursorPosition
             // restores further down.
-            var __p_Kgb7vURJTOJPUtT3KxZzXn = this.__p_Kgb7vURJTOJPUtT3KxZzXn;
-            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(__p_Kgb7vURJTOJPUtT3KxZzXn.Inputs[0],ref __v_ojEkiW55DcDNVUnG5qjVaM);
-            __p_Kgb7vURJTOJPUtT3KxZzXn.Update();
-            var __p_Kgb7vURJTOJPUtT3KxZzXn_Outputs = __p_Kgb7vURJTOJPUtT3KxZzXn.Outputs;
-            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(__p_Kgb7vURJTOJPUtT3KxZzXn_Outputs[0],out global::VL.ImGui.Context __v_pSIpxqQ9gTkNj1nb0cuJ2A);
-            VL.AppServices.CompilationHelper.ReadPin<global::Stride.Core.Mathematics.Vector2>(__p_Kgb7vURJTOJPUtT3KxZzXn_Outputs[1],out global::Stride.Core.Mathematics.Vector2 __v_4qv65g9RF5mNVOkNvywS8u);
-            var __v_sWafeRebdQDOfYD1kWhOX3 = __v_pSIpxqQ9gTkNj1nb0cuJ2A;
-            var __v_ojD3UtP1jCNPc9qdzgcqyy = __v_3jVrTZyDwuZQRRfa3GtJQZ;
-            var __v_8VNNTq8XjToQN5Zilykznl = __v_3jVrTZyDwuZQRRfa3GtJQZ;
+            var cursorQuery = this.__p_Kgb7vURJTOJPUtT3KxZzXn;
+            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(cursorQuery.Inputs[0],ref contextForCursor);
+            cursorQuery.Update();
+            var cursorOutputs = cursorQuery.Outputs;
+            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(cursorOutputs[0],out global::VL.ImGui.Context contextAfterCursor);
+            VL.AppServices.CompilationHelper.ReadPin<global::Stride.Core.Mathematics.Vector2>(cursorOutputs[1],out global::Stride.Core.Mathematics.Vector2 cursorPosition);
+            var contextForButton = contextAfterCursor;
+            var buttonWidth = fontSize;
+            var buttonHeight = fontSize;
             // Both components are the font size, so the button and the icon are always square and
             // scale with the font. For example, a font size of 16 gives a 16 x 16 area, and 20
             // gives 20 x 20.
-            _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(__v_ojD3UtP1jCNPc9qdzgcqyy,__v_8VNNTq8XjToQN5Zilykznl,out global::Stride.Core.Mathematics.Vector2 __v_BQIGgxmpGAyL5aC1pPuDev);
-            var __p_ES8GLh2fbYGQMv6ZQUCvzM = this.__p_ES8GLh2fbYGQMv6ZQUCvzM;
+            _CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(buttonWidth,buttonHeight,out global::Stride.Core.Mathematics.Vector2 buttonSize);
+            var buttonNode = this.__p_ES8GLh2fbYGQMv6ZQUCvzM;
             // A fresh default channel is copied into the channel held in the field and that field
             // channel is returned, so the button always gets the same channel object across
             // frames.
-            var __v_1T3BaXYcjr1LSosjjFhPcg = VL.AppServices.CompilationHelper.CopyAndReturn<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>,global::System.Reactive.Unit>(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(),  this.__monadicValue_RhouCgI4r3NPvURzXIy6Cp);
+            var channel = VL.AppServices.CompilationHelper.CopyAndReturn<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>,global::System.Reactive.Unit>(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(),  this.__monadicValue_RhouCgI4r3NPvURzXIy6Cp);
             // The empty label is handed to InvisibleButton as is.
-            var __v_39HWODt5lgeO0M7zuP2zd6 = "";
-            var __v_Rawe3Gqqko2NGODP8qhMUT = __v_Qg0YE18HlwzLX1somPjXbx;
-            var __p_ES8GLh2fbYGQMv6ZQUCvzM_Inputs = __p_ES8GLh2fbYGQMv6ZQUCvzM.Inputs;
-            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(__p_ES8GLh2fbYGQMv6ZQUCvzM_Inputs[0],ref __v_sWafeRebdQDOfYD1kWhOX3);
-            VL.AppServices.CompilationHelper.WritePin<global::VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>>(__p_ES8GLh2fbYGQMv6ZQUCvzM_Inputs[1],ref __v_1T3BaXYcjr1LSosjjFhPcg);
-            VL.AppServices.CompilationHelper.WritePin<string>(__p_ES8GLh2fbYGQMv6ZQUCvzM_Inputs[2],ref __v_39HWODt5lgeO0M7zuP2zd6);
-            VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(__p_ES8GLh2fbYGQMv6ZQUCvzM_Inputs[3],ref __v_BQIGgxmpGAyL5aC1pPuDev);
-            VL.AppServices.CompilationHelper.WritePin<global::ImGuiNET.ImGuiButtonFlags>(__p_ES8GLh2fbYGQMv6ZQUCvzM_Inputs[4],ref __v_Rawe3Gqqko2NGODP8qhMUT);
-            __p_ES8GLh2fbYGQMv6ZQUCvzM.Update();
-            var __p_ES8GLh2fbYGQMv6ZQUCvzM_Outputs = __p_ES8GLh2fbYGQMv6ZQUCvzM.Outputs;
-            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(__p_ES8GLh2fbYGQMv6ZQUCvzM_Outputs[0],out global::VL.ImGui.Context __v_NhbV0jqCZbERdHzcJy7VVr);
-            VL.AppServices.CompilationHelper.ReadPin<bool>(__p_ES8GLh2fbYGQMv6ZQUCvzM_Outputs[1],out bool __v_vrfasbTsakk6YtVcy6YwvK);
-            var __v_jFwYNfoqg9OAPZPj2hfeL2 = __v_NhbV0jqCZbERdHzcJy7VVr;
+            var label = "";
+            var buttonFlags = __v_Qg0YE18HlwzLX1somPjXbx;
+            var buttonInputs = buttonNode.Inputs;
+            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(buttonInputs[0],ref contextForButton);
+            VL.AppServices.CompilationHelper.WritePin<global::VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>>(buttonInputs[1],ref channel);
+            VL.AppServices.CompilationHelper.WritePin<string>(buttonInputs[2],ref label);
+            VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(buttonInputs[3],ref buttonSize);
+            VL.AppServices.CompilationHelper.WritePin<global::ImGuiNET.ImGuiButtonFlags>(buttonInputs[4],ref buttonFlags);
+            buttonNode.Update();
+            var buttonOutputs = buttonNode.Outputs;
+            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(buttonOutputs[0],out global::VL.ImGui.Context contextAfterButton);
+            VL.AppServices.CompilationHelper.ReadPin<bool>(buttonOutputs[1],out bool pressed);
+            var contextForClick = contextAfterButton;
             // IsItemClicked must run directly after InvisibleButton, because it asks about the
             // most recently submitted item. Any widget submitted between the two would become the
             // item being tested.
-            var __p_BZ2qThxrZSzP38aoHDNQYa = this.__p_BZ2qThxrZSzP38aoHDNQYa;
+            var clickQuery = this.__p_BZ2qThxrZSzP38aoHDNQYa;
             // This query uses the left mouse button only. Right or middle clicks never raise Bang.
-            var __v_mSgtNfbQh1TP3jT1r209nd = __v_Lzz9OfP2nNgNTr323XkMI2;
-            var __p_BZ2qThxrZSzP38aoHDNQYa_Inputs = __p_BZ2qThxrZSzP38aoHDNQYa.Inputs;
-            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(__p_BZ2qThxrZSzP38aoHDNQYa_Inputs[0],ref __v_jFwYNfoqg9OAPZPj2hfeL2);
-            VL.AppServices.CompilationHelper.WritePin<global::ImGuiNET.ImGuiMouseButton>(__p_BZ2qThxrZSzP38aoHDNQYa_Inputs[1],ref __v_mSgtNfbQh1TP3jT1r209nd);
-            __p_BZ2qThxrZSzP38aoHDNQYa.Update();
-            var __p_BZ2qThxrZSzP38aoHDNQYa_Outputs = __p_BZ2qThxrZSzP38aoHDNQYa.Outputs;
-            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(__p_BZ2qThxrZSzP38aoHDNQYa_Outputs[0],out global::VL.ImGui.Context __v_ovF9Yjb16ntOiXsKhoffny);
-            VL.AppServices.CompilationHelper.ReadPin<bool>(__p_BZ2qThxrZSzP38aoHDNQYa_Outputs[1],out bool __v_R6ustDlVado7ntBZcunkeV);
-            var __v_H4dVRdAQUe7O9tnKSL9Zbm = __v_ovF9Yjb16ntOiXsKhoffny;
+            var mouseButton = __v_Lzz9OfP2nNgNTr323XkMI2;
+            var clickInputs = clickQuery.Inputs;
+            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(clickInputs[0],ref contextForClick);
+            VL.AppServices.CompilationHelper.WritePin<global::ImGuiNET.ImGuiMouseButton>(clickInputs[1],ref mouseButton);
+            clickQuery.Update();
+            var clickOutputs = clickQuery.Outputs;
+            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(clickOutputs[0],out global::VL.ImGui.Context contextAfterClick);
+            VL.AppServices.CompilationHelper.ReadPin<bool>(clickOutputs[1],out bool clicked);
+            var contextForSetCursor = contextAfterClick;
             // The cursor goes back to where it stood before the button, so the icon layer below
             // occupies the same rectangle as the hit area instead of the next layout slot.
-            var __v_gbiOY6ZF8QSOLR8s9njX4F = __v_4qv65g9RF5mNVOkNvywS8u;
-            var __p_CMCfqEosKjHMe04oryml1e = this.__p_CMCfqEosKjHMe04oryml1e;
-            var __p_CMCfqEosKjHMe04oryml1e_Inputs = __p_CMCfqEosKjHMe04oryml1e.Inputs;
-            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(__p_CMCfqEosKjHMe04oryml1e_Inputs[0],ref __v_H4dVRdAQUe7O9tnKSL9Zbm);
-            VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(__p_CMCfqEosKjHMe04oryml1e_Inputs[1],ref __v_gbiOY6ZF8QSOLR8s9njX4F);
-            __p_CMCfqEosKjHMe04oryml1e.Update();
-            var __p_CMCfqEosKjHMe04oryml1e_Outputs = __p_CMCfqEosKjHMe04oryml1e.Outputs;
-            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(__p_CMCfqEosKjHMe04oryml1e_Outputs[0],out global::VL.ImGui.Context __v_PT8qS9Oprr2MuOEP6qylSf);
-            var __v_GPqdOpKequmOBoblW6F1Xc = __v_PT8qS9Oprr2MuOEP6qylSf;
-            var __p_DarxmyQWkGuPjDbDKYgZBh = this.__p_DarxmyQWkGuPjDbDKYgZBh;
-            __p_DarxmyQWkGuPjDbDKYgZBh = __p_DarxmyQWkGuPjDbDKYgZBh.Update(out global::_VL_Themes_.Graphics.Themes.ColorTheme_R __v_EE707IBdKC9Pa27lxZTI0u, out VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Color4> __v_1aaJ1nPWlkiRaOhnUoQE3g);
-            __v_EE707IBdKC9Pa27lxZTI0u.Split(out global::Stride.Core.Mathematics.Color4 __v_qxlmtSkRy7xMPpP4jE56X6,
-                out global::Stride.Core.Mathematics.Color4 __v_jYA6ZwszZutNPH9HXWjwwj,
-                out global::Stride.Core.Mathematics.Color4 __v_xIglPskwmnaNx1K5mAOitp,
-                out global::Stride.Core.Mathematics.Color4 __v_HqTSFGaOtZcM2gd20ap9rC,
-                out global::Stride.Core.Mathematics.Color4 __v_Mw7GU8AyRAzLRcB5ZR7QDn,
-                out global::Stride.Core.Mathematics.Color4 __v_MuWb04YqG2CPzP4YYPRWnI,
-                out global::Stride.Core.Mathematics.Color4 __v_k3XqApJPObZMclrsg4zICR,
-                out global::Stride.Core.Mathematics.Color4 __v_XD5asLI5gXSLZgo0RFelJY,
-                out global::Stride.Core.Mathematics.Color4 __v_8QheDF4kaD8QWAolmAkFba,
-                out global::Stride.Core.Mathematics.Color4 __v_Rk4TfW0ZsbHn2Qx7LmPa1c,
-                out global::Stride.Core.Mathematics.Color4 __v_Ua9XcE3yJd6VtGp0NoKr5s);
+            var restorePosition = cursorPosition;
+            var setCursorCommand = this.__p_CMCfqEosKjHMe04oryml1e;
+            var setCursorInputs = setCursorCommand.Inputs;
+            VL.AppServices.CompilationHelper.WritePin<global::VL.ImGui.Context>(setCursorInputs[0],ref contextForSetCursor);
+            VL.AppServices.CompilationHelper.WritePin<global::Stride.Core.Mathematics.Vector2>(setCursorInputs[1],ref restorePosition);
+            setCursorCommand.Update();
+            var setCursorOutputs = setCursorCommand.Outputs;
+            VL.AppServices.CompilationHelper.ReadPin<global::VL.ImGui.Context>(setCursorOutputs[0],out global::VL.ImGui.Context contextAfterSetCursor);
+            var restoredContext = contextAfterSetCursor;
+            var themeNode = this.__p_DarxmyQWkGuPjDbDKYgZBh;
+            themeNode = themeNode.Update(out global::_VL_Themes_.Graphics.Themes.ColorTheme_R colorTheme, out VL.Lib.Collections.Spread<global::Stride.Core.Mathematics.Color4> severityColors);
+            colorTheme.Split(out global::Stride.Core.Mathematics.Color4 primary,
+                out global::Stride.Core.Mathematics.Color4 secondary,
+                out global::Stride.Core.Mathematics.Color4 input,
+                out global::Stride.Core.Mathematics.Color4 output,
+                out global::Stride.Core.Mathematics.Color4 operations,
+                out global::Stride.Core.Mathematics.Color4 mutations,
+                out global::Stride.Core.Mathematics.Color4 schedules,
+                out global::Stride.Core.Mathematics.Color4 errors,
+                out global::Stride.Core.Mathematics.Color4 warnings,
+                out global::Stride.Core.Mathematics.Color4 infos,
+                out global::Stride.Core.Mathematics.Color4 debugs);
             // The Lighting filter multiplies by opaque white, which keeps the source colours, and
             // adds the ninth colour from the theme split. The result is that the icon follows the
             // theme without editing the picture.
-            var __p_Cq2oklHzweGOYvzv0VSJie = this.__p_Cq2oklHzweGOYvzv0VSJie;
-            var __v_lW87n73JlMCLDjdqknwNV9 = __v_O8IvDxTL8mwOM69Po7jhI2;
-            var __v_urt3hhq33rIRNVhgnKhqI9 = __v_8QheDF4kaD8QWAolmAkFba;
-            __p_Cq2oklHzweGOYvzv0VSJie = __p_Cq2oklHzweGOYvzv0VSJie.Update(__v_lW87n73JlMCLDjdqknwNV9,__v_urt3hhq33rIRNVhgnKhqI9,out global::SkiaSharp.SKColorFilter __v_WmrIo77IOuIMfoRdymx4PU);
+            var lightingNode = this.__p_Cq2oklHzweGOYvzv0VSJie;
+            var lightingMultiply = __v_O8IvDxTL8mwOM69Po7jhI2;
+            var tint = warnings;
+            lightingNode = lightingNode.Update(lightingMultiply,tint,out global::SkiaSharp.SKColorFilter colorFilter);
             // The colour filter is applied to a shared default paint held in a static field, and
             // the result is a separate paint output used only for drawing the picture.
-            var __p_AT3oO587LgbOjgjp4X3axZ = this.__p_AT3oO587LgbOjgjp4X3axZ;
-            var __v_OC5JcP7Wu2LLAA5CcZ4PLj = __v_JsF36wPhpoHObS2zW9pgV6;
-            var __v_LEF3TNq6HoAL60Px0CXGOE = __v_WmrIo77IOuIMfoRdymx4PU;
-            __p_AT3oO587LgbOjgjp4X3axZ = __p_AT3oO587LgbOjgjp4X3axZ.Update(__v_OC5JcP7Wu2LLAA5CcZ4PLj,__v_LEF3TNq6HoAL60Px0CXGOE,out global::_VL_Skia_.Graphics.Skia.SkiaPaint_R __v_OsEg8vqVd2yNzjLZ0kh12p);
-            var __p_KH69xXiawWEM5fpXL87It1 = this.__p_KH69xXiawWEM5fpXL87It1;
+            var setColorFilterNode = this.__p_AT3oO587LgbOjgjp4X3axZ;
+            var inputPaint = __v_JsF36wPhpoHObS2zW9pgV6;
+            var paintFilter = colorFilter;
+            setColorFilterNode = setColorFilterNode.Update(inputPaint,paintFilter,out global::_VL_Skia_.Graphics.Skia.SkiaPaint_R tintedPaint);
+            var drawPictureNode = this.__p_KH69xXiawWEM5fpXL87It1;
             // The picture comes from the slot filled once at creation. Update never reloads the
             // file, so changes to the file on disk show up only after the node is recreated.
-            var __v_4OykYavAVD2PZB0528XU5l = __slot_REW5Qxy1f5rMzY7iuLkvW9;
+            var picture = iconPicture;
             // The picture is drawn at the origin of the layer, and the layer itself is placed at
             // the cursor. FitIn with a Center anchor keeps the icon's aspect ratio inside the
             // font-sized square, so a wide icon is letterboxed rather than stretched.
-            var __v_LLteQavbBnxOa9UmNAFMV9 = __slot_Lz1oHiJ0KPPPWbGlIcpvdy;
-            var __v_43bF7rrL2gQLBjCbIU30ME = __v_BQIGgxmpGAyL5aC1pPuDev;
-            var __v_UOYHNIFjpsCNOInGUiaI09 = __v_SAnpGafJ153OejX5YBpmMm;
-            var __v_Dyfyik2Yw0KMvM5pywGYm8 = __v_SQyHBY4w1jyOrv6WEXm05r;
-            var __v_65Wohl1jNEtMTIgXgENSAM = __v_OsEg8vqVd2yNzjLZ0kh12p;
+            var picturePosition = iconPosition;
+            var pictureSize = buttonSize;
+            var sizeMode = __v_SAnpGafJ153OejX5YBpmMm;
+            var anchor = __v_SQyHBY4w1jyOrv6WEXm05r;
+            var paint = tintedPaint;
             // This enable flag is always true, so the icon is always drawn.
-            var __v_QAENpp4WtYiQOYNbKaxWWL = true;
-            global::VL.Skia.ILayer __v_UFfvPAOwWgRRl0xvdpAJqn = default;
-            global::Stride.Core.Mathematics.RectangleF __v_kZAAGTgIQTsNXPmDiMsD5a = default;
-            __p_KH69xXiawWEM5fpXL87It1 = __p_KH69xXiawWEM5fpXL87It1.Update(__v_4OykYavAVD2PZB0528XU5l,__v_LLteQavbBnxOa9UmNAFMV9,__v_43bF7rrL2gQLBjCbIU30ME,__v_UOYHNIFjpsCNOInGUiaI09,__v_Dyfyik2Yw0KMvM5pywGYm8,__v_65Wohl1jNEtMTIgXgENSAM,__v_QAENpp4WtYiQOYNbKaxWWL,ref __v_UFfvPAOwWgRRl0xvdpAJqn,ref __v_kZAAGTgIQTsNXPmDiMsD5a);
-            var __p_AChJD7el2cLMCiMhxtRBNi = this.__p_AChJD7el2cLMCiMhxtRBNi;
+            var enabled = true;
+            global::VL.Skia.ILayer layer = default;
+            global::Stride.Core.Mathematics.RectangleF bounds = default;
+            drawPictureNode = drawPictureNode.Update(picture,picturePosition,pictureSize,sizeMode,anchor,paint,enabled,ref layer,ref bounds);
+            var layerWidgetNode = this.__p_AChJD7el2cLMCiMhxtRBNi;
             // The layer takes the context that comes out of SetCursorPosition, so it is drawn at
             // the restored cursor position, on top of the invisible button.
-            var __v_0jEXWT7pkivOvhGsf20JZN = __v_GPqdOpKequmOBoblW6F1Xc;
-            var __v_L4p4klaQ087MPAKZdaCfHR = __v_UFfvPAOwWgRRl0xvdpAJqn;
-            var __v_AyCvpbSOEMnPEUYBCiWcMG = __v_BQIGgxmpGAyL5aC1pPuDev;
+            var contextForLayer = restoredContext;
+            var widgetLayer = layer;
+            var layerSize = buttonSize;
             // The layer size is given in device-independent pixels, using the same square as the
             // button. The two rectangles stay aligned only while both use this same vector.
-            var __v_VtvqfaWouzdLmFiirCp8on = __v_U6jmuaEK8yGL0cM2cMziw8;
+            var space = __v_U6jmuaEK8yGL0cM2cMziw8;
             // Event Filter ItemHasFocus is passed here together with a constant false input.
-            var __v_uljrjg7CiuOMc8WhsJTKE1 = false;
-            var __v_wyHSqrLB35WMMegpHepf9R = __v_MiV7BqqJ28POFSK7NZIE5A;
-            __p_AChJD7el2cLMCiMhxtRBNi = __p_AChJD7el2cLMCiMhxtRBNi.Update(__v_0jEXWT7pkivOvhGsf20JZN,__v_L4p4klaQ087MPAKZdaCfHR,__v_AyCvpbSOEMnPEUYBCiWcMG,__v_VtvqfaWouzdLmFiirCp8on,__v_uljrjg7CiuOMc8WhsJTKE1,__v_wyHSqrLB35WMMegpHepf9R,out global::VL.ImGui.Context __v_R1WNG25hJLUqwTHsS5ek57);
-            var __v_YKqUWMBSuZUM8Fgc2N1pLk = __v_R6ustDlVado7ntBZcunkeV;
-            var __v_YMP8bEdqmWoQ0mXYMaNLHX = __v_R1WNG25hJLUqwTHsS5ek57;
+            var forceAdvance = false;
+            var eventFilter = __v_MiV7BqqJ28POFSK7NZIE5A;
+            layerWidgetNode = layerWidgetNode.Update(contextForLayer,widgetLayer,layerSize,space,forceAdvance,eventFilter,out global::VL.ImGui.Context contextAfterLayer);
+            var bang = clicked;
+            var contextOut = contextAfterLayer;
             // The context that leaves this node is the one after the layer. Chaining from an
             // earlier context would drop the icon draw from the sequence the host sees.
-            Context_Out = __v_YMP8bEdqmWoQ0mXYMaNLHX;
+            Context_Out = contextOut;
             // Bang is true only on frames in which the left click was reported, and false on all
             // other frames. The host is expected to start the save on each true value.
-            Bang_Out = __v_YKqUWMBSuZUM8Fgc2N1pLk;
-            var __v_ww0JQ3OQwtxNgwgyN7vher = this;
+            Bang_Out = bang;
+            var result = this;
             // With an immutable context the instance is never changed in place. If any node
             // reference changed, a copy carrying the new references is returned. If none changed,
             // this same instance is returned, so callers can compare by reference.
             if (this.__GetContext__().IsImmutable)
             {
-                _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P __v_3XE4LEPoJFUPbpCFtEYYA9;
-                if ( Object.Equals(__p_HxdvPdQM1NSNrIU82sh5CR,this.__p_HxdvPdQM1NSNrIU82sh5CR) &&  Object.Equals(__p_Kgb7vURJTOJPUtT3KxZzXn,this.__p_Kgb7vURJTOJPUtT3KxZzXn) &&  Object.Equals(__p_ES8GLh2fbYGQMv6ZQUCvzM,this.__p_ES8GLh2fbYGQMv6ZQUCvzM) &&  Object.Equals(__p_BZ2qThxrZSzP38aoHDNQYa,this.__p_BZ2qThxrZSzP38aoHDNQYa) &&  Object.Equals(__p_CMCfqEosKjHMe04oryml1e,this.__p_CMCfqEosKjHMe04oryml1e) &&  Object.Equals(__p_DarxmyQWkGuPjDbDKYgZBh,this.__p_DarxmyQWkGuPjDbDKYgZBh) &&  Object.Equals(__p_Cq2oklHzweGOYvzv0VSJie,this.__p_Cq2oklHzweGOYvzv0VSJie) &&  Object.Equals(__p_AT3oO587LgbOjgjp4X3axZ,this.__p_AT3oO587LgbOjgjp4X3axZ) &&  Object.Equals(__p_KH69xXiawWEM5fpXL87It1,this.__p_KH69xXiawWEM5fpXL87It1) &&  Object.Equals(__p_AChJD7el2cLMCiMhxtRBNi,this.__p_AChJD7el2cLMCiMhxtRBNi))
+                _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P copy;
+                if ( Object.Equals(fontSizeQuery,this.__p_HxdvPdQM1NSNrIU82sh5CR) &&  Object.Equals(cursorQuery,this.__p_Kgb7vURJTOJPUtT3KxZzXn) &&  Object.Equals(buttonNode,this.__p_ES8GLh2fbYGQMv6ZQUCvzM) &&  Object.Equals(clickQuery,this.__p_BZ2qThxrZSzP38aoHDNQYa) &&  Object.Equals(setCursorCommand,this.__p_CMCfqEosKjHMe04oryml1e) &&  Object.Equals(themeNode,this.__p_DarxmyQWkGuPjDbDKYgZBh) &&  Object.Equals(lightingNode,this.__p_Cq2oklHzweGOYvzv0VSJie) &&  Object.Equals(setColorFilterNode,this.__p_AT3oO587LgbOjgjp4X3axZ) &&  Object.Equals(drawPictureNode,this.__p_KH69xXiawWEM5fpXL87It1) &&  Object.Equals(layerWidgetNode,this.__p_AChJD7el2cLMCiMhxtRBNi))
                    {
-                       __v_3XE4LEPoJFUPbpCFtEYYA9 = __v_ww0JQ3OQwtxNgwgyN7vher;
+                       copy = result;
                    }
                     else
                    {
-                       __v_3XE4LEPoJFUPbpCFtEYYA9 = new _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P(this);
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_HxdvPdQM1NSNrIU82sh5CR = __p_HxdvPdQM1NSNrIU82sh5CR;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_Kgb7vURJTOJPUtT3KxZzXn = __p_Kgb7vURJTOJPUtT3KxZzXn;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_ES8GLh2fbYGQMv6ZQUCvzM = __p_ES8GLh2fbYGQMv6ZQUCvzM;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_BZ2qThxrZSzP38aoHDNQYa = __p_BZ2qThxrZSzP38aoHDNQYa;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_CMCfqEosKjHMe04oryml1e = __p_CMCfqEosKjHMe04oryml1e;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_DarxmyQWkGuPjDbDKYgZBh = __p_DarxmyQWkGuPjDbDKYgZBh;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_Cq2oklHzweGOYvzv0VSJie = __p_Cq2oklHzweGOYvzv0VSJie;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_AT3oO587LgbOjgjp4X3axZ = __p_AT3oO587LgbOjgjp4X3axZ;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_KH69xXiawWEM5fpXL87It1 = __p_KH69xXiawWEM5fpXL87It1;
-                       __v_3XE4LEPoJFUPbpCFtEYYA9.__p_AChJD7el2cLMCiMhxtRBNi = __p_AChJD7el2cLMCiMhxtRBNi;
+                       copy = new _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P(this);
+                       copy.__p_HxdvPdQM1NSNrIU82sh5CR = fontSizeQuery;
+                       copy.__p_Kgb7vURJTOJPUtT3KxZzXn = cursorQuery;
+                       copy.__p_ES8GLh2fbYGQMv6ZQUCvzM = buttonNode;
+                       copy.__p_BZ2qThxrZSzP38aoHDNQYa = clickQuery;
+                       copy.__p_CMCfqEosKjHMe04oryml1e = setCursorCommand;
+                       copy.__p_DarxmyQWkGuPjDbDKYgZBh = themeNode;
+                       copy.__p_Cq2oklHzweGOYvzv0VSJie = lightingNode;
+                       copy.__p_AT3oO587LgbOjgjp4X3axZ = setColorFilterNode;
+                       copy.__p_KH69xXiawWEM5fpXL87It1 = drawPictureNode;
+                       copy.__p_AChJD7el2cLMCiMhxtRBNi = layerWidgetNode;
                    }
-                __v_ww0JQ3OQwtxNgwgyN7vher = __v_3XE4LEPoJFUPbpCFtEYYA9;
+                result = copy;
             }
             else
             {
-                this.__p_HxdvPdQM1NSNrIU82sh5CR = __p_HxdvPdQM1NSNrIU82sh5CR;
-                this.__p_Kgb7vURJTOJPUtT3KxZzXn = __p_Kgb7vURJTOJPUtT3KxZzXn;
-                this.__p_ES8GLh2fbYGQMv6ZQUCvzM = __p_ES8GLh2fbYGQMv6ZQUCvzM;
-                this.__p_BZ2qThxrZSzP38aoHDNQYa = __p_BZ2qThxrZSzP38aoHDNQYa;
-                this.__p_CMCfqEosKjHMe04oryml1e = __p_CMCfqEosKjHMe04oryml1e;
-                this.__p_DarxmyQWkGuPjDbDKYgZBh = __p_DarxmyQWkGuPjDbDKYgZBh;
-                this.__p_Cq2oklHzweGOYvzv0VSJie = __p_Cq2oklHzweGOYvzv0VSJie;
-                this.__p_AT3oO587LgbOjgjp4X3axZ = __p_AT3oO587LgbOjgjp4X3axZ;
-                this.__p_KH69xXiawWEM5fpXL87It1 = __p_KH69xXiawWEM5fpXL87It1;
-                this.__p_AChJD7el2cLMCiMhxtRBNi = __p_AChJD7el2cLMCiMhxtRBNi;
+                this.__p_HxdvPdQM1NSNrIU82sh5CR = fontSizeQuery;
+                this.__p_Kgb7vURJTOJPUtT3KxZzXn = cursorQuery;
+                this.__p_ES8GLh2fbYGQMv6ZQUCvzM = buttonNode;
+                this.__p_BZ2qThxrZSzP38aoHDNQYa = clickQuery;
+                this.__p_CMCfqEosKjHMe04oryml1e = setCursorCommand;
+                this.__p_DarxmyQWkGuPjDbDKYgZBh = themeNode;
+                this.__p_Cq2oklHzweGOYvzv0VSJie = lightingNode;
+                this.__p_AT3oO587LgbOjgjp4X3axZ = setColorFilterNode;
+                this.__p_KH69xXiawWEM5fpXL87It1 = drawPictureNode;
+                this.__p_AChJD7el2cLMCiMhxtRBNi = layerWidgetNode;
             }
-            return __v_ww0JQ3OQwtxNgwgyN7vher;
+            return result;
         }
         [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.Internal | VL.Core.SymbolSmell.Hidden)]
         [return: VL.Core.Import.Pin(IsState = true)]
@@ -320,55 +320,55 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
             // stack is nearly exhausted. Deeply nested creation therefore fails with that
             // exception instead of a process-ending stack overflow.
             global::System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
-            var __v_fKPheQv0SgiPwVHWI37UHD = Node_Context;
+            var context = Node_Context;
             // The icon path is relative, and the file is read once here with the reader's second
             // input set to true. The resulting picture is the only source of the icon afterwards.
-            var __v_7DSFrH8sKUGLXs9lYsizI9 = _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P.__slot_IANFCHRGhgJO875q0808i4;
-            var __v_vJr7JUb1ZhJLya5Zcnu7AB = this.__p_NnUHz7f3KELN1qePYTG2e2;
-            __v_vJr7JUb1ZhJLya5Zcnu7AB = _VL_Skia_.Graphics.Skia.IO.SVGReader_P.Create(__v_fKPheQv0SgiPwVHWI37UHD.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","NnLOl5j7DPDK4bvUUIO6t9"));
-            var __v_FXD5MCazucAKb273y9KDMh = true;
-            __v_vJr7JUb1ZhJLya5Zcnu7AB = __v_vJr7JUb1ZhJLya5Zcnu7AB.Update(__v_7DSFrH8sKUGLXs9lYsizI9,__v_FXD5MCazucAKb273y9KDMh,out global::SkiaSharp.SKPicture __v_7ppTD8X1nRQM3SJPISAdIA);
-            var __v_qN527mQgPsCOmo7Izx2UYG = this.__p_Kgb7vURJTOJPUtT3KxZzXn;
+            var iconPath = _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P.__slot_IANFCHRGhgJO875q0808i4;
+            var svgReader = this.__p_NnUHz7f3KELN1qePYTG2e2;
+            svgReader = _VL_Skia_.Graphics.Skia.IO.SVGReader_P.Create(context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","NnLOl5j7DPDK4bvUUIO6t9"));
+            var read = true;
+            svgReader = svgReader.Update(iconPath,read,out global::SkiaSharp.SKPicture iconPicture);
+            var cursorQuery = this.__p_Kgb7vURJTOJPUtT3KxZzXn;
             // Each ImGui node is created by name and category under its own sub-context id.
             // Renaming the node or its category would make creation look up a different node.
-            __v_qN527mQgPsCOmo7Izx2UYG = VL.AppServices.CompilationHelper.CreateNodeById((__v_fKPheQv0SgiPwVHWI37UHD).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","Kgg5cWZWQRRWGeP7OxIyDq"),"GetCursorPos","ImGui.Queries");
-            var __v_qmAFZrsYqiOSL6F2uoVPfT = this.__p_HxdvPdQM1NSNrIU82sh5CR;
-            __v_qmAFZrsYqiOSL6F2uoVPfT = VL.AppServices.CompilationHelper.CreateNodeById((__v_fKPheQv0SgiPwVHWI37UHD).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","HxlkUzSL5CXQoXF43wg3VL"),"GetFontSize","ImGui.Queries");
-            var __v_bKQSMw7nnORMX0KNhvEP9J = this.__p_CMCfqEosKjHMe04oryml1e;
-            __v_bKQSMw7nnORMX0KNhvEP9J = VL.AppServices.CompilationHelper.CreateNodeById((__v_fKPheQv0SgiPwVHWI37UHD).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","CMWbwMacMeEOh91uqmhn0d"),"SetCursorPosition","ImGui.Commands");
-            var __v_HkP1QjZhjJMM9oS5olNsDJ = this.__p_BZ2qThxrZSzP38aoHDNQYa;
-            __v_HkP1QjZhjJMM9oS5olNsDJ = VL.AppServices.CompilationHelper.CreateNodeById((__v_fKPheQv0SgiPwVHWI37UHD).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","BZ6uAvhgRRzG75gjKTTXPh"),"IsItemClicked","ImGui.Queries");
-            var __v_U1lltYG3l5w84CKw2Gzxxs = this.__p_ES8GLh2fbYGQMv6ZQUCvzM;
-            __v_U1lltYG3l5w84CKw2Gzxxs = VL.AppServices.CompilationHelper.CreateNodeById((__v_fKPheQv0SgiPwVHWI37UHD).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","ES7OFr9sfKBFDp4LQVTukV"),"InvisibleButton","ImGui.Widgets");
-            var __v_4D2qj2T7nXONbPze0idV1B = this.__p_AChJD7el2cLMCiMhxtRBNi;
-            __v_4D2qj2T7nXONbPze0idV1B = _VL_ImGui_Skia_.ImGui.Widgets.LayerWidget_P.Create(__v_fKPheQv0SgiPwVHWI37UHD.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","ACbJO3cm9tBQDyFwgyPLJp"));
-            var __p_KH69xXiawWEM5fpXL87It1 = this.__p_KH69xXiawWEM5fpXL87It1;
-            __p_KH69xXiawWEM5fpXL87It1 = _VL_Skia_.Graphics.Skia.Layers.DrawPicture_P.Create(__v_fKPheQv0SgiPwVHWI37UHD.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","KH73rIsnyBDD0onGK77Kb7"));
-            var __p_AT3oO587LgbOjgjp4X3axZ = this.__p_AT3oO587LgbOjgjp4X3axZ;
-            __p_AT3oO587LgbOjgjp4X3axZ = _VL_Skia_.Graphics.Skia.Paint.SetColorFilter_P.Create(__v_fKPheQv0SgiPwVHWI37UHD.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","AT3vQ842MwbSjrcg8J6dvQ"));
-            var __p_Cq2oklHzweGOYvzv0VSJie = this.__p_Cq2oklHzweGOYvzv0VSJie;
-            __p_Cq2oklHzweGOYvzv0VSJie = _VL_Skia_.Graphics.Skia.Paint.ColorFilters.Lighting_P.Create(__v_fKPheQv0SgiPwVHWI37UHD.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","Cq0brtThlrGPCwbe7PDXei"));
-            var __p_DarxmyQWkGuPjDbDKYgZBh = this.__p_DarxmyQWkGuPjDbDKYgZBh;
-            __p_DarxmyQWkGuPjDbDKYgZBh = _VL_LogView_.System.Logging.LogUI.Utils.Theme_P.Create(__v_fKPheQv0SgiPwVHWI37UHD.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","DarxmyQWkGuPjDbDKYgZBh"));
-            _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P __v_B5FSrducUIadtWfwvJvsIJ = this;
+            cursorQuery = VL.AppServices.CompilationHelper.CreateNodeById((context).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","Kgg5cWZWQRRWGeP7OxIyDq"),"GetCursorPos","ImGui.Queries");
+            var fontSizeQuery = this.__p_HxdvPdQM1NSNrIU82sh5CR;
+            fontSizeQuery = VL.AppServices.CompilationHelper.CreateNodeById((context).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","HxlkUzSL5CXQoXF43wg3VL"),"GetFontSize","ImGui.Queries");
+            var setCursorCommand = this.__p_CMCfqEosKjHMe04oryml1e;
+            setCursorCommand = VL.AppServices.CompilationHelper.CreateNodeById((context).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","CMWbwMacMeEOh91uqmhn0d"),"SetCursorPosition","ImGui.Commands");
+            var clickQuery = this.__p_BZ2qThxrZSzP38aoHDNQYa;
+            clickQuery = VL.AppServices.CompilationHelper.CreateNodeById((context).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","BZ6uAvhgRRzG75gjKTTXPh"),"IsItemClicked","ImGui.Queries");
+            var buttonNode = this.__p_ES8GLh2fbYGQMv6ZQUCvzM;
+            buttonNode = VL.AppServices.CompilationHelper.CreateNodeById((context).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","ES7OFr9sfKBFDp4LQVTukV"),"InvisibleButton","ImGui.Widgets");
+            var layerWidgetNode = this.__p_AChJD7el2cLMCiMhxtRBNi;
+            layerWidgetNode = _VL_ImGui_Skia_.ImGui.Widgets.LayerWidget_P.Create(context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","ACbJO3cm9tBQDyFwgyPLJp"));
+            var drawPictureNode = this.__p_KH69xXiawWEM5fpXL87It1;
+            drawPictureNode = _VL_Skia_.Graphics.Skia.Layers.DrawPicture_P.Create(context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","KH73rIsnyBDD0onGK77Kb7"));
+            var setColorFilterNode = this.__p_AT3oO587LgbOjgjp4X3axZ;
+            setColorFilterNode = _VL_Skia_.Graphics.Skia.Paint.SetColorFilter_P.Create(context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","AT3vQ842MwbSjrcg8J6dvQ"));
+            var lightingNode = this.__p_Cq2oklHzweGOYvzv0VSJie;
+            lightingNode = _VL_Skia_.Graphics.Skia.Paint.ColorFilters.Lighting_P.Create(context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","Cq0brtThlrGPCwbe7PDXei"));
+            var themeNode = this.__p_DarxmyQWkGuPjDbDKYgZBh;
+            themeNode = _VL_LogView_.System.Logging.LogUI.Utils.Theme_P.Create(context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","DarxmyQWkGuPjDbDKYgZBh"));
+            _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P instance = this;
             // The click channel is created under its own sub-context, so its identity is tied to
             // this node and not shared with other SaveButton instances.
-            this.__monadicValue_RhouCgI4r3NPvURzXIy6Cp = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>,global::System.Reactive.Unit>((__v_fKPheQv0SgiPwVHWI37UHD).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","RhnoWhX2q1VDxZBdORb0Fz"));
-            this.__p_NnUHz7f3KELN1qePYTG2e2 = __v_vJr7JUb1ZhJLya5Zcnu7AB;
+            this.__monadicValue_RhouCgI4r3NPvURzXIy6Cp = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>,global::System.Reactive.Unit>((context).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","RhnoWhX2q1VDxZBdORb0Fz"));
+            this.__p_NnUHz7f3KELN1qePYTG2e2 = svgReader;
             // All fields are assigned only after every node has been created, so nothing is
             // half-stored if an earlier Create call throws.
-            this.__slot_REW5Qxy1f5rMzY7iuLkvW9 = __v_7ppTD8X1nRQM3SJPISAdIA;
-            this.__p_Kgb7vURJTOJPUtT3KxZzXn = __v_qN527mQgPsCOmo7Izx2UYG;
-            this.__p_HxdvPdQM1NSNrIU82sh5CR = __v_qmAFZrsYqiOSL6F2uoVPfT;
-            this.__p_CMCfqEosKjHMe04oryml1e = __v_bKQSMw7nnORMX0KNhvEP9J;
-            this.__p_BZ2qThxrZSzP38aoHDNQYa = __v_HkP1QjZhjJMM9oS5olNsDJ;
-            this.__p_ES8GLh2fbYGQMv6ZQUCvzM = __v_U1lltYG3l5w84CKw2Gzxxs;
-            this.__p_AChJD7el2cLMCiMhxtRBNi = __v_4D2qj2T7nXONbPze0idV1B;
-            this.__p_KH69xXiawWEM5fpXL87It1 = __p_KH69xXiawWEM5fpXL87It1;
-            this.__p_AT3oO587LgbOjgjp4X3axZ = __p_AT3oO587LgbOjgjp4X3axZ;
-            this.__p_Cq2oklHzweGOYvzv0VSJie = __p_Cq2oklHzweGOYvzv0VSJie;
-            this.__p_DarxmyQWkGuPjDbDKYgZBh = __p_DarxmyQWkGuPjDbDKYgZBh;
-            return __v_B5FSrducUIadtWfwvJvsIJ;
+            this.__slot_REW5Qxy1f5rMzY7iuLkvW9 = iconPicture;
+            this.__p_Kgb7vURJTOJPUtT3KxZzXn = cursorQuery;
+            this.__p_HxdvPdQM1NSNrIU82sh5CR = fontSizeQuery;
+            this.__p_CMCfqEosKjHMe04oryml1e = setCursorCommand;
+            this.__p_BZ2qThxrZSzP38aoHDNQYa = clickQuery;
+            this.__p_ES8GLh2fbYGQMv6ZQUCvzM = buttonNode;
+            this.__p_AChJD7el2cLMCiMhxtRBNi = layerWidgetNode;
+            this.__p_KH69xXiawWEM5fpXL87It1 = drawPictureNode;
+            this.__p_AT3oO587LgbOjgjp4X3axZ = setColorFilterNode;
+            this.__p_Cq2oklHzweGOYvzv0VSJie = lightingNode;
+            this.__p_DarxmyQWkGuPjDbDKYgZBh = themeNode;
+            return instance;
         }
         [VL.Core.Import.SmellAttribute(VL.Core.SymbolSmell.Internal | VL.Core.SymbolSmell.Hidden)]
         [return: VL.Core.Import.Pin(IsState = true)]
@@ -377,9 +377,9 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
             // The default instance exists as a placeholder value. The ImGui nodes are set to null
             // here and only __Create__ assigns them; the theme, filter, layer and reader nodes get
             // their own defaults.
-            var __v_fKPheQv0SgiPwVHWI37UHD = global::VL.Core.NodeContext.CurrentRoot;
-            _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P __v_B5FSrducUIadtWfwvJvsIJ = this;
-            this.__monadicValue_RhouCgI4r3NPvURzXIy6Cp = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>,global::System.Reactive.Unit>((__v_fKPheQv0SgiPwVHWI37UHD).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","RhnoWhX2q1VDxZBdORb0Fz"));
+            var context = global::VL.Core.NodeContext.CurrentRoot;
+            _VL_LogView_.System.Logging.LogUI.Widgets.Buttons.SaveButton_P instance = this;
+            this.__monadicValue_RhouCgI4r3NPvURzXIy6Cp = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>,global::System.Reactive.Unit>((context).CreateSubContext("R2LICEmlSXxL8HJLbLuhGm","RhnoWhX2q1VDxZBdORb0Fz"));
             // This slot holds the default picture and not the icon file.
             this.__slot_REW5Qxy1f5rMzY7iuLkvW9 = _VL_Skia_.Graphics.Skia.Unwrapped.SKPicture._Operations_.CreateDefault();
             this.__p_HxdvPdQM1NSNrIU82sh5CR = null;
@@ -393,7 +393,7 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.Buttons
             this.__p_KH69xXiawWEM5fpXL87It1 = _VL_Skia_.Graphics.Skia.Layers.DrawPicture_P.CreateDefault();
             this.__p_AChJD7el2cLMCiMhxtRBNi = _VL_ImGui_Skia_.ImGui.Widgets.LayerWidget_P.CreateDefault();
             this.__p_NnUHz7f3KELN1qePYTG2e2 = _VL_Skia_.Graphics.Skia.IO.SVGReader_P.CreateDefault();
-            return __v_B5FSrducUIadtWfwvJvsIJ;
+            return instance;
         }
         public void Dispose()
         {
