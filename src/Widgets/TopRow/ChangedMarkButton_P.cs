@@ -214,112 +214,112 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.TopRow
 			var nc_8 = __GetContext__();
 			var regionPatch = new RegionPatch { Owner = this, OwnerContext = nc_8 };
 			
-			var by = Context_In;
-			var ex = Enabled_In;
-			var dj = Attention_In;
+			var context = Context_In;
+			var enabled = Enabled_In;
+			var attention = Attention_In;
 			// Attention is routed into the region twice. One copy selects the accent branch and
 			// the other is inverted to select the muted branch, so exactly one of the two style
 			// overrides applies.
-			var dk = Attention_In;		
+			var attentionForMuted = Attention_In;		
 			
 			Context dl;
 			bool dm;
-			var dn = CompilationHelper.Restore<__S1wSPU38mL9LO9ZOaGsv4m>(__if_IG7YzyEHViqLldXfCoyUQY, nc_8);
+			var enabledState = CompilationHelper.Restore<__S1wSPU38mL9LO9ZOaGsv4m>(__if_IG7YzyEHViqLldXfCoyUQY, nc_8);
 			// The theme and group are created only once the button has been enabled at least once,
 			// so a button that is never enabled allocates no child nodes.
-			if (ex) 
+			if (enabled) 
 			{
-				if (dn == null) 
+				if (enabledState == null) 
 				{
-					dn = new __S1wSPU38mL9LO9ZOaGsv4m();
+					enabledState = new __S1wSPU38mL9LO9ZOaGsv4m();
 				
-					_VL_LogView_.System.Logging.LogUI.Utils.Theme_P ev = dn.__p_K3Lbd8nQT01N5mnEKHIC5h;
+					_VL_LogView_.System.Logging.LogUI.Utils.Theme_P ev = enabledState.__p_K3Lbd8nQT01N5mnEKHIC5h;
 					ev = _VL_LogView_.System.Logging.LogUI.Utils.Theme_P.Create(nc_8.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "K3Oev8yVY50Q4phSEYHQ4u"));
-					dn.__p_K3Lbd8nQT01N5mnEKHIC5h = ev;
+					enabledState.__p_K3Lbd8nQT01N5mnEKHIC5h = ev;
 				
-					_VL_ImGui_.ImGui.Widgets.Group_P ew = dn.__p_RqMFb7GzwcaL0fEG2P7u3w;
+					_VL_ImGui_.ImGui.Widgets.Group_P ew = enabledState.__p_RqMFb7GzwcaL0fEG2P7u3w;
 					ew = _VL_ImGui_.ImGui.Widgets.Group_P.Create(nc_8.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "RqJTh4VzppaZ3tTY1V7o1m"));
-					dn.__p_RqMFb7GzwcaL0fEG2P7u3w = ew;
+					enabledState.__p_RqMFb7GzwcaL0fEG2P7u3w = ew;
 				}
-				var dr = dn.__p_K3Lbd8nQT01N5mnEKHIC5h;
-				ColorTheme_R ds;
+				var themeNode = enabledState.__p_K3Lbd8nQT01N5mnEKHIC5h;
+				ColorTheme_R colorTheme;
 				Spread<global::Stride.Core.Mathematics.Color4> dt;
-				dr = dr.Update(out ds, out dt);
+				themeNode = themeNode.Update(out colorTheme, out dt);
 				global::Stride.Core.Mathematics.Color4 du, dv, dw, dx, dy, dz;
 				// The Accent and Split palettes are always read, even though each frame uses only
 				// one of the two sets. The region's link list is fixed, so both sets have to be
 				// supplied.
-				ds.Accent(out du, out dv, out dw, out dx, out dy, out dz);
+				colorTheme.Accent(out du, out dv, out dw, out dx, out dy, out dz);
 				// These map the accent colours to the button's three state colours in the order
 				// the region's links 0 to 2 expect. The same accent is used twice.
-				var ea = (Optional<global::Stride.Core.Mathematics.Color4>)dv;
-				var eb = (Optional<global::Stride.Core.Mathematics.Color4>)du;
-				var ec = (Optional<global::Stride.Core.Mathematics.Color4>)du;
+				var attentionButtonColor = (Optional<global::Stride.Core.Mathematics.Color4>)dv;
+				var attentionButtonHovered = (Optional<global::Stride.Core.Mathematics.Color4>)du;
+				var attentionButtonActive = (Optional<global::Stride.Core.Mathematics.Color4>)du;
 				global::Stride.Core.Mathematics.Color4 ed, ee, ef, eg, eh, ei, ej, ek, el, em, en;
-				ds.Split(out ed, out ee, out ef, out eg, out eh, out ei, out ej, out ek, out el, out em, out en);
+				colorTheme.Split(out ed, out ee, out ef, out eg, out eh, out ei, out ej, out ek, out el, out em, out en);
 				// These map the muted colours onto links 5 to 7. The last colour is used twice,
 				// mirroring the accent mapping.
-				var eo = (Optional<global::Stride.Core.Mathematics.Color4>)ej;
-				var ep = (Optional<global::Stride.Core.Mathematics.Color4>)en;
-				var eq = (Optional<global::Stride.Core.Mathematics.Color4>)en;
-				var er = dn.__p_RqMFb7GzwcaL0fEG2P7u3w;
+				var mutedButtonColor = (Optional<global::Stride.Core.Mathematics.Color4>)ej;
+				var mutedButtonHovered = (Optional<global::Stride.Core.Mathematics.Color4>)en;
+				var mutedButtonActive = (Optional<global::Stride.Core.Mathematics.Color4>)en;
+				var groupNode = enabledState.__p_RqMFb7GzwcaL0fEG2P7u3w;
 				IStyle es = default;
 				// The region is reused across frames so that its patch state, including the
 				// button's channel, persists between frames.
-				var et = dn.__customRegion_RqMFb7GzwcaL0fEG2P7u3w ?? new CustomRegion();
-				et.newPatchSymbol = 59983590;
-				et.BeginChanges();
+				var region = enabledState.__customRegion_RqMFb7GzwcaL0fEG2P7u3w ?? new CustomRegion();
+				region.newPatchSymbol = 59983590;
+				region.BeginChanges();
 				// The link types and indices here must match the casts in UpdatePatch one for one:
 				// links 0 to 2 are colours, links 3 and 4 are booleans, and links 5 to 7 are
 				// colours. Reordering either side throws an invalid cast at runtime.
-				et.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 0);
-				et.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 1);
-				et.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 2);
-				et.AddIncomingLink(typeof(bool), 3);
-				et.AddIncomingLink(typeof(bool), 4);
-				et.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 5);
-				et.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 6);
-				et.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 7);
+				region.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 0);
+				region.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 1);
+				region.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 2);
+				region.AddIncomingLink(typeof(bool), 3);
+				region.AddIncomingLink(typeof(bool), 4);
+				region.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 5);
+				region.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 6);
+				region.AddIncomingLink(typeof(global::Stride.Core.Mathematics.Color4), 7);
 				// There is a single boolean output, which carries the button's pressed state.
 				// CreatePatch seeds it with false, so reading index 0 is valid even before the
 				// first update.
-				et.AddOutput("", typeof(bool), 0, false);
-				et.SetInputValues(Array.Empty<object>());
-				et.SetIncomingLinkValues(new object[]{ea, eb, ec, dj, dk, eo, ep, eq});
-				et.EndChanges();
-				et.PatchUpdator = new RegionPatchUpdator(regionPatch.UpdatePatch);
-				et.PatchDisposer = new RegionPatchDisposer(regionPatch.DisposePatch);
-				et.PatchCreator = new RegionPatchCreator(regionPatch.CreatePatch);
-				er = er.Update(by, es, et, out var eu);
+				region.AddOutput("", typeof(bool), 0, false);
+				region.SetInputValues(Array.Empty<object>());
+				region.SetIncomingLinkValues(new object[]{attentionButtonColor, attentionButtonHovered, attentionButtonActive, attention, attentionForMuted, mutedButtonColor, mutedButtonHovered, mutedButtonActive});
+				region.EndChanges();
+				region.PatchUpdator = new RegionPatchUpdator(regionPatch.UpdatePatch);
+				region.PatchDisposer = new RegionPatchDisposer(regionPatch.DisposePatch);
+				region.PatchCreator = new RegionPatchCreator(regionPatch.CreatePatch);
+				groupNode = groupNode.Update(context, es, region, out var eu);
 				// This is read after the group update, because the region writes its output while
 				// the group draws.
-				var ez = (bool)et.OutputValues[0];
+				var pressed = (bool)region.OutputValues[0];
 				dl = eu;
-				dm = ez;
+				dm = pressed;
 				// In immutable contexts the state is copied on change instead of being mutated, so
 				// earlier snapshots keep their own references.
 				if (__GetContext__().IsImmutable)
 				{
-					if (object.Equals(dr, dn.__p_K3Lbd8nQT01N5mnEKHIC5h) && object.Equals(et, dn.__customRegion_RqMFb7GzwcaL0fEG2P7u3w) && object.Equals(er, dn.__p_RqMFb7GzwcaL0fEG2P7u3w)) {}
+					if (object.Equals(themeNode, enabledState.__p_K3Lbd8nQT01N5mnEKHIC5h) && object.Equals(region, enabledState.__customRegion_RqMFb7GzwcaL0fEG2P7u3w) && object.Equals(groupNode, enabledState.__p_RqMFb7GzwcaL0fEG2P7u3w)) {}
 					else
 					{
-						var fa = new __S1wSPU38mL9LO9ZOaGsv4m(dn);
-						fa.__p_K3Lbd8nQT01N5mnEKHIC5h = dr;
-						fa.__customRegion_RqMFb7GzwcaL0fEG2P7u3w = et;
-						fa.__p_RqMFb7GzwcaL0fEG2P7u3w = er;
-						dn = fa;
+						var stateCopy = new __S1wSPU38mL9LO9ZOaGsv4m(enabledState);
+						stateCopy.__p_K3Lbd8nQT01N5mnEKHIC5h = themeNode;
+						stateCopy.__customRegion_RqMFb7GzwcaL0fEG2P7u3w = region;
+						stateCopy.__p_RqMFb7GzwcaL0fEG2P7u3w = groupNode;
+						enabledState = stateCopy;
 					}
 				}
 				else
 				{
-					dn.__p_K3Lbd8nQT01N5mnEKHIC5h = dr;
-					dn.__customRegion_RqMFb7GzwcaL0fEG2P7u3w = et;
-					dn.__p_RqMFb7GzwcaL0fEG2P7u3w = er;
+					enabledState.__p_K3Lbd8nQT01N5mnEKHIC5h = themeNode;
+					enabledState.__customRegion_RqMFb7GzwcaL0fEG2P7u3w = region;
+					enabledState.__p_RqMFb7GzwcaL0fEG2P7u3w = groupNode;
 				}
 			}
 			else
 			{
-				dl = by;
+				dl = context;
 				// A disabled button never reports a press.
 				dm = default;
 			}
@@ -333,16 +333,16 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.TopRow
 			// new instance only when the state reference actually changed.
 			if (__GetContext__().IsImmutable)
 			{
-				if (object.Equals(dn, __if_IG7YzyEHViqLldXfCoyUQY)) {}
+				if (object.Equals(enabledState, __if_IG7YzyEHViqLldXfCoyUQY)) {}
 				else
 				{
 					dq = new ChangedMarkButton_P(this);
-					dq.__if_IG7YzyEHViqLldXfCoyUQY = dn;
+					dq.__if_IG7YzyEHViqLldXfCoyUQY = enabledState;
 				}
 			}
 			else
 			{
-				__if_IG7YzyEHViqLldXfCoyUQY = dn;
+				__if_IG7YzyEHViqLldXfCoyUQY = enabledState;
 			}
 			return dq;
 		}
@@ -477,59 +477,59 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.TopRow
 			{
 				using (Owner.__GetAppHost__().MakeCurrentIfNone())
 				{
-					var rn = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[0];
-					var ro = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[1];
-					var rp = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[2];
-					var rq = (bool)incomingLinks_46[3];
-					var rr = (bool)incomingLinks_46[4];
-					var rs = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[5];
-					var rt = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[6];
-					var ru = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[7];
+					var attentionButtonColor = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[0];
+					var attentionButtonHovered = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[1];
+					var attentionButtonActive = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[2];
+					var attention = (bool)incomingLinks_46[3];
+					var attentionForMuted = (bool)incomingLinks_46[4];
+					var mutedButtonColor = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[5];
+					var mutedButtonHovered = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[6];
+					var mutedButtonActive = (Optional<global::Stride.Core.Mathematics.Color4>)incomingLinks_46[7];
 					
 					// The region state is created in CreatePatch, so Restore is expected to return
 					// the populated state here.
-					var lu = CompilationHelper.Restore<__MjMCchYnZ81OQi6gtJtwcn>(stateInput_44, OwnerContext);
-					var lx = __slot_D9xOF8ZrUpSNDqA0j0gIfO;
-					var lv = __slot_FprGp6qja7QLTOz7pB8MpX;
-					var lp = __slot_PaCOVz8izpFLUkRL5Hu40A;
-					var rv = lu.__p_VPJSwu4ua32OT8ZrKgFdRg;
+					var regionState = CompilationHelper.Restore<__MjMCchYnZ81OQi6gtJtwcn>(stateInput_44, OwnerContext);
+					var cursorPosY = __slot_D9xOF8ZrUpSNDqA0j0gIfO;
+					var buttonSizeFactor = __slot_FprGp6qja7QLTOz7pB8MpX;
+					var frameRounding = __slot_PaCOVz8izpFLUkRL5Hu40A;
+					var fontSizeNode = regionState.__p_VPJSwu4ua32OT8ZrKgFdRg;
 					// A default context is written to GetFontSize. The font size is read
 					// independently of the context arriving from the group.
 					Context rw = default;
-					CompilationHelper.WritePin(rv.Inputs[0], ref rw);
-					rv.Update();
+					CompilationHelper.WritePin(fontSizeNode.Inputs[0], ref rw);
+					fontSizeNode.Update();
 					Context pt;
-					float ux;
-					var rx = rv.Outputs;
+					float fontSize;
+					var rx = fontSizeNode.Outputs;
 					CompilationHelper.ReadPin(rx[0], out pt);
-					CompilationHelper.ReadPin(rx[1], out ux);
+					CompilationHelper.ReadPin(rx[1], out fontSize);
 					var qs = pt;
 					
-					var ry = lu.__p_PAl0aGsVkP4O2Tvt3P94Ik;
-					var rz = ry.Inputs;
+					var setCursorPosYNode = regionState.__p_PAl0aGsVkP4O2Tvt3P94Ik;
+					var rz = setCursorPosYNode.Inputs;
 					// Takes the context from GetFontSize, so the cursor move is applied after the
 					// font query in the same chain.
 					CompilationHelper.WritePin(rz[0], ref qs);
-					CompilationHelper.WritePin(rz[1], ref lx);
-					ry.Update();
+					CompilationHelper.WritePin(rz[1], ref cursorPosY);
+					setCursorPosYNode.Update();
 					Context pu;
-					CompilationHelper.ReadPin(ry.Outputs[0], out pu);
+					CompilationHelper.ReadPin(setCursorPosYNode.Outputs[0], out pu);
 					var qt = pu;
-					float sa;
+					float buttonSide;
 					// Makes the button square with a side of font size × 0.5. For example, a 20 px
 					// font gives a 10 by 10 button.
-					_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(ux, lv, out sa);
-					global::Stride.Core.Mathematics.Vector2 sb;
-					_CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(sa, sa, out sb);
-					var sc = (Optional<float>)lp;
-					var sd = lu.__p_RdOhhwlMgAULHeRtKQgc4T;
+					_CoreLibBasics_.Primitive.Float32._Operations_.OperatorMultiply(fontSize, buttonSizeFactor, out buttonSide);
+					global::Stride.Core.Mathematics.Vector2 buttonSize;
+					_CoreLibBasics_._2D.Vector2._Operations_.Vector_Join(buttonSide, buttonSide, out buttonSize);
+					var sc = (Optional<float>)frameRounding;
+					var frameStyleNode = regionState.__p_RdOhhwlMgAULHeRtKQgc4T;
 					IStyle se = default;
 					Optional<global::Stride.Core.Mathematics.Color4> sf = default;
 					Optional<global::Stride.Core.Mathematics.Color4> sg = default;
 					Optional<global::Stride.Core.Mathematics.Color4> sh = default;
 					Optional<global::Stride.Core.Mathematics.Vector2> si = default;
 					Optional<float> sj = default;
-					var sl = sd.Inputs;
+					var sl = frameStyleNode.Inputs;
 					CompilationHelper.WritePin(sl[0], ref se);
 					CompilationHelper.WritePin(sl[1], ref sf);
 					CompilationHelper.WritePin(sl[2], ref sg);
@@ -537,157 +537,157 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.TopRow
 					CompilationHelper.WritePin(sl[4], ref si);
 					CompilationHelper.WritePin(sl[5], ref sc);
 					CompilationHelper.WritePin(sl[6], ref sj);
-					sd.Update();
+					frameStyleNode.Update();
 					IStyle pv;
-					CompilationHelper.ReadPin(sd.Outputs[0], out pv);
+					CompilationHelper.ReadPin(frameStyleNode.Outputs[0], out pv);
 					var qu = pv;
 					
 					// The attention branch layers the accent colours onto the frame style.
 					// Otherwise the frame style passes through unchanged.
 					IStyle pw;
-					var sm = CompilationHelper.Restore<__RoOnyWtRH4XL3n7pGCZgZN>(lu.__if_F09pXSyScRuN7Kr3pvNTNa, OwnerContext);
-					if (rq)
+					var attentionStyleState = CompilationHelper.Restore<__RoOnyWtRH4XL3n7pGCZgZN>(regionState.__if_F09pXSyScRuN7Kr3pvNTNa, OwnerContext);
+					if (attention)
 					{
-						if (sm == null) 
+						if (attentionStyleState == null) 
 						{
-							sm = new __RoOnyWtRH4XL3n7pGCZgZN();
+							attentionStyleState = new __RoOnyWtRH4XL3n7pGCZgZN();
 					
-							var sn = sm.__p_OJjIpjTl1fQN3qmvCKe0HH;
+							var sn = attentionStyleState.__p_OJjIpjTl1fQN3qmvCKe0HH;
 							sn = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "OJkFlrUd6hRU4ghrLGs6FX"), "SetButtonStyle", "ImGui.Styling");
-							sm.__p_OJjIpjTl1fQN3qmvCKe0HH = sn;
+							attentionStyleState.__p_OJjIpjTl1fQN3qmvCKe0HH = sn;
 						}
-						var so = sm.__p_OJjIpjTl1fQN3qmvCKe0HH;
+						var attentionStyleNode = attentionStyleState.__p_OJjIpjTl1fQN3qmvCKe0HH;
 						Optional<global::Stride.Core.Mathematics.Vector2> sp = default;
-						var sq = so.Inputs;
+						var sq = attentionStyleNode.Inputs;
 						CompilationHelper.WritePin(sq[0], ref qu);
-						CompilationHelper.WritePin(sq[1], ref rn);
-						CompilationHelper.WritePin(sq[2], ref ro);
-						CompilationHelper.WritePin(sq[3], ref rp);
+						CompilationHelper.WritePin(sq[1], ref attentionButtonColor);
+						CompilationHelper.WritePin(sq[2], ref attentionButtonHovered);
+						CompilationHelper.WritePin(sq[3], ref attentionButtonActive);
 						// The size override is left unset, so the button's size comes only from
 						// the size pin on Button.
 						CompilationHelper.WritePin(sq[4], ref sp);
-						so.Update();
+						attentionStyleNode.Update();
 						IStyle pp;
-						CompilationHelper.ReadPin(so.Outputs[0], out pp);
+						CompilationHelper.ReadPin(attentionStyleNode.Outputs[0], out pp);
 						pw = pp;
 						if (Owner.__GetContext__().IsImmutable)
 						{
-							if (object.Equals(so, sm.__p_OJjIpjTl1fQN3qmvCKe0HH)) {}
+							if (object.Equals(attentionStyleNode, attentionStyleState.__p_OJjIpjTl1fQN3qmvCKe0HH)) {}
 							else
 							{
-								var sr = new __RoOnyWtRH4XL3n7pGCZgZN(sm);
-								sr.__p_OJjIpjTl1fQN3qmvCKe0HH = so;
-								sm = sr;
+								var attentionStyleStateCopy = new __RoOnyWtRH4XL3n7pGCZgZN(attentionStyleState);
+								attentionStyleStateCopy.__p_OJjIpjTl1fQN3qmvCKe0HH = attentionStyleNode;
+								attentionStyleState = attentionStyleStateCopy;
 							}
 						}
 						else
 						{
-							sm.__p_OJjIpjTl1fQN3qmvCKe0HH = so;
+							attentionStyleState.__p_OJjIpjTl1fQN3qmvCKe0HH = attentionStyleNode;
 						}
 					}
 					else
 					{
 						pw = qu;
 					}
-					bool ss;
+					bool muted;
 					// The muted branch runs only when attention is false, and it layers on top of
 					// whatever style the attention branch produced.
-					_CoreLibBasics_.Primitive.Boolean._Operations_.NOT(rr, out ss);
-					IStyle dr;
-					var ss_44846f = CompilationHelper.Restore<__UCYNDdqblysMgAExtNoIF7>(lu.__if_C5di38Gm6H9QT7ZKum1rsI, OwnerContext);
-					if (ss)
+					_CoreLibBasics_.Primitive.Boolean._Operations_.NOT(attentionForMuted, out muted);
+					IStyle buttonStyle;
+					var mutedStyleState = CompilationHelper.Restore<__UCYNDdqblysMgAExtNoIF7>(regionState.__if_C5di38Gm6H9QT7ZKum1rsI, OwnerContext);
+					if (muted)
 					{
-						if (ss_44846f == null) 
+						if (mutedStyleState == null) 
 						{
-							ss_44846f = new __UCYNDdqblysMgAExtNoIF7();
+							mutedStyleState = new __UCYNDdqblysMgAExtNoIF7();
 					
-							var st = ss_44846f.__p_TO4fZJ5LM2zQTh9DIXKmjA;
+							var st = mutedStyleState.__p_TO4fZJ5LM2zQTh9DIXKmjA;
 							st = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "TO7iPL8SQ4iMYs0NZKTsoJ"), "SetButtonStyle", "ImGui.Styling");
-							ss_44846f.__p_TO4fZJ5LM2zQTh9DIXKmjA = st;
+							mutedStyleState.__p_TO4fZJ5LM2zQTh9DIXKmjA = st;
 						}
 						var ps = pw;
-						var su = ss_44846f.__p_TO4fZJ5LM2zQTh9DIXKmjA;
+						var mutedStyleNode = mutedStyleState.__p_TO4fZJ5LM2zQTh9DIXKmjA;
 						Optional<global::Stride.Core.Mathematics.Vector2> sv = default;
-						var sw = su.Inputs;
+						var sw = mutedStyleNode.Inputs;
 						CompilationHelper.WritePin(sw[0], ref ps);
-						CompilationHelper.WritePin(sw[1], ref rs);
-						CompilationHelper.WritePin(sw[2], ref rt);
-						CompilationHelper.WritePin(sw[3], ref ru);
+						CompilationHelper.WritePin(sw[1], ref mutedButtonColor);
+						CompilationHelper.WritePin(sw[2], ref mutedButtonHovered);
+						CompilationHelper.WritePin(sw[3], ref mutedButtonActive);
 						CompilationHelper.WritePin(sw[4], ref sv);
-						su.Update();
+						mutedStyleNode.Update();
 						IStyle pq;
-						CompilationHelper.ReadPin(su.Outputs[0], out pq);
-						dr = pq;
+						CompilationHelper.ReadPin(mutedStyleNode.Outputs[0], out pq);
+						buttonStyle = pq;
 						if (Owner.__GetContext__().IsImmutable)
 						{
-							if (object.Equals(su, ss_44846f.__p_TO4fZJ5LM2zQTh9DIXKmjA)) {}
+							if (object.Equals(mutedStyleNode, mutedStyleState.__p_TO4fZJ5LM2zQTh9DIXKmjA)) {}
 							else
 							{
-								var sx = new __UCYNDdqblysMgAExtNoIF7(ss_44846f);
-								sx.__p_TO4fZJ5LM2zQTh9DIXKmjA = su;
-								ss_44846f = sx;
+								var mutedStyleStateCopy = new __UCYNDdqblysMgAExtNoIF7(mutedStyleState);
+								mutedStyleStateCopy.__p_TO4fZJ5LM2zQTh9DIXKmjA = mutedStyleNode;
+								mutedStyleState = mutedStyleStateCopy;
 							}
 						}
 						else
 						{
-							ss_44846f.__p_TO4fZJ5LM2zQTh9DIXKmjA = su;
+							mutedStyleState.__p_TO4fZJ5LM2zQTh9DIXKmjA = mutedStyleNode;
 						}
 					}
 					else
 					{
-						dr = pw;
+						buttonStyle = pw;
 					}
-					var sy = lu.__p_JQVZycBuJMUPdHGdgEQuWU;
+					var buttonNode = regionState.__p_JQVZycBuJMUPdHGdgEQuWU;
 					// The channel is copied into a fresh default channel each frame and then
 					// written to the button. The persistent channel lives in the region state from
 					// CreatePatch.
-					var sz = CompilationHelper.CopyAndReturn<IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(), lu.__monadicValue_UCUMzmmVEnSOyqpshLJ4xi);
+					var clickChannel = CompilationHelper.CopyAndReturn<IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(), regionState.__monadicValue_UCUMzmmVEnSOyqpshLJ4xi);
 					// The label is empty, so the button shows only its coloured frame.
-					var ta = "";
-					var tb = sy.Inputs;
+					var label = "";
+					var tb = buttonNode.Inputs;
 					// The button uses the context coming from SetCursorPosY, so the vertical
 					// offset applies to it. The context that Button returns is not passed on.
 					CompilationHelper.WritePin(tb[0], ref qt);
-					CompilationHelper.WritePin(tb[1], ref sz);
-					CompilationHelper.WritePin(tb[2], ref ta);
-					CompilationHelper.WritePin(tb[3], ref sb);
-					CompilationHelper.WritePin(tb[4], ref dr);
-					sy.Update();
+					CompilationHelper.WritePin(tb[1], ref clickChannel);
+					CompilationHelper.WritePin(tb[2], ref label);
+					CompilationHelper.WritePin(tb[3], ref buttonSize);
+					CompilationHelper.WritePin(tb[4], ref buttonStyle);
+					buttonNode.Update();
 					Context dt;
-					bool du;
-					var tc = sy.Outputs;
+					bool clicked;
+					var tc = buttonNode.Outputs;
 					CompilationHelper.ReadPin(tc[0], out dt);
-					CompilationHelper.ReadPin(tc[1], out du);
-					var ex = du;
+					CompilationHelper.ReadPin(tc[1], out clicked);
+					var pressed = clicked;
 					
 					if (Owner.__GetContext__().IsImmutable)
 					{
-						if (object.Equals(rv, lu.__p_VPJSwu4ua32OT8ZrKgFdRg) && object.Equals(ry, lu.__p_PAl0aGsVkP4O2Tvt3P94Ik) && object.Equals(sd, lu.__p_RdOhhwlMgAULHeRtKQgc4T) && object.Equals(sm, lu.__if_F09pXSyScRuN7Kr3pvNTNa) && object.Equals(ss_44846f, lu.__if_C5di38Gm6H9QT7ZKum1rsI) && object.Equals(sy, lu.__p_JQVZycBuJMUPdHGdgEQuWU)) {}
+						if (object.Equals(fontSizeNode, regionState.__p_VPJSwu4ua32OT8ZrKgFdRg) && object.Equals(setCursorPosYNode, regionState.__p_PAl0aGsVkP4O2Tvt3P94Ik) && object.Equals(frameStyleNode, regionState.__p_RdOhhwlMgAULHeRtKQgc4T) && object.Equals(attentionStyleState, regionState.__if_F09pXSyScRuN7Kr3pvNTNa) && object.Equals(mutedStyleState, regionState.__if_C5di38Gm6H9QT7ZKum1rsI) && object.Equals(buttonNode, regionState.__p_JQVZycBuJMUPdHGdgEQuWU)) {}
 						else
 						{
-							var td = new __MjMCchYnZ81OQi6gtJtwcn(lu);
-							td.__p_VPJSwu4ua32OT8ZrKgFdRg = rv;
-							td.__p_PAl0aGsVkP4O2Tvt3P94Ik = ry;
-							td.__p_RdOhhwlMgAULHeRtKQgc4T = sd;
-							td.__if_F09pXSyScRuN7Kr3pvNTNa = sm;
-							td.__if_C5di38Gm6H9QT7ZKum1rsI = ss_44846f;
-							td.__p_JQVZycBuJMUPdHGdgEQuWU = sy;
-							lu = td;
+							var stateCopy = new __MjMCchYnZ81OQi6gtJtwcn(regionState);
+							stateCopy.__p_VPJSwu4ua32OT8ZrKgFdRg = fontSizeNode;
+							stateCopy.__p_PAl0aGsVkP4O2Tvt3P94Ik = setCursorPosYNode;
+							stateCopy.__p_RdOhhwlMgAULHeRtKQgc4T = frameStyleNode;
+							stateCopy.__if_F09pXSyScRuN7Kr3pvNTNa = attentionStyleState;
+							stateCopy.__if_C5di38Gm6H9QT7ZKum1rsI = mutedStyleState;
+							stateCopy.__p_JQVZycBuJMUPdHGdgEQuWU = buttonNode;
+							regionState = stateCopy;
 						}
 					}
 					else
 					{
-						lu.__p_VPJSwu4ua32OT8ZrKgFdRg = rv;
-						lu.__p_PAl0aGsVkP4O2Tvt3P94Ik = ry;
-						lu.__p_RdOhhwlMgAULHeRtKQgc4T = sd;
-						lu.__if_F09pXSyScRuN7Kr3pvNTNa = sm;
-						lu.__if_C5di38Gm6H9QT7ZKum1rsI = ss_44846f;
-						lu.__p_JQVZycBuJMUPdHGdgEQuWU = sy;
+						regionState.__p_VPJSwu4ua32OT8ZrKgFdRg = fontSizeNode;
+						regionState.__p_PAl0aGsVkP4O2Tvt3P94Ik = setCursorPosYNode;
+						regionState.__p_RdOhhwlMgAULHeRtKQgc4T = frameStyleNode;
+						regionState.__if_F09pXSyScRuN7Kr3pvNTNa = attentionStyleState;
+						regionState.__if_C5di38Gm6H9QT7ZKum1rsI = mutedStyleState;
+						regionState.__p_JQVZycBuJMUPdHGdgEQuWU = buttonNode;
 					}
-					stateOutput_47 = lu;
+					stateOutput_47 = regionState;
 					// The single output is the pressed flag. Its order must match the AddOutput
 					// declaration.
-					outputs_48 = new object[]{ex}.CreateSpreadOfObjects();
+					outputs_48 = new object[]{pressed}.CreateSpreadOfObjects();
 				}
 			}
 			
@@ -707,23 +707,23 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets.TopRow
 					// The channel is created first, with its own sub-context, because the button
 					// in UpdatePatch reads from it. The other nodes are created eagerly here,
 					// while the two style branches are created lazily.
-					var td = new __MjMCchYnZ81OQi6gtJtwcn()
+					var regionState = new __MjMCchYnZ81OQi6gtJtwcn()
 					{
 						__monadicValue_UCUMzmmVEnSOyqpshLJ4xi = CompilationHelper.CreateMonadicValue<IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "UCUMzmmVEnSOyqpshLJ4xi")),
 					};
-					var te = td.__p_JQVZycBuJMUPdHGdgEQuWU;
-					te = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "JQVZycBuJMUPdHGdgEQuWU"), "Button", "ImGui.Widgets");
-					td.__p_JQVZycBuJMUPdHGdgEQuWU = te;
-					var tf = td.__p_PAl0aGsVkP4O2Tvt3P94Ik;
-					tf = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "PAt7vJvOxS2M8Zuq4A73Zu"), "SetCursorPosY", "ImGui.Commands");
-					td.__p_PAl0aGsVkP4O2Tvt3P94Ik = tf;
-					var tg = td.__p_VPJSwu4ua32OT8ZrKgFdRg;
-					tg = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "VPPVxh1uz99FR3EmAzMrSe"), "GetFontSize", "ImGui.Queries");
-					td.__p_VPJSwu4ua32OT8ZrKgFdRg = tg;
-					var th = td.__p_RdOhhwlMgAULHeRtKQgc4T;
-					th = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "RdCedsuAaSVTAzArQZgo4Q"), "SetFrameStyle", "ImGui.Styling");
-					td.__p_RdOhhwlMgAULHeRtKQgc4T = th;
-					stateOutput_118 = td;
+					var buttonNode = regionState.__p_JQVZycBuJMUPdHGdgEQuWU;
+					buttonNode = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "JQVZycBuJMUPdHGdgEQuWU"), "Button", "ImGui.Widgets");
+					regionState.__p_JQVZycBuJMUPdHGdgEQuWU = buttonNode;
+					var setCursorPosYNode = regionState.__p_PAl0aGsVkP4O2Tvt3P94Ik;
+					setCursorPosYNode = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "PAt7vJvOxS2M8Zuq4A73Zu"), "SetCursorPosY", "ImGui.Commands");
+					regionState.__p_PAl0aGsVkP4O2Tvt3P94Ik = setCursorPosYNode;
+					var fontSizeNode = regionState.__p_VPJSwu4ua32OT8ZrKgFdRg;
+					fontSizeNode = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "VPPVxh1uz99FR3EmAzMrSe"), "GetFontSize", "ImGui.Queries");
+					regionState.__p_VPJSwu4ua32OT8ZrKgFdRg = fontSizeNode;
+					var frameStyleNode = regionState.__p_RdOhhwlMgAULHeRtKQgc4T;
+					frameStyleNode = CompilationHelper.CreateNodeById(OwnerContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "RdCedsuAaSVTAzArQZgo4Q"), "SetFrameStyle", "ImGui.Styling");
+					regionState.__p_RdOhhwlMgAULHeRtKQgc4T = frameStyleNode;
+					stateOutput_118 = regionState;
 					initialOutputs_119 = new object[]{false}.CreateSpreadOfObjects();
 				}
 			}
