@@ -685,125 +685,125 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets {
             /// </summary>
             internal void UpdateRegionPatch(object stateInput_113, global::System.Collections.Generic.IReadOnlyList<object> inputs_114, global::System.Collections.Generic.IReadOnlyList<object> incomingLinks_115, out object stateOutput_116, out VL.Lib.Collections.Spread<object> outputs_117) {
                 using (VL.Core.AppHost.Frame frame = this.owner.__GetAppHost__().MakeCurrentIfNone()) {
-                    VL.Core.Optional<global::Stride.Core.Mathematics.Color4> c = ((VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(incomingLinks_115[0]));
-                    VL.Core.Optional<global::Stride.Core.Mathematics.Color4> by = ((VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(incomingLinks_115[1]));
-                    VL.Core.Optional<global::Stride.Core.Mathematics.Color4> dj = ((VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(incomingLinks_115[2]));
-                    VL.Core.Optional<global::Stride.Core.Mathematics.Color4> dk = ((VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(incomingLinks_115[3]));
-                    VL.Lib.Reactive.IChannel<FilterRecord_R> dl = ((VL.Lib.Reactive.IChannel<FilterRecord_R>)(incomingLinks_115[4]));
-                    FilterRecord_R dm = ((FilterRecord_R)(incomingLinks_115[5]));
-                    FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q dn = VL.AppServices.CompilationHelper.Restore<FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q>(stateInput_113, this.nodeContext);
+                    VL.Core.Optional<global::Stride.Core.Mathematics.Color4> textColor = ((VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(incomingLinks_115[0]));
+                    VL.Core.Optional<global::Stride.Core.Mathematics.Color4> buttonColor = ((VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(incomingLinks_115[1]));
+                    VL.Core.Optional<global::Stride.Core.Mathematics.Color4> buttonHovered = ((VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(incomingLinks_115[2]));
+                    VL.Core.Optional<global::Stride.Core.Mathematics.Color4> buttonActive = ((VL.Core.Optional<global::Stride.Core.Mathematics.Color4>)(incomingLinks_115[3]));
+                    VL.Lib.Reactive.IChannel<FilterRecord_R> filterChannel = ((VL.Lib.Reactive.IChannel<FilterRecord_R>)(incomingLinks_115[4]));
+                    FilterRecord_R clearedFilter = ((FilterRecord_R)(incomingLinks_115[5]));
+                    FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q regionState = VL.AppServices.CompilationHelper.Restore<FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q>(stateInput_113, this.nodeContext);
                     // The warning text and button label come from static fields shared by all
                     // instances.
-                    string @do = FilterWarningBanner_P.__slot_ElN1cJbYDcfL3wnUtWqX87;
-                    string dp = FilterWarningBanner_P.__slot_NWFYOEWcmuRNdFUSPwRcZB;
-                    VL.Core.IVLNode dq = dn.__p_BozyPScG1mxMVClyA0Rm64;
+                    string warningText = FilterWarningBanner_P.__slot_ElN1cJbYDcfL3wnUtWqX87;
+                    string clearLabel = FilterWarningBanner_P.__slot_NWFYOEWcmuRNdFUSPwRcZB;
+                    VL.Core.IVLNode alignTextNode = regionState.__p_BozyPScG1mxMVClyA0Rm64;
                     VL.ImGui.Context dr = default(VL.ImGui.Context);
                     // The context pins inside the region start from a default value; the ImGui
                     // context is taken as the current one that the child window set up.
-                    VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(dq.Inputs[0], ref dr);
-                    dq.Update();
-                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(dq.Outputs[0], out VL.ImGui.Context ds);
+                    VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(alignTextNode.Inputs[0], ref dr);
+                    alignTextNode.Update();
+                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(alignTextNode.Outputs[0], out VL.ImGui.Context ds);
                     VL.ImGui.Context dt = ds;
-                    VL.Core.IVLNode du = dn.__p_EEspUT5yH11OY0RB7JstMn;
+                    VL.Core.IVLNode textNode = regionState.__p_EEspUT5yH11OY0RB7JstMn;
                     bool dv = default(bool);
                     VL.ImGui.IStyle dw = default(VL.ImGui.IStyle);
-                    VL.Core.IVLPin[] gg = du.Inputs;
+                    VL.Core.IVLPin[] gg = textNode.Inputs;
                     VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(gg[0], ref dt);
-                    VL.AppServices.CompilationHelper.WritePin<string>(gg[1], ref @do);
+                    VL.AppServices.CompilationHelper.WritePin<string>(gg[1], ref warningText);
                     VL.AppServices.CompilationHelper.WritePin<bool>(gg[2], ref dv);
                     VL.AppServices.CompilationHelper.WritePin<VL.ImGui.IStyle>(gg[3], ref dw);
-                    du.Update();
-                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(du.Outputs[0], out VL.ImGui.Context dx);
+                    textNode.Update();
+                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(textNode.Outputs[0], out VL.ImGui.Context dx);
                     VL.ImGui.Context dy = dx;
-                    VL.Core.IVLNode dz = dn.__p_CkXAQkgggRnNdDCnFQNsPj;
+                    VL.Core.IVLNode sameLineNode = regionState.__p_CkXAQkgggRnNdDCnFQNsPj;
                     float ea = default(float);
                     // A spacing of -1 asks for the default item spacing between the text and the
                     // button.
                     float eb = -1F;
-                    VL.Core.IVLPin[] gk = dz.Inputs;
+                    VL.Core.IVLPin[] gk = sameLineNode.Inputs;
                     VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(gk[0], ref dy);
                     VL.AppServices.CompilationHelper.WritePin<float>(gk[1], ref ea);
                     VL.AppServices.CompilationHelper.WritePin<float>(gk[2], ref eb);
-                    dz.Update();
-                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(dz.Outputs[0], out VL.ImGui.Context ec);
+                    sameLineNode.Update();
+                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(sameLineNode.Outputs[0], out VL.ImGui.Context ec);
                     VL.ImGui.Context ed = ec;
-                    VL.Core.IVLNode ee = dn.__p_Fr6BUP43gmpNKU3XVf0z8q;
+                    VL.Core.IVLNode textStyleNode = regionState.__p_Fr6BUP43gmpNKU3XVf0z8q;
                     VL.ImGui.IStyle ef = default(VL.ImGui.IStyle);
                     VL.Core.Optional<global::Stride.Core.Mathematics.Color4> eg = default(VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
                     VL.Core.Optional<global::Stride.Core.Mathematics.Color4> eh = default(VL.Core.Optional<global::Stride.Core.Mathematics.Color4>);
                     string ei = "";
-                    VL.Core.IVLPin[] gw = ee.Inputs;
+                    VL.Core.IVLPin[] gw = textStyleNode.Inputs;
                     VL.AppServices.CompilationHelper.WritePin<VL.ImGui.IStyle>(gw[0], ref ef);
                     // The text colour is the tenth theme colour, passed in as the first incoming
                     // link; the other text style pins stay unset.
-                    VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(gw[1], ref c);
+                    VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(gw[1], ref textColor);
                     VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(gw[2], ref eg);
                     VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(gw[3], ref eh);
                     VL.AppServices.CompilationHelper.WritePin<string>(gw[4], ref ei);
-                    ee.Update();
-                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.IStyle>(ee.Outputs[0], out VL.ImGui.IStyle ej);
+                    textStyleNode.Update();
+                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.IStyle>(textStyleNode.Outputs[0], out VL.ImGui.IStyle ej);
                     VL.ImGui.IStyle ek = ej;
-                    VL.Core.IVLNode el = dn.__p_GDFaiiiCqyvNIMETXvFTbM;
+                    VL.Core.IVLNode buttonStyleNode = regionState.__p_GDFaiiiCqyvNIMETXvFTbM;
                     VL.Core.Optional<global::Stride.Core.Mathematics.Vector2> em = default(VL.Core.Optional<global::Stride.Core.Mathematics.Vector2>);
-                    VL.Core.IVLPin[] hc = el.Inputs;
+                    VL.Core.IVLPin[] hc = buttonStyleNode.Inputs;
                     VL.AppServices.CompilationHelper.WritePin<VL.ImGui.IStyle>(hc[0], ref ek);
-                    VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(hc[1], ref by);
-                    VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(hc[2], ref dj);
-                    VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(hc[3], ref dk);
+                    VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(hc[1], ref buttonColor);
+                    VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(hc[2], ref buttonHovered);
+                    VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Color4>>(hc[3], ref buttonActive);
                     VL.AppServices.CompilationHelper.WritePin<VL.Core.Optional<global::Stride.Core.Mathematics.Vector2>>(hc[4], ref em);
-                    el.Update();
-                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.IStyle>(el.Outputs[0], out VL.ImGui.IStyle en);
+                    buttonStyleNode.Update();
+                    VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.IStyle>(buttonStyleNode.Outputs[0], out VL.ImGui.IStyle en);
                     VL.ImGui.IStyle eo = en;
-                    VL.Core.IVLNode ep = dn.__p_Tu89nNekMTfMQWzJQaMeBv;
+                    VL.Core.IVLNode clearButtonNode = regionState.__p_Tu89nNekMTfMQWzJQaMeBv;
                     // A fresh default channel is combined with the stored one, so the button's
                     // click channel keeps its identity from frame to frame.
-                    VL.Lib.Reactive.IChannel<global::System.Reactive.Unit> eq = VL.AppServices.CompilationHelper.CopyAndReturn<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(), dn.__monadicValue_Kyr3aw8JfFiP7pDBZMXsQX);
-                    VL.Core.IVLPin[] hd = ep.Inputs;
+                    VL.Lib.Reactive.IChannel<global::System.Reactive.Unit> clickChannel = VL.AppServices.CompilationHelper.CopyAndReturn<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(_VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<global::System.Reactive.Unit>(), regionState.__monadicValue_Kyr3aw8JfFiP7pDBZMXsQX);
+                    VL.Core.IVLPin[] hd = clearButtonNode.Inputs;
                     VL.AppServices.CompilationHelper.WritePin<VL.ImGui.Context>(hd[0], ref ed);
-                    VL.AppServices.CompilationHelper.WritePin<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>>(hd[1], ref eq);
-                    VL.AppServices.CompilationHelper.WritePin<string>(hd[2], ref dp);
+                    VL.AppServices.CompilationHelper.WritePin<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>>(hd[1], ref clickChannel);
+                    VL.AppServices.CompilationHelper.WritePin<string>(hd[2], ref clearLabel);
                     VL.AppServices.CompilationHelper.WritePin<VL.ImGui.IStyle>(hd[3], ref eo);
-                    ep.Update();
-                    VL.Core.IVLPin[] he = ep.Outputs;
+                    clearButtonNode.Update();
+                    VL.Core.IVLPin[] he = clearButtonNode.Outputs;
                     VL.AppServices.CompilationHelper.ReadPin<VL.ImGui.Context>(he[0], out VL.ImGui.Context er);
                     VL.AppServices.CompilationHelper.ReadPin<bool>(he[1], out bool es);
-                    bool et = es;
-                    string eu = "";
+                    bool clearClicked = es;
+                    string author = "";
                     VL.Lib.Reactive.IChannel<FilterRecord_R> ev = default(VL.Lib.Reactive.IChannel<FilterRecord_R>);
                     // The cleared record is written to the filter channel only when the button
                     // reports a click this frame; the empty string is the author tag given with
                     // the change.
-                    _VL_Reactive_.Reactive.Channel._Operations_.SetValue<VL.Lib.Reactive.IChannel<FilterRecord_R>, FilterRecord_R>(dl, dm, eu, et, out ev);
+                    _VL_Reactive_.Reactive.Channel._Operations_.SetValue<VL.Lib.Reactive.IChannel<FilterRecord_R>, FilterRecord_R>(filterChannel, clearedFilter, author, clearClicked, out ev);
                     if (this.owner.__GetContext__().IsImmutable) {
-                        FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q ew;
-                        if (((object.Equals(dq, dn.__p_BozyPScG1mxMVClyA0Rm64)
-                                    && (object.Equals(du, dn.__p_EEspUT5yH11OY0RB7JstMn)
-                                    && (object.Equals(dz, dn.__p_CkXAQkgggRnNdDCnFQNsPj)
-                                    && (object.Equals(ee, dn.__p_Fr6BUP43gmpNKU3XVf0z8q)
-                                    && (object.Equals(el, dn.__p_GDFaiiiCqyvNIMETXvFTbM)
-                                    && object.Equals(ep, dn.__p_Tu89nNekMTfMQWzJQaMeBv)))))))) {
-                            ew = dn;
+                        FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q nextState;
+                        if (((object.Equals(alignTextNode, regionState.__p_BozyPScG1mxMVClyA0Rm64)
+                                    && (object.Equals(textNode, regionState.__p_EEspUT5yH11OY0RB7JstMn)
+                                    && (object.Equals(sameLineNode, regionState.__p_CkXAQkgggRnNdDCnFQNsPj)
+                                    && (object.Equals(textStyleNode, regionState.__p_Fr6BUP43gmpNKU3XVf0z8q)
+                                    && (object.Equals(buttonStyleNode, regionState.__p_GDFaiiiCqyvNIMETXvFTbM)
+                                    && object.Equals(clearButtonNode, regionState.__p_Tu89nNekMTfMQWzJQaMeBv)))))))) {
+                            nextState = regionState;
                         }
                         else {
-                            ew = new FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q(dn);
-                            ew.__p_BozyPScG1mxMVClyA0Rm64 = dq;
-                            ew.__p_EEspUT5yH11OY0RB7JstMn = du;
-                            ew.__p_CkXAQkgggRnNdDCnFQNsPj = dz;
-                            ew.__p_Fr6BUP43gmpNKU3XVf0z8q = ee;
-                            ew.__p_GDFaiiiCqyvNIMETXvFTbM = el;
-                            ew.__p_Tu89nNekMTfMQWzJQaMeBv = ep;
+                            nextState = new FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q(regionState);
+                            nextState.__p_BozyPScG1mxMVClyA0Rm64 = alignTextNode;
+                            nextState.__p_EEspUT5yH11OY0RB7JstMn = textNode;
+                            nextState.__p_CkXAQkgggRnNdDCnFQNsPj = sameLineNode;
+                            nextState.__p_Fr6BUP43gmpNKU3XVf0z8q = textStyleNode;
+                            nextState.__p_GDFaiiiCqyvNIMETXvFTbM = buttonStyleNode;
+                            nextState.__p_Tu89nNekMTfMQWzJQaMeBv = clearButtonNode;
                         }
-                        dn = ew;
+                        regionState = nextState;
                     }
                     else {
-                        dn.__p_BozyPScG1mxMVClyA0Rm64 = dq;
-                        dn.__p_EEspUT5yH11OY0RB7JstMn = du;
-                        dn.__p_CkXAQkgggRnNdDCnFQNsPj = dz;
-                        dn.__p_Fr6BUP43gmpNKU3XVf0z8q = ee;
-                        dn.__p_GDFaiiiCqyvNIMETXvFTbM = el;
-                        dn.__p_Tu89nNekMTfMQWzJQaMeBv = ep;
+                        regionState.__p_BozyPScG1mxMVClyA0Rm64 = alignTextNode;
+                        regionState.__p_EEspUT5yH11OY0RB7JstMn = textNode;
+                        regionState.__p_CkXAQkgggRnNdDCnFQNsPj = sameLineNode;
+                        regionState.__p_Fr6BUP43gmpNKU3XVf0z8q = textStyleNode;
+                        regionState.__p_GDFaiiiCqyvNIMETXvFTbM = buttonStyleNode;
+                        regionState.__p_Tu89nNekMTfMQWzJQaMeBv = clearButtonNode;
                     }
-                    stateOutput_116 = dn;
+                    stateOutput_116 = regionState;
                     // The region returns no outputs; its effect is the ImGui commands drawn and
                     // the write to the filter channel.
                     outputs_117 = VL.Core.CompilerServices.CollectionExtensions.CreateSpreadOfObjects(global::System.Array.Empty<object>());
@@ -826,27 +826,27 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets {
             /// </summary>
             internal void CreateRegionPatch(global::System.Collections.Generic.IReadOnlyList<object> initialInputs_174, out object stateOutput_175, out VL.Lib.Collections.Spread<object> initialOutputs_176) {
                 using (VL.Core.AppHost.Frame frame = this.owner.__GetAppHost__().MakeCurrentIfNone()) {
-                    FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q @new = new FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q();
-                    @new.__monadicValue_Kyr3aw8JfFiP7pDBZMXsQX = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Kyc3te0JnQwL1qNADQDlPU"));
-                    VL.Core.IVLNode dj = @new.__p_EEspUT5yH11OY0RB7JstMn;
-                    dj = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "EEhaHD6cC66XM4EC1XipXp"), "Text", "ImGui.Widgets");
-                    @new.__p_EEspUT5yH11OY0RB7JstMn = dj;
-                    VL.Core.IVLNode dk = @new.__p_BozyPScG1mxMVClyA0Rm64;
-                    dk = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BoetVZqX3qrNOGptW1Bf13"), "AlignTextToFramePadding", "ImGui.Commands");
-                    @new.__p_BozyPScG1mxMVClyA0Rm64 = dk;
-                    VL.Core.IVLNode dl = @new.__p_CkXAQkgggRnNdDCnFQNsPj;
-                    dl = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "CkXAQkgggRnNdDCnFQNsPj"), "SameLine", "ImGui.Commands");
-                    @new.__p_CkXAQkgggRnNdDCnFQNsPj = dl;
-                    VL.Core.IVLNode dm = @new.__p_Tu89nNekMTfMQWzJQaMeBv;
-                    dm = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Tu16rIqlONxBJTbGTvSoGn"), "Button (Small)", "ImGui.Widgets");
-                    @new.__p_Tu89nNekMTfMQWzJQaMeBv = dm;
-                    VL.Core.IVLNode dn = @new.__p_GDFaiiiCqyvNIMETXvFTbM;
-                    dn = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "GDFaiiiCqyvNIMETXvFTbM"), "SetButtonStyle", "ImGui.Styling");
-                    @new.__p_GDFaiiiCqyvNIMETXvFTbM = dn;
-                    VL.Core.IVLNode @do = @new.__p_Fr6BUP43gmpNKU3XVf0z8q;
-                    @do = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Fr0IHL18uomPXC7QOi5o3m"), "SetTextStyle", "ImGui.Styling");
-                    @new.__p_Fr6BUP43gmpNKU3XVf0z8q = @do;
-                    stateOutput_175 = @new;
+                    FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q newState = new FilterWarningBanner_P.__VHCbyRH0TJYQLsqQpWgg1Q();
+                    newState.__monadicValue_Kyr3aw8JfFiP7pDBZMXsQX = VL.AppServices.CompilationHelper.CreateMonadicValue<VL.Lib.Reactive.IChannel<global::System.Reactive.Unit>, global::System.Reactive.Unit>(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Kyc3te0JnQwL1qNADQDlPU"));
+                    VL.Core.IVLNode textNode = newState.__p_EEspUT5yH11OY0RB7JstMn;
+                    textNode = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "EEhaHD6cC66XM4EC1XipXp"), "Text", "ImGui.Widgets");
+                    newState.__p_EEspUT5yH11OY0RB7JstMn = textNode;
+                    VL.Core.IVLNode alignTextNode = newState.__p_BozyPScG1mxMVClyA0Rm64;
+                    alignTextNode = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BoetVZqX3qrNOGptW1Bf13"), "AlignTextToFramePadding", "ImGui.Commands");
+                    newState.__p_BozyPScG1mxMVClyA0Rm64 = alignTextNode;
+                    VL.Core.IVLNode sameLineNode = newState.__p_CkXAQkgggRnNdDCnFQNsPj;
+                    sameLineNode = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "CkXAQkgggRnNdDCnFQNsPj"), "SameLine", "ImGui.Commands");
+                    newState.__p_CkXAQkgggRnNdDCnFQNsPj = sameLineNode;
+                    VL.Core.IVLNode clearButtonNode = newState.__p_Tu89nNekMTfMQWzJQaMeBv;
+                    clearButtonNode = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Tu16rIqlONxBJTbGTvSoGn"), "Button (Small)", "ImGui.Widgets");
+                    newState.__p_Tu89nNekMTfMQWzJQaMeBv = clearButtonNode;
+                    VL.Core.IVLNode buttonStyleNode = newState.__p_GDFaiiiCqyvNIMETXvFTbM;
+                    buttonStyleNode = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "GDFaiiiCqyvNIMETXvFTbM"), "SetButtonStyle", "ImGui.Styling");
+                    newState.__p_GDFaiiiCqyvNIMETXvFTbM = buttonStyleNode;
+                    VL.Core.IVLNode textStyleNode = newState.__p_Fr6BUP43gmpNKU3XVf0z8q;
+                    textStyleNode = VL.AppServices.CompilationHelper.CreateNodeById(this.nodeContext.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Fr0IHL18uomPXC7QOi5o3m"), "SetTextStyle", "ImGui.Styling");
+                    newState.__p_Fr6BUP43gmpNKU3XVf0z8q = textStyleNode;
+                    stateOutput_175 = newState;
                     initialOutputs_176 = VL.Core.CompilerServices.CollectionExtensions.CreateSpreadOfObjects(global::System.Array.Empty<object>());
                 }
             }
