@@ -317,24 +317,24 @@ namespace _VL_LogView_.System.Logging.LogUI
 			var __v21 = @"";
 			var __v22 = default(VL.ImGui.GlyphRange);
 			var __v23 = __v_PBg3tzub1pgNvkmD8SfuPB;
-			VL.ImGui.FontConfig overload;
+			VL.ImGui.FontConfig regularFont;
 			// Regular font: named family, default style, size 0.16, empty name and the regular
 			// family's own empty custom glyph ranges.
-			__v17 = __v17.Update(__v18, __v19, __v20, __v21, __v22, __v23, out overload);
+			__v17 = __v17.Update(__v18, __v19, __v20, __v21, __v22, __v23, out regularFont);
 			var __v24 = __p_FffawckFZmXNffb8kIZpb1;
 			var __v25 = __v_RFCFbcXHJyJMwhBoRjjjFc;
 			var __v26 = __v_VLqA098XeiwNxhsywogIkl;
 			var __v27 = __v_At9Au8YMuenPckOpHra7sJ;
-			VL.ImGui.FontConfig overload1;
+			VL.ImGui.FontConfig monoFont;
 			// Monospace font: size 0.12 from the slot and named "Mono", sharing the default glyph
 			// range with the regular font but using its own custom range spread.
-			__v24 = __v24.Update(__v25, __v26, __v1, __v2, __v22, __v27, out overload1);
+			__v24 = __v24.Update(__v25, __v26, __v1, __v2, __v22, __v27, out monoFont);
 			// The font list is built with the regular font first and the monospace font second.
 			// The builder is seeded with last frame's spread, so identical fonts can give back the
 			// same spread and keep the equality checks below true.
 			var __v28 = VL.Core.Utils.CollectionBuilders.GetBuilder(__pin_group_Input_In_F14hPuVzfjULI7Jn34YEqa, 2);
-			__v28.Add(overload);
-			__v28.Add(overload1);
+			__v28.Add(regularFont);
+			__v28.Add(monoFont);
 			var __v29 = __v28.Commit();
 			VL.Lib.Collections.Spread<VL.ImGui.FontConfig> __v30;
 			// Cons turns the committed list into the font spread passed to the ImGui layer; the
@@ -351,39 +351,39 @@ namespace _VL_LogView_.System.Logging.LogUI
 			// The region object is reused across frames when one exists, so the ImGui layer keeps
 			// the same region and its widget state. A new one is made only on the first update or
 			// after construction set the field to null.
-			var overload3 = __customRegion_V43HCRj1SGrMVbh9Gk8hGL ?? new VL.AppServices.CompilerServices.CustomRegion.CustomRegion();
-			overload3.newPatchSymbol = 33000203;
+			var region = __customRegion_V43HCRj1SGrMVbh9Gk8hGL ?? new VL.AppServices.CompilerServices.CustomRegion.CustomRegion();
+			region.newPatchSymbol = 33000203;
 			// Inputs and incoming links are declared between BeginChanges and EndChanges. Their
 			// order fixes the indices UpdatePatch reads: input 0 is the ImGui context; links 0..3
 			// are ColorTheme, IsDirty, State and LogRecorder.
-			overload3.BeginChanges();
-			overload3.AddInput("", typeof(VL.ImGui.Context), 0, false);
-			overload3.AddIncomingLink(typeof(_VL_Themes_.Graphics.Themes.ColorTheme_R), 0);
-			overload3.AddIncomingLink(typeof(int), 1);
-			overload3.AddIncomingLink(typeof(VL.Lib.Reactive.IChannel<_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>), 2);
-			overload3.AddIncomingLink(typeof(VL.Core.Logging.LogRecorder), 3);
-			overload3.SetInputValues(new object[] {
+			region.BeginChanges();
+			region.AddInput("", typeof(VL.ImGui.Context), 0, false);
+			region.AddIncomingLink(typeof(_VL_Themes_.Graphics.Themes.ColorTheme_R), 0);
+			region.AddIncomingLink(typeof(int), 1);
+			region.AddIncomingLink(typeof(VL.Lib.Reactive.IChannel<_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>), 2);
+			region.AddIncomingLink(typeof(VL.Core.Logging.LogRecorder), 3);
+			region.SetInputValues(new object[] {
 				default(VL.ImGui.Context)
 			});
 			// Values must be listed in the same order as the AddIncomingLink calls above. Swapping
 			// any two makes the casts in UpdatePatch throw or read the wrong object.
-			overload3.SetIncomingLinkValues(new object[] {
+			region.SetIncomingLinkValues(new object[] {
 				__v5,//ColorTheme
 				__v13,//IsDirty
 				__v12,//State
 				__v4//LogRecorder
 			});
-			overload3.EndChanges();
+			region.EndChanges();
 			// Callbacks are bound to a fresh closure each frame, but the closure only holds the
 			// owner and context, so which closure runs makes no difference to the widget state
 			// kept in the region.
-			overload3.PatchUpdator = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchUpdator(__closure.UpdatePatch);
-			overload3.PatchDisposer = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchDisposer(__closure.DisposePatch);
-			overload3.PatchCreator = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchCreator(__closure.CreatePatch);
+			region.PatchUpdator = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchUpdator(__closure.UpdatePatch);
+			region.PatchDisposer = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchDisposer(__closure.DisposePatch);
+			region.PatchCreator = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchCreator(__closure.CreatePatch);
 			var __v49 = __v34;
 			// Only __v33 (the style from the colour theme) and the font spread feed the ImGui
 			// layer here; the flags are fixed constants.
-			__v34 = __v49.Update(overload3, __v35, __v30, __v36, __v33, __v37, out var __v50);
+			__v34 = __v49.Update(region, __v35, __v30, __v36, __v33, __v37, out var __v50);
 			var __v51 = __p_SoQ1LK88AOHMGV2N4dMGk6;
 			var __v52 = false;
 			var __v53 = true;
@@ -403,7 +403,7 @@ namespace _VL_LogView_.System.Logging.LogUI
 			// copy carrying the new values is returned and this one stays untouched.
 			if (__GetContext__().IsImmutable)
 			{
-				if (object.Equals(__v6, __p_KTEfvkNMsWbLfoRztxRCEw) && object.Equals(__v17, __p_PlrI1dhVPAEPKRkxTGYDO0) && object.Equals(__v24, __p_FffawckFZmXNffb8kIZpb1) && object.Equals(__v29, __pin_group_Input_In_F14hPuVzfjULI7Jn34YEqa) && object.Equals(__v32, __p_TBdgAQmXuUWMmRuoMXuGsg) && object.Equals(overload3, __customRegion_V43HCRj1SGrMVbh9Gk8hGL) && object.Equals(__v34, __p_V43HCRj1SGrMVbh9Gk8hGL) && object.Equals(__v55, __pin_group_Input_In_SoQ1LK88AOHMGV2N4dMGk6) && object.Equals(__v51, __p_SoQ1LK88AOHMGV2N4dMGk6))
+				if (object.Equals(__v6, __p_KTEfvkNMsWbLfoRztxRCEw) && object.Equals(__v17, __p_PlrI1dhVPAEPKRkxTGYDO0) && object.Equals(__v24, __p_FffawckFZmXNffb8kIZpb1) && object.Equals(__v29, __pin_group_Input_In_F14hPuVzfjULI7Jn34YEqa) && object.Equals(__v32, __p_TBdgAQmXuUWMmRuoMXuGsg) && object.Equals(region, __customRegion_V43HCRj1SGrMVbh9Gk8hGL) && object.Equals(__v34, __p_V43HCRj1SGrMVbh9Gk8hGL) && object.Equals(__v55, __pin_group_Input_In_SoQ1LK88AOHMGV2N4dMGk6) && object.Equals(__v51, __p_SoQ1LK88AOHMGV2N4dMGk6))
 				{
 					return __v58;
 				}
@@ -415,7 +415,7 @@ namespace _VL_LogView_.System.Logging.LogUI
 					__v59.__p_FffawckFZmXNffb8kIZpb1 = __v24;
 					__v59.__pin_group_Input_In_F14hPuVzfjULI7Jn34YEqa = __v29;
 					__v59.__p_TBdgAQmXuUWMmRuoMXuGsg = __v32;
-					__v59.__customRegion_V43HCRj1SGrMVbh9Gk8hGL = overload3;
+					__v59.__customRegion_V43HCRj1SGrMVbh9Gk8hGL = region;
 					__v59.__p_V43HCRj1SGrMVbh9Gk8hGL = __v34;
 					__v59.__pin_group_Input_In_SoQ1LK88AOHMGV2N4dMGk6 = __v55;
 					__v59.__p_SoQ1LK88AOHMGV2N4dMGk6 = __v51;
@@ -429,7 +429,7 @@ namespace _VL_LogView_.System.Logging.LogUI
 				__p_FffawckFZmXNffb8kIZpb1 = __v24;
 				__pin_group_Input_In_F14hPuVzfjULI7Jn34YEqa = __v29;
 				__p_TBdgAQmXuUWMmRuoMXuGsg = __v32;
-				__customRegion_V43HCRj1SGrMVbh9Gk8hGL = overload3;
+				__customRegion_V43HCRj1SGrMVbh9Gk8hGL = region;
 				__p_V43HCRj1SGrMVbh9Gk8hGL = __v34;
 				__pin_group_Input_In_SoQ1LK88AOHMGV2N4dMGk6 = __v55;
 				__p_SoQ1LK88AOHMGV2N4dMGk6 = __v51;
@@ -482,32 +482,32 @@ namespace _VL_LogView_.System.Logging.LogUI
 			{
 				using (Owner.__GetAppHost__().MakeCurrentIfNone())
 				{
-					var __v1 = (VL.ImGui.Context)inputs[0];
-					var __v2 = (_VL_Themes_.Graphics.Themes.ColorTheme_R)incomingLinks[0];
-					var __v3 = (int)incomingLinks[1];
-					var __v4 = (VL.Lib.Reactive.IChannel<_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks[2];
-					var __v5 = (VL.Core.Logging.LogRecorder)incomingLinks[3];
+					var context = (VL.ImGui.Context)inputs[0];
+					var colorTheme = (_VL_Themes_.Graphics.Themes.ColorTheme_R)incomingLinks[0];
+					var isDirty = (int)incomingLinks[1];
+					var stateChannel = (VL.Lib.Reactive.IChannel<_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks[2];
+					var recorder = (VL.Core.Logging.LogRecorder)incomingLinks[3];
 					// Turns the opaque region state back into the typed holder before use.
-					var __v6 = VL.AppServices.CompilationHelper.Restore<__Upbil4fDM92N3d3jZCK3nH>(stateInput, Context);
-					var __v7 = __v6.__p_J64QjTLL4TZOcwYnXDfwwc;
-					VL.ImGui.Context __v8;
-					__v7 = __v7.Update(__v1, __v5, __v2, __v3, __v4, out __v8);
+					var regionState = VL.AppServices.CompilationHelper.Restore<__Upbil4fDM92N3d3jZCK3nH>(stateInput, Context);
+					var widget = regionState.__p_J64QjTLL4TZOcwYnXDfwwc;
+					VL.ImGui.Context contextOut;
+					widget = widget.Update(context, recorder, colorTheme, isDirty, stateChannel, out contextOut);
 					// Under immutability the holder is copied only when the widget state actually
 					// changed, so unchanged frames hand back the same object.
 					if (Owner.__GetContext__().IsImmutable)
 					{
-						if (!object.Equals(__v7, __v6.__p_J64QjTLL4TZOcwYnXDfwwc))
+						if (!object.Equals(widget, regionState.__p_J64QjTLL4TZOcwYnXDfwwc))
 						{
-							var __v9 = new __Upbil4fDM92N3d3jZCK3nH(__v6);
-							__v9.__p_J64QjTLL4TZOcwYnXDfwwc = __v7;
-							__v6 = __v9;
+							var stateCopy = new __Upbil4fDM92N3d3jZCK3nH(regionState);
+							stateCopy.__p_J64QjTLL4TZOcwYnXDfwwc = widget;
+							regionState = stateCopy;
 						}
 					}
 					else
 					{
-						__v6.__p_J64QjTLL4TZOcwYnXDfwwc = __v7;
+						regionState.__p_J64QjTLL4TZOcwYnXDfwwc = widget;
 					}
-					stateOutput = __v6;
+					stateOutput = regionState;
 					outputs = (VL.Lib.Collections.Spread<object>)VL.Core.CompilerServices.CollectionExtensions.CreateSpreadOfObjects(global::System.Array.Empty<object>());
 				}
 			}
@@ -534,11 +534,11 @@ namespace _VL_LogView_.System.Logging.LogUI
 				using (Owner.__GetAppHost__().MakeCurrentIfNone())
 				{
 					_ = (VL.ImGui.Context)initialInputs[0];
-					var __v1 = new __Upbil4fDM92N3d3jZCK3nH();
-					var __v2 = __v1.__p_J64QjTLL4TZOcwYnXDfwwc;
-					__v2 = LogUI_Widget_C.Create(Context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "J64DgCGX0CTEykNzYKrlzv"));
-					__v1.__p_J64QjTLL4TZOcwYnXDfwwc = __v2;
-					stateOutput = __v1;
+					var regionState = new __Upbil4fDM92N3d3jZCK3nH();
+					var widget = regionState.__p_J64QjTLL4TZOcwYnXDfwwc;
+					widget = LogUI_Widget_C.Create(Context.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "J64DgCGX0CTEykNzYKrlzv"));
+					regionState.__p_J64QjTLL4TZOcwYnXDfwwc = widget;
+					stateOutput = regionState;
 					initialOutputs = (VL.Lib.Collections.Spread<object>)VL.Core.CompilerServices.CollectionExtensions.CreateSpreadOfObjects(global::System.Array.Empty<object>());
 				}
 			}
