@@ -109,37 +109,37 @@ namespace _VL_LogView_.System.Logging.LogUI {
             // Update runs once per frame. It wraps the channels and recorder data into the
             // region's incoming links and returns the context that the inner patch produced.
             var nc_78 = __GetContext__();
-            VL.ImGui.Context local_833_ = Context_In;
-            Channel_P<VL.Core.Logging.LogMessage> local_834_ = __p_BGi6a5CouiaN0X3puzkZRQ;
-            IChannel<VL.Core.Logging.LogMessage> local_835_;
+            VL.ImGui.Context context = Context_In;
+            Channel_P<VL.Core.Logging.LogMessage> selectedMessageChannelNode = __p_BGi6a5CouiaN0X3puzkZRQ;
+            IChannel<VL.Core.Logging.LogMessage> selectedMessageChannel;
             // Pulls the selected-message channel out of the channel node. This channel is passed
             // to the inner patch as link 0.
-            local_834_ = local_834_.Channel_(out local_835_);
-            __p_BGi6a5CouiaN0X3puzkZRQ = local_834_;
-            IChannel<LogViewState_R> local_836_ = State_In;
-            EnsureValidChannel_P<LogViewState_R> local_837_ = __p_IBWKCWPmJwBPCescsuDkN8;
-            IChannel<LogViewState_R> local_838_;
+            selectedMessageChannelNode = selectedMessageChannelNode.Channel_(out selectedMessageChannel);
+            __p_BGi6a5CouiaN0X3puzkZRQ = selectedMessageChannelNode;
+            IChannel<LogViewState_R> stateIn = State_In;
+            EnsureValidChannel_P<LogViewState_R> ensureValidStateNode = __p_IBWKCWPmJwBPCescsuDkN8;
+            IChannel<LogViewState_R> validStateChannel;
             // An unconnected State input gets a valid channel here, so the inner patch never
             // receives a null view state.
-            local_837_ = local_837_.Update<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(local_836_, out local_838_);
-            __p_IBWKCWPmJwBPCescsuDkN8 = local_837_;
-            State = local_838_;
-            IChannel<LogViewState_R> local_839_ = local_838_;
+            ensureValidStateNode = ensureValidStateNode.Update<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(stateIn, out validStateChannel);
+            __p_IBWKCWPmJwBPCescsuDkN8 = ensureValidStateNode;
+            State = validStateChannel;
+            IChannel<LogViewState_R> stateChannel = validStateChannel;
             __slot_KE0YLwegplON5r2eCQCgKI = Input_In;
-            VL.Core.Logging.LogRecorder local_840_ = Input_In;
-            IEnumerable<VL.Core.Logging.LogMessage> local_841_ = local_840_.Messages;
-            IChannel<VL.Core.Logging.LogRecorderOptions> local_842_ = Input_In.Options;
-            int local_843_ = Wheel_State_In;
+            VL.Core.Logging.LogRecorder recorder = Input_In;
+            IEnumerable<VL.Core.Logging.LogMessage> allMessages = recorder.Messages;
+            IChannel<VL.Core.Logging.LogRecorderOptions> recorderOptions = Input_In.Options;
+            int wheelState = Wheel_State_In;
             // The same wheel value is passed twice, once as int and once as float. The inner patch
             // casts link 14 to Int32 and link 15 to Single, so these two slots must not be
             // swapped.
-            float local_844_ = Wheel_State_In;
-            ColorTheme_R local_845_ = Color_Theme_In;
-            CustomTheme_P local_846_ = __p_UrSgXoGTfJaMjxxKskClCh;
-            ColorTheme_R local_847_;
-            local_846_ = local_846_.Update(local_845_, out local_847_);
-            __p_UrSgXoGTfJaMjxxKskClCh = local_846_;
-            Send_Local_P local_848_ = __p_MLQr5juZWzlPc32xEs2fSg;
+            float wheelStateAsFloat = Wheel_State_In;
+            ColorTheme_R colorTheme = Color_Theme_In;
+            CustomTheme_P customThemeNode = __p_UrSgXoGTfJaMjxxKskClCh;
+            ColorTheme_R customTheme;
+            customThemeNode = customThemeNode.Update(colorTheme, out customTheme);
+            __p_UrSgXoGTfJaMjxxKskClCh = customThemeNode;
+            Send_Local_P sendNode = __p_MLQr5juZWzlPc32xEs2fSg;
             // The region object is reused across frames so the Send node keeps one identity. It is
             // created only on the first Update or after a reset to null.
             var customRegion = __customRegion_MLQr5juZWzlPc32xEs2fSg ?? new VL.AppServices.CompilerServices.CustomRegion.CustomRegion();
@@ -169,29 +169,29 @@ namespace _VL_LogView_.System.Logging.LogUI {
             customRegion.AddIncomingLink(typeof(global::System.Int32), 14);
             customRegion.AddIncomingLink(typeof(global::System.Int32), 15);
             customRegion.AddOutput(@"", typeof(global::VL.ImGui.Context), 0, false);
-            customRegion.SetInputValues(new object[] {local_847_});
+            customRegion.SetInputValues(new object[] {customTheme});
             // The order matters: the view-state channel fills slots 2 to 6 and the recorder fills
             // 7 to 9, 11 and 13. Changing a position here means changing the matching cast in the
             // updator.
-            customRegion.SetIncomingLinkValues(new object[] {local_835_, local_833_, local_839_, local_839_, local_839_, local_839_, local_839_, local_840_, local_840_, local_840_, local_841_, local_840_, local_842_, local_840_, local_843_, local_844_});
+            customRegion.SetIncomingLinkValues(new object[] {selectedMessageChannel, context, stateChannel, stateChannel, stateChannel, stateChannel, stateChannel, recorder, recorder, recorder, allMessages, recorder, recorderOptions, recorder, wheelState, wheelStateAsFloat});
             customRegion.EndChanges();
             // The delegates are rebuilt on every frame around the current node context, so the
             // inner patch always sees this frame's context.
             customRegion.PatchUpdator = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchUpdator(getPatchUpdator_6971e1f2f4404800926dbb74a1c81b4d(nc_78));
             customRegion.PatchDisposer = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchDisposer(getPatchDisposer_6971e1f2f4404800926dbb74a1c81b4d(nc_78));
             customRegion.PatchCreator = new VL.AppServices.CompilerServices.CustomRegion.RegionPatchCreator(getPatchCreator_6971e1f2f4404800926dbb74a1c81b4d(nc_78));
-            local_848_ = local_848_.Update(customRegion);
-            __p_MLQr5juZWzlPc32xEs2fSg = local_848_;
+            sendNode = sendNode.Update(customRegion);
+            __p_MLQr5juZWzlPc32xEs2fSg = sendNode;
             // Output 0 holds the context the updator returned, which is the raw view's context or
             // whatever was passed through.
-            VL.ImGui.Context local_849_ = (VL.ImGui.Context)customRegion.OutputValues[0];
-            VL.Core.Logging.LogMessage local_850_;
+            VL.ImGui.Context regionContext = (VL.ImGui.Context)customRegion.OutputValues[0];
+            VL.Core.Logging.LogMessage selectedMessage;
             // Reads the channel node's value after drawing, but the result is discarded. The call
             // is kept only so the node's state gets stored back.
-            local_834_ = local_834_.Value(out local_850_);
-            __p_BGi6a5CouiaN0X3puzkZRQ = local_834_;
-            VL.ImGui.Context local_851_ = local_849_;
-            Context_Out = local_851_;
+            selectedMessageChannelNode = selectedMessageChannelNode.Value(out selectedMessage);
+            __p_BGi6a5CouiaN0X3puzkZRQ = selectedMessageChannelNode;
+            VL.ImGui.Context contextOut = regionContext;
+            Context_Out = contextOut;
             return this;
         }
         
@@ -204,38 +204,38 @@ namespace _VL_LogView_.System.Logging.LogUI {
             return (IReadOnlyList<object> initialInputs_116, out object stateOutput_117, out Spread<object> initialOutputs_118) => {
                 using (__GetAppHost__().MakeCurrentIfNone()) {
                     var local_119_ = (global::_VL_Themes_.Graphics.Themes.ColorTheme_R)initialInputs_116[0];
-                    var local_120_ = new __UrmP6IyFx38MT2TfDDPaDX();
-                    Select_ByPath_P<LogViewState_R, bool> local_121_ = local_120_.__p_Fc3QnmWewQwP8oYi11BvRO;
-                    local_121_ = Select_ByPath_P<LogViewState_R, bool>.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Fc7GalZzrEyX1rGd41ElSL"));
-                    local_120_.__p_Fc3QnmWewQwP8oYi11BvRO = local_121_;
-                    Filter_P local_127_ = local_120_.__p_Sca6XagcBCmPgH7YmDZpSJ;
-                    local_127_ = Filter_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Scr1LxszPFxSeQ7NfZHsBJ"));
-                    local_120_.__p_Sca6XagcBCmPgH7YmDZpSJ = local_127_;
-                    Select_ByPath_P<LogViewState_R, FilterRecord_R> local_128_ = local_120_.__p_Ibj9X6uSQC4NEq9NFT2jv7;
-                    local_128_ = Select_ByPath_P<LogViewState_R, FilterRecord_R>.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Ibo7K4cDHM1TDp8MIG4fn9"));
-                    local_120_.__p_Ibj9X6uSQC4NEq9NFT2jv7 = local_128_;
-                    Select_ByPath_P<LogViewState_R, bool> local_133_ = local_120_.__p_NmBVqupYNpZPfGttLjOoQX;
-                    local_133_ = Select_ByPath_P<LogViewState_R, bool>.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "NmBVqupYNpZPfGttLjOoQX"));
-                    local_120_.__p_NmBVqupYNpZPfGttLjOoQX = local_133_;
-                    TopRow_P local_138_ = local_120_.__p_L1uFaQuzMwyMcvdYs3vg4M;
-                    local_138_ = TopRow_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "L1eCcVjjLdhSfluTt0ip5X"));
-                    local_120_.__p_L1uFaQuzMwyMcvdYs3vg4M = local_138_;
-                    VL.Core.IVLNode local_149_ = local_120_.__p_Mw0IJD4XtH8MRrkPJoyjAY;
-                    local_149_ = VL.AppServices.CompilationHelper.CreateNodeById(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Mw3WSS3UgV8JIciUUrpfCN"), "Dummy", "ImGui.Widgets");
-                    local_120_.__p_Mw0IJD4XtH8MRrkPJoyjAY = local_149_;
-                    Select_ByPath_P<VL.Core.Logging.LogRecorderOptions, LogLevel> local_150_ = local_120_.__p_BdQT2r491dxLRoD3koC5R3;
-                    local_150_ = Select_ByPath_P<VL.Core.Logging.LogRecorderOptions, LogLevel>.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BdWW9w466hyBKkN5wrF8L0"));
-                    local_120_.__p_BdQT2r491dxLRoD3koC5R3 = local_150_;
-                    QueueWarningBanner_P local_151_ = local_120_.__p_N8ND3vxKI1xNbrtbPjCjK4;
-                    local_151_ = QueueWarningBanner_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "N8GQ3zhSK7cSkukfZlLbL1"));
-                    local_120_.__p_N8ND3vxKI1xNbrtbPjCjK4 = local_151_;
-                    FilterWarningBanner_P local_158_ = local_120_.__p_KTC2Et0QJ1yMSyY1xBNtPU;
-                    local_158_ = FilterWarningBanner_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "KTE2Lz6RO9hQXcV0oPRaPO"));
-                    local_120_.__p_KTC2Et0QJ1yMSyY1xBNtPU = local_158_;
-                    TogEdge_P local_160_ = local_120_.__p_KWHasxjgeb1ODfg6rdLpe0;
-                    local_160_ = TogEdge_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "KWDmqdegwn3ORzj0vuSvg4"));
-                    local_120_.__p_KWHasxjgeb1ODfg6rdLpe0 = local_160_;
-                    stateOutput_117 = local_120_;
+                    var regionState = new __UrmP6IyFx38MT2TfDDPaDX();
+                    Select_ByPath_P<LogViewState_R, bool> selectStructuredViewNode = regionState.__p_Fc3QnmWewQwP8oYi11BvRO;
+                    selectStructuredViewNode = Select_ByPath_P<LogViewState_R, bool>.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Fc7GalZzrEyX1rGd41ElSL"));
+                    regionState.__p_Fc3QnmWewQwP8oYi11BvRO = selectStructuredViewNode;
+                    Filter_P filterNode = regionState.__p_Sca6XagcBCmPgH7YmDZpSJ;
+                    filterNode = Filter_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Scr1LxszPFxSeQ7NfZHsBJ"));
+                    regionState.__p_Sca6XagcBCmPgH7YmDZpSJ = filterNode;
+                    Select_ByPath_P<LogViewState_R, FilterRecord_R> selectFilterNode = regionState.__p_Ibj9X6uSQC4NEq9NFT2jv7;
+                    selectFilterNode = Select_ByPath_P<LogViewState_R, FilterRecord_R>.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Ibo7K4cDHM1TDp8MIG4fn9"));
+                    regionState.__p_Ibj9X6uSQC4NEq9NFT2jv7 = selectFilterNode;
+                    Select_ByPath_P<LogViewState_R, bool> selectAutoScrollNode = regionState.__p_NmBVqupYNpZPfGttLjOoQX;
+                    selectAutoScrollNode = Select_ByPath_P<LogViewState_R, bool>.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "NmBVqupYNpZPfGttLjOoQX"));
+                    regionState.__p_NmBVqupYNpZPfGttLjOoQX = selectAutoScrollNode;
+                    TopRow_P topRowNode = regionState.__p_L1uFaQuzMwyMcvdYs3vg4M;
+                    topRowNode = TopRow_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "L1eCcVjjLdhSfluTt0ip5X"));
+                    regionState.__p_L1uFaQuzMwyMcvdYs3vg4M = topRowNode;
+                    VL.Core.IVLNode dummyNode = regionState.__p_Mw0IJD4XtH8MRrkPJoyjAY;
+                    dummyNode = VL.AppServices.CompilationHelper.CreateNodeById(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "Mw3WSS3UgV8JIciUUrpfCN"), "Dummy", "ImGui.Widgets");
+                    regionState.__p_Mw0IJD4XtH8MRrkPJoyjAY = dummyNode;
+                    Select_ByPath_P<VL.Core.Logging.LogRecorderOptions, LogLevel> selectThresholdNode = regionState.__p_BdQT2r491dxLRoD3koC5R3;
+                    selectThresholdNode = Select_ByPath_P<VL.Core.Logging.LogRecorderOptions, LogLevel>.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BdWW9w466hyBKkN5wrF8L0"));
+                    regionState.__p_BdQT2r491dxLRoD3koC5R3 = selectThresholdNode;
+                    QueueWarningBanner_P queueWarningBannerNode = regionState.__p_N8ND3vxKI1xNbrtbPjCjK4;
+                    queueWarningBannerNode = QueueWarningBanner_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "N8GQ3zhSK7cSkukfZlLbL1"));
+                    regionState.__p_N8ND3vxKI1xNbrtbPjCjK4 = queueWarningBannerNode;
+                    FilterWarningBanner_P filterWarningBannerNode = regionState.__p_KTC2Et0QJ1yMSyY1xBNtPU;
+                    filterWarningBannerNode = FilterWarningBanner_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "KTE2Lz6RO9hQXcV0oPRaPO"));
+                    regionState.__p_KTC2Et0QJ1yMSyY1xBNtPU = filterWarningBannerNode;
+                    TogEdge_P rawViewTogEdgeNode = regionState.__p_KWHasxjgeb1ODfg6rdLpe0;
+                    rawViewTogEdgeNode = TogEdge_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "KWDmqdegwn3ORzj0vuSvg4"));
+                    regionState.__p_KWHasxjgeb1ODfg6rdLpe0 = rawViewTogEdgeNode;
+                    stateOutput_117 = regionState;
                     // One null output slot, so the region has a context output before the first
                     // update.
                     initialOutputs_118 = VL.Core.CompilerServices.CollectionExtensions.CreateSpreadOfObjects(new object[1]);
@@ -252,190 +252,190 @@ namespace _VL_LogView_.System.Logging.LogUI {
             return (object stateInput_20, IReadOnlyList<object> inputs_21, IReadOnlyList<object> incomingLinks_22, out object stateOutput_23, out Spread<object> outputs_24) => {
                 using (__GetAppHost__().MakeCurrentIfNone()) {
                     var local_25_ = (global::_VL_Themes_.Graphics.Themes.ColorTheme_R)inputs_21[0];
-                    var local_26_ = (global::VL.Lib.Reactive.IChannel<global::VL.Core.Logging.LogMessage>)incomingLinks_22[0];
-                    var local_27_ = (global::VL.ImGui.Context)incomingLinks_22[1];
-                    var local_28_ = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[2];
-                    var local_29_ = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[3];
-                    var local_30_ = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[4];
-                    var local_31_ = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[5];
-                    var local_32_ = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[6];
-                    var local_33_ = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[7];
-                    var local_34_ = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[8];
-                    var local_35_ = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[9];
-                    var local_36_ = (global::System.Collections.Generic.IEnumerable<global::VL.Core.Logging.LogMessage>)incomingLinks_22[10];
-                    var local_37_ = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[11];
-                    var local_38_ = (global::VL.Lib.Reactive.IChannel<global::VL.Core.Logging.LogRecorderOptions>)incomingLinks_22[12];
-                    var local_39_ = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[13];
-                    var local_40_ = (global::System.Int32)incomingLinks_22[14];
-                    var local_41_ = (global::System.Single)incomingLinks_22[15];
-                    var local_42_ = VL.AppServices.CompilationHelper.Restore<__UrmP6IyFx38MT2TfDDPaDX>(stateInput_20, nc_78);
-                    string local_92_ = __slot_JyfteQaqpR1MQeidK6poVF;
-                    string local_93_ = __slot_Hl8THVdiDcPQWomAkImCsc;
-                    string local_94_ = __slot_Dm1m4Ottdl0OoQywRBQZl6;
-                    string local_95_ = __slot_G2U3CU26WcUM2nTfKzxpVB;
-                    Select_ByPath_P<LogViewState_R, FilterRecord_R> local_44_ = local_42_.__p_Ibj9X6uSQC4NEq9NFT2jv7;
-                    IChannel<FilterRecord_R> local_45_;
+                    var selectedMessageChannel = (global::VL.Lib.Reactive.IChannel<global::VL.Core.Logging.LogMessage>)incomingLinks_22[0];
+                    var context = (global::VL.ImGui.Context)incomingLinks_22[1];
+                    var stateForAutoScroll = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[2];
+                    var stateForFilter = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[3];
+                    var stateForStructuredViewFlag = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[4];
+                    var stateForTopRow = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[5];
+                    var stateForStructuredView = (global::VL.Lib.Reactive.IChannel<global::_VL_LogView_.System.Logging.LogUI.Utils.LogViewState_R>)incomingLinks_22[6];
+                    var recorderForTopRow = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[7];
+                    var recorderForCount = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[8];
+                    var recorderForQueueBanner = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[9];
+                    var allMessages = (global::System.Collections.Generic.IEnumerable<global::VL.Core.Logging.LogMessage>)incomingLinks_22[10];
+                    var recorderToClear = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[11];
+                    var recorderOptions = (global::VL.Lib.Reactive.IChannel<global::VL.Core.Logging.LogRecorderOptions>)incomingLinks_22[12];
+                    var recorderForFilter = (global::VL.Core.Logging.LogRecorder)incomingLinks_22[13];
+                    var wheelState = (global::System.Int32)incomingLinks_22[14];
+                    var wheelStateAsFloat = (global::System.Single)incomingLinks_22[15];
+                    var regionState = VL.AppServices.CompilationHelper.Restore<__UrmP6IyFx38MT2TfDDPaDX>(stateInput_20, nc_78);
+                    string filterPath = __slot_JyfteQaqpR1MQeidK6poVF;
+                    string structuredViewPath = __slot_Hl8THVdiDcPQWomAkImCsc;
+                    string thresholdPath = __slot_Dm1m4Ottdl0OoQywRBQZl6;
+                    string autoScrollPath = __slot_G2U3CU26WcUM2nTfKzxpVB;
+                    Select_ByPath_P<LogViewState_R, FilterRecord_R> selectFilterNode = regionState.__p_Ibj9X6uSQC4NEq9NFT2jv7;
+                    IChannel<FilterRecord_R> filterChannel;
                     // Selects the "Filter" field as its own channel. Both the message filter and
                     // the filter banner read this channel.
-                    local_44_ = local_44_.Update(local_29_, local_92_, out local_45_);
-                    Filter_P local_46_ = local_42_.__p_Sca6XagcBCmPgH7YmDZpSJ;
-                    IEnumerable<VL.Core.Logging.LogMessage> local_47_;
+                    selectFilterNode = selectFilterNode.Update(stateForFilter, filterPath, out filterChannel);
+                    Filter_P filterNode = regionState.__p_Sca6XagcBCmPgH7YmDZpSJ;
+                    IEnumerable<VL.Core.Logging.LogMessage> filteredMessages;
                     // Filters the recorder's messages by the current filter record. The filtered
                     // sequence feeds the banner and both views.
-                    local_46_ = local_46_.Update(local_39_, local_45_, out local_47_);
+                    filterNode = filterNode.Update(recorderForFilter, filterChannel, out filteredMessages);
                     // The filter Filter_P used this frame: the raw view rebuilds when it changes, so
                     // its text always comes from the filter it was filtered with.
                     IChannel<FilterRecord_R> local_98_;
-                    FilterRecord_R local_85_;
-                    _VL_Reactive_.Reactive.Channel._Operations_.Value<FilterRecord_R>(local_45_, out local_98_, out local_85_);
-                    Select_ByPath_P<LogViewState_R, bool> local_48_ = local_42_.__p_Fc3QnmWewQwP8oYi11BvRO;
-                    IChannel<bool> local_49_;
-                    local_48_ = local_48_.Update(local_30_, local_93_, out local_49_);
+                    FilterRecord_R currentFilter;
+                    _VL_Reactive_.Reactive.Channel._Operations_.Value<FilterRecord_R>(filterChannel, out local_98_, out currentFilter);
+                    Select_ByPath_P<LogViewState_R, bool> selectStructuredViewNode = regionState.__p_Fc3QnmWewQwP8oYi11BvRO;
+                    IChannel<bool> structuredViewChannel;
+                    selectStructuredViewNode = selectStructuredViewNode.Update(stateForStructuredViewFlag, structuredViewPath, out structuredViewChannel);
                     IChannel<bool> local_50_;
-                    bool local_51_;
+                    bool structuredViewOn;
                     // Reads the current StructuredView flag once. Its value and its negation
                     // choose which view draws, so exactly one of the two runs per frame.
-                    _VL_Reactive_.Reactive.Channel._Operations_.Value<bool>(local_49_, out local_50_, out local_51_);
-                    bool local_52_;
-                    _CoreLibBasics_.Primitive.Boolean._Operations_.NOT(local_51_, out local_52_);
-                    VL.Core.IVLNode local_53_ = local_42_.__p_Mw0IJD4XtH8MRrkPJoyjAY;
-                    Vector2 local_54_ = __v_AIxrwk7lYeUMNTVKiMqn3v;
-                    VL.Core.IVLPin[] pins_79 = local_53_.Inputs;
+                    _VL_Reactive_.Reactive.Channel._Operations_.Value<bool>(structuredViewChannel, out local_50_, out structuredViewOn);
+                    bool rawViewOn;
+                    _CoreLibBasics_.Primitive.Boolean._Operations_.NOT(structuredViewOn, out rawViewOn);
+                    VL.Core.IVLNode dummyNode = regionState.__p_Mw0IJD4XtH8MRrkPJoyjAY;
+                    Vector2 dummySize = __v_AIxrwk7lYeUMNTVKiMqn3v;
+                    VL.Core.IVLPin[] pins_79 = dummyNode.Inputs;
                     // The Dummy widget goes first with zero size, and its output context is passed
                     // into the top row.
-                    VL.AppServices.CompilationHelper.WritePin(pins_79[0], ref local_27_);
-                    VL.AppServices.CompilationHelper.WritePin(pins_79[1], ref local_54_);
-                    local_53_.Update();
-                    VL.ImGui.Context local_55_;
-                    VL.AppServices.CompilationHelper.ReadPin(local_53_.Outputs[0], out local_55_);
-                    VL.ImGui.Context local_56_ = local_55_;
-                    Select_ByPath_P<VL.Core.Logging.LogRecorderOptions, LogLevel> local_57_ = local_42_.__p_BdQT2r491dxLRoD3koC5R3;
-                    IChannel<LogLevel> local_58_;
-                    local_57_ = local_57_.Update(local_38_, local_94_, out local_58_);
-                    TopRow_P local_59_ = local_42_.__p_L1uFaQuzMwyMcvdYs3vg4M;
-                    VL.ImGui.Context local_60_;
-                    bool local_61_;
+                    VL.AppServices.CompilationHelper.WritePin(pins_79[0], ref context);
+                    VL.AppServices.CompilationHelper.WritePin(pins_79[1], ref dummySize);
+                    dummyNode.Update();
+                    VL.ImGui.Context contextAfterDummy;
+                    VL.AppServices.CompilationHelper.ReadPin(dummyNode.Outputs[0], out contextAfterDummy);
+                    VL.ImGui.Context local_56_ = contextAfterDummy;
+                    Select_ByPath_P<VL.Core.Logging.LogRecorderOptions, LogLevel> selectThresholdNode = regionState.__p_BdQT2r491dxLRoD3koC5R3;
+                    IChannel<LogLevel> thresholdChannel;
+                    selectThresholdNode = selectThresholdNode.Update(recorderOptions, thresholdPath, out thresholdChannel);
+                    TopRow_P topRowNode = regionState.__p_L1uFaQuzMwyMcvdYs3vg4M;
+                    VL.ImGui.Context contextAfterTopRow;
+                    bool clearRequested;
                     // Besides drawing, the top row reports whether the user asked to clear the log
-                    // (local_61_). That flag is used twice: to reset the selected message and to
+                    // (clearRequested). That flag is used twice: to reset the selected message and to
                     // clear the recorder.
-                    local_59_ = local_59_.Update(local_56_, local_31_, local_58_, local_33_, out local_60_, out local_61_);
-                    QueueWarningBanner_P local_62_ = local_42_.__p_N8ND3vxKI1xNbrtbPjCjK4;
-                    VL.ImGui.Context local_63_;
-                    local_62_ = local_62_.Update(local_60_, local_35_, out local_63_);
-                    FilterWarningBanner_P local_64_ = local_42_.__p_KTC2Et0QJ1yMSyY1xBNtPU;
-                    VL.ImGui.Context local_65_;
+                    topRowNode = topRowNode.Update(local_56_, stateForTopRow, thresholdChannel, recorderForTopRow, out contextAfterTopRow, out clearRequested);
+                    QueueWarningBanner_P queueWarningBannerNode = regionState.__p_N8ND3vxKI1xNbrtbPjCjK4;
+                    VL.ImGui.Context contextAfterQueueBanner;
+                    queueWarningBannerNode = queueWarningBannerNode.Update(contextAfterTopRow, recorderForQueueBanner, out contextAfterQueueBanner);
+                    FilterWarningBanner_P filterWarningBannerNode = regionState.__p_KTC2Et0QJ1yMSyY1xBNtPU;
+                    VL.ImGui.Context contextAfterFilterBanner;
                     // Given both the unfiltered messages (link 10) and the filtered ones, so it
                     // can tell when the filter is hiding entries.
-                    local_64_ = local_64_.Update(local_63_, local_36_, local_47_, local_45_, out local_65_);
-                    VL.Core.Logging.LogMessage local_66_;
-                    _CoreLibBasics_.Primitive.Object._Operations_.NULL<VL.Core.Logging.LogMessage>(out local_66_);
-                    string local_67_ = null;
-                    bool local_68_ = false;
-                    VL.Lib.Reactive.IChannel<VL.Core.Logging.LogMessage> local_69_;
+                    filterWarningBannerNode = filterWarningBannerNode.Update(contextAfterQueueBanner, allMessages, filteredMessages, filterChannel, out contextAfterFilterBanner);
+                    VL.Core.Logging.LogMessage nullMessage;
+                    _CoreLibBasics_.Primitive.Object._Operations_.NULL<VL.Core.Logging.LogMessage>(out nullMessage);
+                    string author = null;
+                    bool force = false;
+                    VL.Lib.Reactive.IChannel<VL.Core.Logging.LogMessage> selectedMessageChannelOut;
                     // Sets the selected-message channel to null only when a clear was requested,
                     // so the selection cannot point into a cleared log.
-                    _VL_Reactive_.Reactive.Channel._Operations_.EnsureValue<VL.Lib.Reactive.IChannel<VL.Core.Logging.LogMessage>, VL.Core.Logging.LogMessage>(local_26_, local_66_, local_67_, local_68_, local_61_, out local_69_);
-                    VL.ImGui.Context local_70_;
-                    __EupSX2GqSDzLu5ByBgcVGv local_71_ = VL.AppServices.CompilationHelper.Restore<__EupSX2GqSDzLu5ByBgcVGv>(local_42_.__if_F9uteSjUX0IPlAqIHhmDqR, nc_78);
+                    _VL_Reactive_.Reactive.Channel._Operations_.EnsureValue<VL.Lib.Reactive.IChannel<VL.Core.Logging.LogMessage>, VL.Core.Logging.LogMessage>(selectedMessageChannel, nullMessage, author, force, clearRequested, out selectedMessageChannelOut);
+                    VL.ImGui.Context contextAfterStructuredView;
+                    __EupSX2GqSDzLu5ByBgcVGv structuredViewState = VL.AppServices.CompilationHelper.Restore<__EupSX2GqSDzLu5ByBgcVGv>(regionState.__if_F9uteSjUX0IPlAqIHhmDqR, nc_78);
                     // The structured view's state object is created only the first time the view
                     // is switched on. Switching it off keeps that state, so the view resumes as it
                     // was.
-                    if (local_51_) {
-                        if (local_71_ == null) {
-                            local_71_ = new __EupSX2GqSDzLu5ByBgcVGv();
-                            StructuredView_P local_100_ = local_71_.__p_LwljMaVwnjhMdi69mhay4C;
-                            local_100_ = StructuredView_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "LwjwKkBekcaKci67zksh1R"));
-                            local_71_.__p_LwljMaVwnjhMdi69mhay4C = local_100_;
+                    if (structuredViewOn) {
+                        if (structuredViewState == null) {
+                            structuredViewState = new __EupSX2GqSDzLu5ByBgcVGv();
+                            StructuredView_P newStructuredViewNode = structuredViewState.__p_LwljMaVwnjhMdi69mhay4C;
+                            newStructuredViewNode = StructuredView_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "LwjwKkBekcaKci67zksh1R"));
+                            structuredViewState.__p_LwljMaVwnjhMdi69mhay4C = newStructuredViewNode;
                         }
-                        VL.ImGui.Context local_80_ = local_65_;
-                        StructuredView_P local_96_ = local_71_.__p_LwljMaVwnjhMdi69mhay4C;
-                        VL.ImGui.Context local_97_;
-                        local_96_ = local_96_.Update(local_80_, local_47_, local_32_, local_69_, local_40_, out local_97_);
-                        local_70_ = local_97_;
-                        local_71_.__p_LwljMaVwnjhMdi69mhay4C = local_96_;
+                        VL.ImGui.Context local_80_ = contextAfterFilterBanner;
+                        StructuredView_P structuredViewNode = structuredViewState.__p_LwljMaVwnjhMdi69mhay4C;
+                        VL.ImGui.Context structuredViewContext;
+                        structuredViewNode = structuredViewNode.Update(local_80_, filteredMessages, stateForStructuredView, selectedMessageChannelOut, wheelState, out structuredViewContext);
+                        contextAfterStructuredView = structuredViewContext;
+                        structuredViewState.__p_LwljMaVwnjhMdi69mhay4C = structuredViewNode;
                     }
                     else {
                         // When the structured view is off, the context passes through unchanged.
-                        local_70_ = local_65_;
+                        contextAfterStructuredView = contextAfterFilterBanner;
                     }
-                    Select_ByPath_P<LogViewState_R, bool> local_72_ = local_42_.__p_NmBVqupYNpZPfGttLjOoQX;
-                    IChannel<bool> local_73_;
-                    local_72_ = local_72_.Update(local_28_, local_95_, out local_73_);
-                    TogEdge_P local_74_ = local_42_.__p_KWHasxjgeb1ODfg6rdLpe0;
-                    bool local_75_;
-                    bool local_76_;
+                    Select_ByPath_P<LogViewState_R, bool> selectAutoScrollNode = regionState.__p_NmBVqupYNpZPfGttLjOoQX;
+                    IChannel<bool> autoScrollChannel;
+                    selectAutoScrollNode = selectAutoScrollNode.Update(stateForAutoScroll, autoScrollPath, out autoScrollChannel);
+                    TogEdge_P rawViewTogEdgeNode = regionState.__p_KWHasxjgeb1ODfg6rdLpe0;
+                    bool rawViewSwitchedOn;
+                    bool rawViewSwitchedOff;
                     // Watches the raw-view flag. Its edge output marks the frame on which the raw
                     // view is switched on.
-                    local_74_ = local_74_.Update(local_52_, out local_75_, out local_76_);
-                    __Tbup3o6UkByOAMcYopuD5s local_77_ = VL.AppServices.CompilationHelper.Restore<__Tbup3o6UkByOAMcYopuD5s>(local_42_.__if_DVIGlr5eeiVLdjAUbDjgmg, nc_78);
-                    VL.ImGui.Context local_78_;
-                    if (local_52_) {
-                        if (local_77_ == null) {
-                            local_77_ = new __Tbup3o6UkByOAMcYopuD5s();
-                            RawView_P local_101_ = local_77_.__p_AFzrwXvu2qdOnsPzDhTFeX;
-                            local_101_ = RawView_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "AFjpeYgp5ktLnxQmIySClA"));
-                            local_77_.__p_AFzrwXvu2qdOnsPzDhTFeX = local_101_;
-                            Changed_P<int> local_102_ = local_77_.__p_If4QpyWmremOiS1bfPkLlM;
+                    rawViewTogEdgeNode = rawViewTogEdgeNode.Update(rawViewOn, out rawViewSwitchedOn, out rawViewSwitchedOff);
+                    __Tbup3o6UkByOAMcYopuD5s rawViewState = VL.AppServices.CompilationHelper.Restore<__Tbup3o6UkByOAMcYopuD5s>(regionState.__if_DVIGlr5eeiVLdjAUbDjgmg, nc_78);
+                    VL.ImGui.Context contextAfterRawView;
+                    if (rawViewOn) {
+                        if (rawViewState == null) {
+                            rawViewState = new __Tbup3o6UkByOAMcYopuD5s();
+                            RawView_P newRawViewNode = rawViewState.__p_AFzrwXvu2qdOnsPzDhTFeX;
+                            newRawViewNode = RawView_P.Create(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "AFjpeYgp5ktLnxQmIySClA"));
+                            rawViewState.__p_AFzrwXvu2qdOnsPzDhTFeX = newRawViewNode;
+                            Changed_P<int> newCountChangedNode = rawViewState.__p_If4QpyWmremOiS1bfPkLlM;
                             // Changed is created with true, which presumably makes the first
                             // observed value count as a change, so the raw view refreshes the
                             // first time it is shown.
-                            local_102_ = Changed_P<int>.Create<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "If1BykGhmnrYdS7rlQzOlE"), true);
-                            local_77_.__p_If4QpyWmremOiS1bfPkLlM = local_102_;
-                            Changed_P<FilterRecord_R> local_103_ = local_77_.__p_CmZzFvioL7MLPlbngJDjx9;
-                            local_103_ = Changed_P<FilterRecord_R>.Create<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "CmBoHfsuX2SYIfnthGTor8"), true);
-                            local_77_.__p_CmZzFvioL7MLPlbngJDjx9 = local_103_;
+                            newCountChangedNode = Changed_P<int>.Create<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "If1BykGhmnrYdS7rlQzOlE"), true);
+                            rawViewState.__p_If4QpyWmremOiS1bfPkLlM = newCountChangedNode;
+                            Changed_P<FilterRecord_R> newFilterChangedNode = rawViewState.__p_CmZzFvioL7MLPlbngJDjx9;
+                            newFilterChangedNode = Changed_P<FilterRecord_R>.Create<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(nc_78.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "CmBoHfsuX2SYIfnthGTor8"), true);
+                            rawViewState.__p_CmZzFvioL7MLPlbngJDjx9 = newFilterChangedNode;
                         }
-                        VL.ImGui.Context local_80_ = local_70_;
+                        VL.ImGui.Context local_80_ = contextAfterStructuredView;
                         // TotalCount changes whenever messages arrive or are cleared. That change,
                         // the toggle edge, or a changed filter makes the raw view rebuild its
                         // text.
-                        int local_81_ = local_34_.TotalCount;
-                        Changed_P<int> local_82_ = local_77_.__p_If4QpyWmremOiS1bfPkLlM;
-                        bool local_83_;
-                        bool local_84_;
-                        local_82_ = local_82_.Update(local_81_, out local_83_, out local_84_);
-                        Changed_P<FilterRecord_R> local_86_ = local_77_.__p_CmZzFvioL7MLPlbngJDjx9;
-                        bool local_87_;
-                        bool local_88_;
-                        local_86_ = local_86_.Update(local_85_, out local_87_, out local_88_);
-                        bool local_89_;
+                        int totalCount = recorderForCount.TotalCount;
+                        Changed_P<int> countChangedNode = rawViewState.__p_If4QpyWmremOiS1bfPkLlM;
+                        bool countChanged;
+                        bool countUnchanged;
+                        countChangedNode = countChangedNode.Update(totalCount, out countChanged, out countUnchanged);
+                        Changed_P<FilterRecord_R> filterChangedNode = rawViewState.__p_CmZzFvioL7MLPlbngJDjx9;
+                        bool filterChanged;
+                        bool filterUnchanged;
+                        filterChangedNode = filterChangedNode.Update(currentFilter, out filterChanged, out filterUnchanged);
+                        bool refreshRawView;
                         // Refresh when the raw view has just been switched on, or when the message
                         // count changed, or when the filter changed. For example: toggle false,
                         // count 40 to 41, filter same gives true.
-                        _CoreLibBasics_.Primitive.Boolean._Operations_.OR(local_75_, local_83_, out local_89_);
-                        _CoreLibBasics_.Primitive.Boolean._Operations_.OR(local_89_, local_87_, out local_89_);
-                        RawView_P local_90_ = local_77_.__p_AFzrwXvu2qdOnsPzDhTFeX;
-                        VL.ImGui.Context local_91_;
-                        local_90_ = local_90_.Update(local_80_, local_47_, local_89_, local_73_, local_41_, out local_91_);
-                        local_78_ = local_91_;
-                        local_77_.__p_If4QpyWmremOiS1bfPkLlM = local_82_;
-                        local_77_.__p_CmZzFvioL7MLPlbngJDjx9 = local_86_;
-                        local_77_.__p_AFzrwXvu2qdOnsPzDhTFeX = local_90_;
+                        _CoreLibBasics_.Primitive.Boolean._Operations_.OR(rawViewSwitchedOn, countChanged, out refreshRawView);
+                        _CoreLibBasics_.Primitive.Boolean._Operations_.OR(refreshRawView, filterChanged, out refreshRawView);
+                        RawView_P rawViewNode = rawViewState.__p_AFzrwXvu2qdOnsPzDhTFeX;
+                        VL.ImGui.Context rawViewContext;
+                        rawViewNode = rawViewNode.Update(local_80_, filteredMessages, refreshRawView, autoScrollChannel, wheelStateAsFloat, out rawViewContext);
+                        contextAfterRawView = rawViewContext;
+                        rawViewState.__p_If4QpyWmremOiS1bfPkLlM = countChangedNode;
+                        rawViewState.__p_CmZzFvioL7MLPlbngJDjx9 = filterChangedNode;
+                        rawViewState.__p_AFzrwXvu2qdOnsPzDhTFeX = rawViewNode;
                     }
                     else {
-                        local_78_ = local_70_;
+                        contextAfterRawView = contextAfterStructuredView;
                     }
                     // Clear runs after both views have drawn, so this frame still shows the old
                     // messages and the next frame shows the empty log.
-                    if (local_61_) {
-                        local_37_.Clear();
+                    if (clearRequested) {
+                        recorderToClear.Clear();
                     }
                     // Nodes are value-like, so every updated node must be written back into the
                     // state object, or the next frame restores stale state.
-                    local_42_.__p_Ibj9X6uSQC4NEq9NFT2jv7 = local_44_;
-                    local_42_.__p_Sca6XagcBCmPgH7YmDZpSJ = local_46_;
-                    local_42_.__p_Fc3QnmWewQwP8oYi11BvRO = local_48_;
-                    local_42_.__p_Mw0IJD4XtH8MRrkPJoyjAY = local_53_;
-                    local_42_.__p_BdQT2r491dxLRoD3koC5R3 = local_57_;
-                    local_42_.__p_L1uFaQuzMwyMcvdYs3vg4M = local_59_;
-                    local_42_.__p_N8ND3vxKI1xNbrtbPjCjK4 = local_62_;
-                    local_42_.__p_KTC2Et0QJ1yMSyY1xBNtPU = local_64_;
-                    local_42_.__if_F9uteSjUX0IPlAqIHhmDqR = local_71_;
-                    local_42_.__p_NmBVqupYNpZPfGttLjOoQX = local_72_;
-                    local_42_.__p_KWHasxjgeb1ODfg6rdLpe0 = local_74_;
-                    local_42_.__if_DVIGlr5eeiVLdjAUbDjgmg = local_77_;
-                    stateOutput_23 = local_42_;
-                    outputs_24 = VL.Core.CompilerServices.CollectionExtensions.CreateSpreadOfObjects(new object[] {local_78_});
+                    regionState.__p_Ibj9X6uSQC4NEq9NFT2jv7 = selectFilterNode;
+                    regionState.__p_Sca6XagcBCmPgH7YmDZpSJ = filterNode;
+                    regionState.__p_Fc3QnmWewQwP8oYi11BvRO = selectStructuredViewNode;
+                    regionState.__p_Mw0IJD4XtH8MRrkPJoyjAY = dummyNode;
+                    regionState.__p_BdQT2r491dxLRoD3koC5R3 = selectThresholdNode;
+                    regionState.__p_L1uFaQuzMwyMcvdYs3vg4M = topRowNode;
+                    regionState.__p_N8ND3vxKI1xNbrtbPjCjK4 = queueWarningBannerNode;
+                    regionState.__p_KTC2Et0QJ1yMSyY1xBNtPU = filterWarningBannerNode;
+                    regionState.__if_F9uteSjUX0IPlAqIHhmDqR = structuredViewState;
+                    regionState.__p_NmBVqupYNpZPfGttLjOoQX = selectAutoScrollNode;
+                    regionState.__p_KWHasxjgeb1ODfg6rdLpe0 = rawViewTogEdgeNode;
+                    regionState.__if_DVIGlr5eeiVLdjAUbDjgmg = rawViewState;
+                    stateOutput_23 = regionState;
+                    outputs_24 = VL.Core.CompilerServices.CollectionExtensions.CreateSpreadOfObjects(new object[] {contextAfterRawView});
                 }
             };
         }
@@ -448,8 +448,8 @@ namespace _VL_LogView_.System.Logging.LogUI {
             return (object stateInput_112, IReadOnlyList<object> inputs_113) => {
                 using (__GetAppHost__().MakeCurrentIfNone()) {
                     var local_114_ = (global::_VL_Themes_.Graphics.Themes.ColorTheme_R)inputs_113[0];
-                    var local_115_ = VL.AppServices.CompilationHelper.Restore<__UrmP6IyFx38MT2TfDDPaDX>(stateInput_112, nc_78);
-                    VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(local_115_);
+                    var regionState = VL.AppServices.CompilationHelper.Restore<__UrmP6IyFx38MT2TfDDPaDX>(stateInput_112, nc_78);
+                    VL.AppServices.CompilationHelper.ShieldedDisposeForManagedFields(regionState);
                 }
             };
         }
@@ -485,26 +485,26 @@ namespace _VL_LogView_.System.Logging.LogUI {
             // Guards against stack overflow when patches nest deeply.
             global::System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack();
             var nc_73 = Node_Context;
-            VL.Core.Logging.LogMessage local_74_;
-            _CoreLibBasics_.Primitive.Object._Operations_.NULL(out local_74_);
-            Channel_P<VL.Core.Logging.LogMessage> local_75_ = __p_BGi6a5CouiaN0X3puzkZRQ;
-            VL.Core.NodeContext local_76_ = nc_73.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BGi6a5CouiaN0X3puzkZRQ");
-            VL.Core.Logging.LogMessage local_77_ = null;
-            local_75_ = Channel_P<VL.Core.Logging.LogMessage>.Create<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(local_76_, local_77_);
-            __p_BGi6a5CouiaN0X3puzkZRQ = local_75_;
-            string local_78_ = @"";
+            VL.Core.Logging.LogMessage nullMessage;
+            _CoreLibBasics_.Primitive.Object._Operations_.NULL(out nullMessage);
+            Channel_P<VL.Core.Logging.LogMessage> selectedMessageChannelNode = __p_BGi6a5CouiaN0X3puzkZRQ;
+            VL.Core.NodeContext channelNodeContext = nc_73.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "BGi6a5CouiaN0X3puzkZRQ");
+            VL.Core.Logging.LogMessage initialMessage = null;
+            selectedMessageChannelNode = Channel_P<VL.Core.Logging.LogMessage>.Create<__AdaptiveImplementations__R2LICEmlSXxL8HJLbLuhGm>(channelNodeContext, initialMessage);
+            __p_BGi6a5CouiaN0X3puzkZRQ = selectedMessageChannelNode;
+            string author = @"";
             // The selected message starts as null with an empty change author.
-            local_75_ = local_75_.SetValue(local_74_, local_78_);
-            __p_BGi6a5CouiaN0X3puzkZRQ = local_75_;
-            CustomTheme_P local_79_ = __p_UrSgXoGTfJaMjxxKskClCh;
-            local_79_ = CustomTheme_P.Create(nc_73.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "UrSgXoGTfJaMjxxKskClCh"));
-            __p_UrSgXoGTfJaMjxxKskClCh = local_79_;
-            EnsureValidChannel_P<LogViewState_R> local_80_ = __p_IBWKCWPmJwBPCescsuDkN8;
-            local_80_ = EnsureValidChannel_P<LogViewState_R>.Create(nc_73.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "IBSVVWUrXsJGCmltejHuL5"));
-            __p_IBWKCWPmJwBPCescsuDkN8 = local_80_;
-            Send_Local_P local_81_ = __p_MLQr5juZWzlPc32xEs2fSg;
-            local_81_ = Send_Local_P.Create(nc_73.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "MLIz6jfRPboEv75mZy5nTj"));
-            __p_MLQr5juZWzlPc32xEs2fSg = local_81_;
+            selectedMessageChannelNode = selectedMessageChannelNode.SetValue(nullMessage, author);
+            __p_BGi6a5CouiaN0X3puzkZRQ = selectedMessageChannelNode;
+            CustomTheme_P customThemeNode = __p_UrSgXoGTfJaMjxxKskClCh;
+            customThemeNode = CustomTheme_P.Create(nc_73.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "UrSgXoGTfJaMjxxKskClCh"));
+            __p_UrSgXoGTfJaMjxxKskClCh = customThemeNode;
+            EnsureValidChannel_P<LogViewState_R> ensureValidStateNode = __p_IBWKCWPmJwBPCescsuDkN8;
+            ensureValidStateNode = EnsureValidChannel_P<LogViewState_R>.Create(nc_73.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "IBSVVWUrXsJGCmltejHuL5"));
+            __p_IBWKCWPmJwBPCescsuDkN8 = ensureValidStateNode;
+            Send_Local_P sendNode = __p_MLQr5juZWzlPc32xEs2fSg;
+            sendNode = Send_Local_P.Create(nc_73.CreateSubContext("R2LICEmlSXxL8HJLbLuhGm", "MLIz6jfRPboEv75mZy5nTj"));
+            __p_MLQr5juZWzlPc32xEs2fSg = sendNode;
             __slot_KE0YLwegplON5r2eCQCgKI = null;
             // A standalone default channel. Update replaces it with the validated State input.
             State = _VL_Reactive_.Reactive.Channel._Operations_.CreateDefault<LogViewState_R>();
