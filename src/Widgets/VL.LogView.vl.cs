@@ -288,9 +288,9 @@ namespace _VL_LogView_.System.Logging.LogUI.Widgets
                             iterator.Add(iterationState);
                         }
                         var repeatCount = message.RepeatCount;
-                        // Only a RepeatCount above 1 gets the repeat suffix. A count of 0 or 1 is
-                        // shown as the bare message.
-                        global::_CoreLibBasics_.Primitive.Integer32._Operations_.OperatorGreater(repeatCount, 1, out var isRepeated);
+                        // RepeatCount counts the repeats only, so any count above 0 gets the repeat
+                        // suffix. A count of 0 is shown as the bare message.
+                        global::_CoreLibBasics_.Primitive.Integer32._Operations_.OperatorGreater(repeatCount, 0, out var isRepeated);
                         global::_CoreLibBasics_.Primitive.Object._Operations_.ToString(message, out var messageText);
                         // Trimming strips the message's own trailing newlines and spaces. Without
                         // it, joining with NewLine below would leave blank lines between entries.

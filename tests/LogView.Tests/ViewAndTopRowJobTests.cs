@@ -14,7 +14,7 @@ public class ViewAndTopRowJobTests : HostTest
 
     // The raw text the view should show: one trimmed line a message, "(N repeats)" under repeated ones.
     string RawText() => string.Join(Environment.NewLine, View.Recorder.Messages.Select(m =>
-        m.ToString().Trim() + (m.RepeatCount > 1 ? $"{Environment.NewLine}({m.RepeatCount} repeats)" : "")));
+        m.ToString().Trim() + (m.RepeatCount > 0 ? $"{Environment.NewLine}({m.RepeatCount} repeats)" : "")));
 
     static Item Level(IReadOnlyList<Item> frame, string level) => frame.First(i => i.Node == "Button" && i.Text.StartsWith(level));
 
@@ -40,11 +40,12 @@ public class ViewAndTopRowJobTests : HostTest
     public void J2_RawViewShowsALinePerMessageAndItsRepeats()
     {
         View.Log(LogLevel.Information, "App", "Hello  ");
-        for (var i = 0; i < 3; i++) View.Log(LogLevel.Error, "Net", "Lost");
+        for (var i = 0; i < 2; i++) View.Log(LogLevel.Error, "Net", "Lost");
+        View.Log(LogLevel.Information, "App", "Once");
         Frame();
-        var expected = RawText();
-        Assert.EndsWith("Hello" + Environment.NewLine + View.Recorder.Messages.Last() + Environment.NewLine + "(2 repeats)", expected);
-        Assert.Equal(expected, Find(Raw, "").Text);
+        var lines = View.Recorder.Messages.Select(m => m.ToString().Trim()).ToArray();
+        Assert.Equal(string.Join(Environment.NewLine, lines[0], lines[1], "(1 repeats)", lines[2]), Find(Raw, "").Text);
+        Assert.EndsWith("Hello", lines[0]);
     }
 
     [Fact]
